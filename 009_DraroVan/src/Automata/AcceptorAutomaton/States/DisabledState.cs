@@ -1,0 +1,16 @@
+using log4net;
+
+namespace DraroVan.Automata.AcceptorAutomaton.States
+{
+	/// <summary>
+	/// It overrides nothing, so every call uses State's own implementation.
+	/// </summary>
+	internal class DisabledState: State
+	{
+		public DisabledState( IEventSink eventSink,
+							  DataModel.StateMachineData data )
+			: base( eventSink, data )
+		{
+		}
+	}
+}

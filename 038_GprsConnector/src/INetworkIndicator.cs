@@ -1,0 +1,10 @@
+namespace GprsConnector
+{
+	public interface INetworkIndicator
+    {
+        /// <summary>
+        /// Read-only, so implementers decide how availability is detected.
+        /// </summary>
+        bool NetworkAvailable { get; }
+    }
+}

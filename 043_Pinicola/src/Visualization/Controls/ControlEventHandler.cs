@@ -1,0 +1,7 @@
+namespace Pinicola.Visualization.Controls
+{
+	/// <summary>
+	/// Обработчик событий элементов управления.
+	/// </summary>
+	public delegate void ControlEventHandler(object sender);
+}

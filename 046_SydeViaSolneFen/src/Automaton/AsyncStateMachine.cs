@@ -1,0 +1,120 @@
+namespace SydeVia.SolneFen.Automaton
+{
+	using System;
+	using System.Collections;
+	using System.Threading;
+	using log4net;
+	using FiniteStateMachine;
+
+	public class AsyncStateMachine : StateMachine
+	{
+		//---------------------------------------------------------------------
+
+		private Thread controlThread;
+		private Mutex mutex;
+
+		//---------------------------------------------------------------------
+
+		private static readonly ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
+
+		//---------------------------------------------------------------------
+
+		public AsyncStateMachine()
+		{
+			mutex = new Mutex();
+			controlThread = new Thread(new ThreadStart(ThreadFunction));
+			controlThread.Name = "AsyncStateMachineContrlThread";
+		}
+
+		//---------------------------------------------------------------------
+
+		private void ThreadFunction()
+		{
+			// Aborting this thread ends the loop and is only logged; any other exception leaves
+			// the thread unhandled.
+			try
+			{
+				if(log.IsDebugEnabled)
+				{
+					log.Debug("Асинхронный автомат. Запуск потока.");
+				}
+
+				Console.WriteLine("Асинхронный автомат. Запуск потока.");
+
+				while(!Stopped())
+				{
+					Console.WriteLine("Ожидаем событие");
+					CardReaderEvents.Wait();
+
+					ArrayList eventsCopy = new ArrayList();
+					CardReaderEvents.Lock();
+
+					try
+					{
+						Console.WriteLine("Copy List - " + CardReaderEvents.ActiveEvents.Count.ToString());
+						foreach(CardReaderEvents ev in CardReaderEvents.ActiveEvents)
+						{
+							eventsCopy.Add(ev);
+						}
+
+						// Clearing under the same lock as the copy means an event posted meanwhile
+						// is neither lost nor handled twice.
+						CardReaderEvents.Reset();
+					}
+					finally
+					{
+						CardReaderEvents.Unlock();
+					}
+
+					// The lock is released before events are fed to the machine, so posters are
+					// not held up while handlers run.
+					foreach(CardReaderEvents ev in eventsCopy)
+					{
+						Console.WriteLine("Post Event " + ev.Name);
+						base.PostEvent((BaseEvent)ev);
+					}
+				}
+			}
+			catch(ThreadAbortException)
+			{
+				if(log.IsDebugEnabled)
+				{
+					log.Debug("Асинхронный автомат. Выход из потока.");
+				}
+
+				Console.WriteLine("Асинхронный автомат. Выход из потока.");
+			}
+		}
+
+		//---------------------------------------------------------------------
+
+		public virtual void Start()
+		{
+			controlThread.Start();
+		}
+
+		//---------------------------------------------------------------------
+
+		public void PostEvent(AsyncEvents ev)
+		{
+			// Callers posting events are serialised by this mutex, which the Mutex property also
+			// exposes.
+			mutex.WaitOne();
+
+			try
+			{
+				ev.Set();
+			}
+			finally
+			{
+				mutex.ReleaseMutex();
+			}
+		}
+
+		//---------------------------------------------------------------------
+
+		public Mutex Mutex { get {return mutex;} }
+
+		//---------------------------------------------------------------------
+	}
+}
