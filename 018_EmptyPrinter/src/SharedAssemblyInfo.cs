@@ -28,7 +28,7 @@ using System.Runtime.CompilerServices;
 //       documentation for more information on this.
 //
 [assembly: AssemblyDelaySign(false)]
-[assembly: AssemblyKeyFile("Resources/QuavovelKey.snk")]
+[assembly: AssemblyKeyFile("")]
 [assembly: AssemblyKeyName("")]
 
 [assembly : AssemblyInformationalVersion("$Id: SharedAssemblyInfo.cs.txt 1611 2007-03-02 13:02:28Z builder $")]
