@@ -401,9 +401,10 @@ namespace Quavovel
 				log.Debug("Запуск процесса слушателя клавиатуры.");
 			}
 
-			// Resolved next to the running executable rather than the working directory.
+			// Resolved in the program's own folder rather than the working directory; under Mono
+			// the main module is the mono binary.
 			string filename = System.IO.Path.Combine(
-				System.IO.Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName),
+				AppDomain.CurrentDomain.BaseDirectory,
 				KeyLoggerProcessName);
 
 			if (log.IsDebugEnabled)

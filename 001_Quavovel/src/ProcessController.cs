@@ -28,7 +28,8 @@ namespace Quavovel
         {
             try
             {
-                this.processName = processName;
+                // A relative name is taken beside this program, where Windows looks first.
+                this.processName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, processName);
                 this.restartProcess = restartProcess;
                 CreateProcess();
 
@@ -81,8 +82,11 @@ namespace Quavovel
 
         private void OnExited(object sender, EventArgs e)
         {
-            // Exit is raised before any restart, and it throws if nobody has subscribed.
-            Exit();
+            // Exit is raised before any restart.
+            if (Exit != null)
+            {
+                Exit();
+            }
             if (restartProcess)
             {
                 // This restarts on the same Process object using the start info it was given, and

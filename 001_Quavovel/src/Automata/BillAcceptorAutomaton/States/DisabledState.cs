@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using log4net;
-using Quavovel.Automata.BillAcceptorAutomaton.Event;
 using Quavovel.Automata.BillAcceptorAutomaton.DataModel;
 using AlriNix;
 

@@ -1,4 +1,3 @@
-using Quavovel.Automata.BillAcceptorAutomaton.Event;
 using Quavovel.Automata.BillAcceptorAutomaton.DataModel;
 
 namespace Quavovel.Automata.BillAcceptorAutomaton.States

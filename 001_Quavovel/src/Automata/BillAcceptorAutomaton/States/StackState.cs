@@ -1,6 +1,5 @@
 using System.Reflection;
 using log4net;
-using Quavovel.Automata.BillAcceptorAutomaton.Event;
 using Quavovel.Automata.BillAcceptorAutomaton.DataModel;
 using AlriNix;
 

@@ -1,6 +1,5 @@
 using System.Reflection;
 using log4net;
-using Quavovel.Automata.QuavovelAutomaton.Event;
 using Quavovel.Automata.QuavovelAutomaton.DataModel;
 
 namespace Quavovel.Automata.QuavovelAutomaton.States
