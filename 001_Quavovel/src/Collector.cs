@@ -78,7 +78,8 @@ namespace Quavovel
 				accumulativeTotal += (int)counters[i] * i;
 			}
 			collectionNumber++;
-			check = checkManager.GetCheck(check, collectionCheckType, GetCollectionParameters());
+			if(check != null)
+				check = checkManager.GetCheck(check, collectionCheckType, GetCollectionParameters());
 			UpdateLog();
 			Reset();
 			SaveToFile();

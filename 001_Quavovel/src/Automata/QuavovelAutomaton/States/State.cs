@@ -251,7 +251,11 @@ namespace Quavovel.Automata.QuavovelAutomaton.States
 		protected void FinalizeSession()
 		{
 			data.BillAcceptorStateMachine.Disable();
-			data.Adapter.Printer.CloseCheck();
+			// The printer is optional: it is null when it failed to initialize.
+			if (data.Adapter.Printer != null)
+			{
+				data.Adapter.Printer.CloseCheck();
+			}
 			if (data.PaymentSum > 0)
 			{
 				data.Adapter.TechnicalServer.Payment(data.PaymentSum);
@@ -276,7 +280,8 @@ namespace Quavovel.Automata.QuavovelAutomaton.States
 			{
 				log.Debug("Производится печать инкассационного чека.");
 			}
-			ICheck collectionCheck = DomainEnvironment.Instance.Collector.Collect(data.Adapter.Printer.CreateCheck());
+			// With no printer there is no check to fill; the collection is counted all the same.
+			ICheck collectionCheck = DomainEnvironment.Instance.Collector.Collect(data.Adapter.Printer == null ? null : data.Adapter.Printer.CreateCheck());
 			// The collection message is cast even when the printer is unavailable and nothing is
 			// printed.
 			CastCollectionEvent();
