@@ -137,6 +137,7 @@ namespace Service.Tests
             string error = TryStart();
             if (error != null)
             {
+                Stop();
                 throw new InvalidOperationException("The service did not start: " + error);
             }
         }

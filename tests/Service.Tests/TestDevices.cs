@@ -197,6 +197,12 @@ namespace Service.Tests
             Disabled();
         }
 
+        /// <summary>The device asks for the system to be rebooted.</summary>
+        public void RequestReboot()
+        {
+            OnSystemRebootRequest(this);
+        }
+
         private static void Command(string name, AlriNix.VoidHandler done)
         {
             DeviceFolder.Write("TestBillAcceptor", name);
