@@ -41,6 +41,8 @@ namespace SydeVia.Hatch.Common.BinarySerializer
 							return Encoding.UTF7;
 						case EncodingType.UTF8:
 							return Encoding.UTF8;
+						case EncodingType.WIN_1251:
+							return Encoding.GetEncoding(1251);
 						// Any EncodingType without a case of its own falls back to the system
 						// default ANSI encoding.
 						default:
