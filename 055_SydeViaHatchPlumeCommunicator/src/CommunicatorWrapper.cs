@@ -1,9 +1,9 @@
 using System.Threading;
 using SydeVia.Hatch.PlumeCommunicator;
 
-namespace BeldeTix
+namespace SydeVia.Hatch.PlumeCommunicator
 {
-	internal class CommunicatorWrapper
+	public class CommunicatorWrapper
 	{
 		private Communicator communicator;
 
