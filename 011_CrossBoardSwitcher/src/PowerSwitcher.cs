@@ -424,11 +424,8 @@ namespace CrossBoardSwitcher
                 // missing key unboxes null and throws out of the ControllTask loop.
                 int resetInterval = (int) config.Releys[relayName];
 
-                // reset rele device
-                Reset(targetIndex, resetInterval);
-
-                // error detection
-                if (rele.ResultCode != 0)
+                // reset rele device; error detection
+                if (!Reset(targetIndex, resetInterval) || rele.ResultCode != 0)
                 {
                     DoFiredOnResetErrorEvent(GetDevicesOnRele(relayName, reseted));
                     resetDone = false;
@@ -539,7 +536,7 @@ namespace CrossBoardSwitcher
 		/// <param name="interval">
 		///	Restart interval.
 		/// </param>
-		private void Reset(int targetIndex, int interval)
+		private bool Reset(int targetIndex, int interval)
 		{
             // Save status
 			rele.ReadRelayStatus();
@@ -551,16 +548,19 @@ namespace CrossBoardSwitcher
             rele.RelayStatus ^= targetIndex & 0xff;
 			rele.ToggleTime = interval;
 
-			// The call returns only once the board reports the saved status again, polling without
-			// delay between reads.
+			// The call returns once the board reports the saved status again, or false when a read
+			// fails or the board has not come back well after the interval.
 			rele.ToggleRelayStatus();
+			DateTime deadline = DateTime.Now.AddMilliseconds(2 * interval + 1000);
 
             // Restore status bits 
             do
             {
                 // wait to restore
+                Thread.Sleep(10);
                 rele.ReadRelayStatus();
-            } while (tmp != rele.RelayStatus);
+            } while (tmp != rele.RelayStatus && rele.ResultCode == 0 && DateTime.Now < deadline);
+            return tmp == rele.RelayStatus;
 		}
 
 		/// <summary>
@@ -722,8 +722,8 @@ namespace CrossBoardSwitcher
 		{
 			ArrayList list = new ArrayList();
 
-            foreach (IDevice device in devicesOnReset)
-				if ((string)config.Devices[device] == releName.ToLower())
+            foreach (DeviceDescriptor device in devicesOnReset)
+				if (string.Compare((string)config.Devices[device.Name.ToLower()], releName, true) == 0)
 					list.Add(device);
 
             IDevice[] result = new IDevice[list.Count];
@@ -755,9 +755,7 @@ namespace CrossBoardSwitcher
             // A relay missing from config.Releys throws here rather than returning false.
             int resetInterval = (int)config.Releys[target];
 
-			Reset(targetIndex, resetInterval);
-
-            return rele.ResultCode == 0;
+            return Reset(targetIndex, resetInterval) && rele.ResultCode == 0;
 		}
 
 		#endregion

@@ -89,10 +89,12 @@ namespace CrossBoardSwitcher
 		/// </summary>
 		public void Stop()
 		{
-			// controlThread is null unless Start ran with Enabled set, and then this throws.
-			controlThread.Abort();
-
-			controlThread.Join();
+			// controlThread is null unless Start ran with Enabled set.
+			if (controlThread != null)
+			{
+				controlThread.Abort();
+				controlThread.Join();
+			}
 
 			rele.DisableWatchDog();
 		}

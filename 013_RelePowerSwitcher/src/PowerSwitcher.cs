@@ -338,6 +338,11 @@ namespace RelePowerSwitcher
 				int interval= (int)config.Releys[device];
 
 				Reset(targetIndex, interval);
+				if(rele.ResultCode!= 0)
+				{
+					DoFiredOnResetErrorEvent(GetDevicesOnRele(device, resettedDevices));
+					resettedIsDone= false;
+				}
 			}
 
 			// Что-то делали, что-то закрывали.
@@ -536,9 +541,9 @@ namespace RelePowerSwitcher
 		private IDevice[] GetDevicesOnRele(string releName, ArrayList devicesOnReset)
 		{
 			ArrayList devs= new ArrayList();
-			foreach(IDevice device in devicesOnReset)
+			foreach(DeviceDescriptor device in devicesOnReset)
 			{
-				if((string)config.Devices[device]== releName.ToLower())
+				if(string.Compare((string)config.Devices[device.Name.ToLower()], releName, true)== 0)
 					devs.Add(device);
 			}
 			IDevice[] devices= new IDevice[devs.Count];
