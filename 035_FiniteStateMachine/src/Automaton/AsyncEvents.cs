@@ -1,4 +1,5 @@
 using System.Threading;
+using GprsConnector.Automaton;
 
 namespace SydeVia.SolneFen.Automaton
 {

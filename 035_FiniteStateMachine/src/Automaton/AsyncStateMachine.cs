@@ -6,7 +6,12 @@ namespace SydeVia.SolneFen.Automaton
 	using log4net;
 	using FiniteStateMachine;
 
-	public class AsyncStateMachine : StateMachine
+	/// <summary>
+	/// Feeds the events set through PostEvent to the machine on its own control thread. The events
+	/// class of the machine (CardReaderEvents, ConnectorEvents) keeps the list of set events; the
+	/// derived machine names it through the members at the end.
+	/// </summary>
+	public abstract class AsyncStateMachine : StateMachine
 	{
 		//---------------------------------------------------------------------
 
@@ -44,31 +49,31 @@ namespace SydeVia.SolneFen.Automaton
 				while(!Stopped())
 				{
 					Console.WriteLine("Ожидаем событие");
-					CardReaderEvents.Wait();
+					WaitEvents();
 
 					ArrayList eventsCopy = new ArrayList();
-					CardReaderEvents.Lock();
+					LockEvents();
 
 					try
 					{
-						Console.WriteLine("Copy List - " + CardReaderEvents.ActiveEvents.Count.ToString());
-						foreach(CardReaderEvents ev in CardReaderEvents.ActiveEvents)
+						Console.WriteLine("Copy List - " + ActiveEvents.Count.ToString());
+						foreach(AsyncEvents ev in ActiveEvents)
 						{
 							eventsCopy.Add(ev);
 						}
 
 						// Clearing under the same lock as the copy means an event posted meanwhile
 						// is neither lost nor handled twice.
-						CardReaderEvents.Reset();
+						ResetEvents();
 					}
 					finally
 					{
-						CardReaderEvents.Unlock();
+						UnlockEvents();
 					}
 
 					// The lock is released before events are fed to the machine, so posters are
 					// not held up while handlers run.
-					foreach(CardReaderEvents ev in eventsCopy)
+					foreach(AsyncEvents ev in eventsCopy)
 					{
 						Console.WriteLine("Post Event " + ev.Name);
 						base.PostEvent((BaseEvent)ev);
@@ -114,6 +119,15 @@ namespace SydeVia.SolneFen.Automaton
 		//---------------------------------------------------------------------
 
 		public Mutex Mutex { get {return mutex;} }
+
+		//---------------------------------------------------------------------
+
+		// The static Wait, Lock, Unlock, Reset and ActiveEvents of the machine's events class.
+		protected abstract bool WaitEvents();
+		protected abstract void LockEvents();
+		protected abstract void UnlockEvents();
+		protected abstract void ResetEvents();
+		protected abstract IList ActiveEvents { get; }
 
 		//---------------------------------------------------------------------
 	}
