@@ -52,6 +52,9 @@ namespace SydeVia.SolneFen
 		/// the ReleaseHW edges are checked.
 		/// </summary>
 		int authorizationStatus = 0;
+
+		// The cycle was started by ChargeCard: it ends with CardCharged instead of CardAccepted.
+		bool charging = false;
 		
 		#region ICardAcceptor Members
 
@@ -72,15 +75,39 @@ namespace SydeVia.SolneFen
 		public DeviceType Type 
 			{ get {return deviceType;} set {deviceType = value;}}
 		
+		/// <summary>
+		/// Баланс карты, находящейся в устройстве, сообщается событием ValueResponse.
+		/// </summary>
 		public void GetBalance()
 		{
+			uint balance;
+			int code = device.GetBalance(out balance);
+
+			if ( code != 0 )
+			{
+				log.Error("Ошибка чтения баланса карты: код ошибки " + code.ToString());
+				DoFiredCardAcceptorError( "Ошибка при работе с картой" );
+				return;
+			}
+			if ( ValueResponse != null )
+				ValueResponse(String.Empty, (int)balance);
 		}
 
+		/// <summary>
+		/// The reader only debits its purse: a charge runs the same cycle as AcceptCard and ends
+		/// with CardCharged.
+		/// </summary>
 		public void ChargeCard(int amount)
 		{
+			StartDebit(amount, true);
 		}
 
 		public void AcceptCard(int amount)
+		{
+			StartDebit(amount, false);
+		}
+
+		private void StartDebit(int amount, bool charge)
 		{
 			// Zero is accepted and goes on to a zero debit. Only negative amounts are rejected
 			// here, and the cast to uint in PrepareDebit relies on this check.
@@ -93,6 +120,7 @@ namespace SydeVia.SolneFen
 			
 			// Stored for PrepareDebit, which runs later on the state machine's own schedule.
 			debitValue = amount;
+			charging = charge;
 			// Starts a cycle only from the initial state. The initial state has edges for
 			// StartEvent and CancelEvent only.
 			stateMachine.PostEvent( CardReaderStateMachine.StartEvent );
@@ -246,8 +274,9 @@ namespace SydeVia.SolneFen
 			TakeHWSt.AddEdge( HWError, new Not( new Predicate.MemFunc1( new BoolFunc1(TakeHwOK) ) ), null );
 			
 			// Leaves CheckPin whatever the PIN result, so the hardware is always released. The PIN
-			// outcome is judged on the ReleaseHW edges through authorizationStatus.
-			CheckPin.AddEdge( ReleaseHWSt, new Predicate.MemFunc1(Unconditional), null );
+			// outcome is judged on the ReleaseHW edges through authorizationStatus. The PIN guard
+			// stops here, so it cannot cancel a later step.
+			CheckPin.AddEdge( ReleaseHWSt, new Predicate.MemFunc1(Unconditional), new FiniteStateMachine.ActionDelegate(this.StopPinWaitTimerGuard) );
 			
 			// Continues only when the PIN passed and the release succeeded. A failed release goes
 			// to HWError, and a rejected PIN goes to ProcessError with a message.
@@ -644,6 +673,11 @@ namespace SydeVia.SolneFen
 
 		private void DoFiredAcceptDone()
 		{
+			if ( charging )
+			{
+				DoFiredCardCharged();
+				return;
+			}
 			if ( CardAccepted != null )
 				CardAccepted(String.Empty, String.Empty);
 		}

@@ -67,6 +67,9 @@ namespace SydeVia.SolneFen
         [DllImport("SCMetPay.dll")]
         private static extern int SCMPReleaseHW();
 
+        [DllImport("SCMetPay.dll")]
+        private static extern int SCMPGetBalance(out uint pdwBalance);
+
         /// <summary>
         /// Both values stay null and 0 until SelectPurse has run at least once.
         /// </summary>
@@ -134,6 +137,11 @@ namespace SydeVia.SolneFen
         public int ReleaseHW()
         {
             return SCMPReleaseHW();
+        }
+
+        public int GetBalance(out uint balance)
+        {
+            return SCMPGetBalance(out balance);
         }
 
         public int PurseExponent

@@ -14,5 +14,11 @@ namespace SydeVia.SolneFen.Automaton
         /// Drives periodic card polling while the reader waits for insertion.
         /// </summary>
         public static CardReaderEvents CheckCardTimerTickEvent = new CardReaderEvents("CheckCardTimerTickEvent");
+
+        protected override bool WaitEvents() { return CardReaderEvents.Wait(); }
+        protected override void LockEvents() { CardReaderEvents.Lock(); }
+        protected override void UnlockEvents() { CardReaderEvents.Unlock(); }
+        protected override void ResetEvents() { CardReaderEvents.Reset(); }
+        protected override System.Collections.IList ActiveEvents { get { return CardReaderEvents.ActiveEvents; } }
     }
 }

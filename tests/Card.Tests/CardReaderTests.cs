@@ -1,0 +1,251 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Xml;
+using CalvaRix;
+using Xunit;
+
+// The reader's state machine and its events are static: one reader at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Card.Tests
+{
+    /// <summary>
+    /// The SolneFen card acceptor as the service joins it (loaded by name, the first ICardAcceptor,
+    /// Initialize with its config node), driven through the SCMetPay stand-in's device files.
+    /// </summary>
+    public class CardReaderTests
+    {
+        [Fact]
+        public void AcceptCardDebitsTheCardAfterThePinAndEjectsIt()
+        {
+            using (Reader reader = new Reader(5, 5))
+            {
+                reader.Person("insert 4000 1234 500");
+                reader.Acceptor.AcceptCard(120);
+                Assert.Equal("AutorizationRequest", reader.Next());
+                reader.Person("pin 1234");
+                Assert.Equal("CardAccepted", reader.Next());
+                reader.WaitOutput("ejected 4000");
+                Assert.Contains("debited 4000 120 balance 380", reader.Output());
+            }
+        }
+
+        [Fact]
+        public void ChargeCardReportsTheChargeAndTheNewBalance()
+        {
+            using (Reader reader = new Reader(5, 5))
+            {
+                // As the service does: every CardCharged is followed by GetBalance.
+                reader.Acceptor.CardCharged += delegate { reader.Acceptor.GetBalance(); };
+                reader.Person("insert 4001 1111 300");
+                reader.Acceptor.ChargeCard(100);
+                Assert.Equal("AutorizationRequest", reader.Next());
+                reader.Person("pin 1111");
+                Assert.Equal("CardCharged", reader.Next());
+                Assert.Equal("ValueResponse 200", reader.Next());
+                reader.WaitOutput("ejected 4001");
+            }
+        }
+
+        [Fact]
+        public void GetBalanceAnswersForTheCardInTheReaderAndEjectCardGivesItBack()
+        {
+            using (Reader reader = new Reader(5, 5))
+            {
+                reader.Acceptor.GetBalance();
+                Assert.StartsWith("CardAcceptorError", reader.Next());
+                reader.Person("insert 4002 2222 75");
+                reader.Acceptor.GetBalance();
+                Assert.Equal("ValueResponse 75", reader.Next());
+                reader.Acceptor.EjectCard();
+                reader.WaitOutput("ejected 4002");
+            }
+        }
+
+        [Fact]
+        public void AWrongPinIsAnErrorAndNothingIsDebited()
+        {
+            using (Reader reader = new Reader(5, 5))
+            {
+                reader.Person("insert 4003 1234 500");
+                reader.Acceptor.AcceptCard(50);
+                Assert.Equal("AutorizationRequest", reader.Next());
+                reader.Person("pin 9999");
+                Assert.Equal("CardAcceptorError ПИН введен неверно", reader.Next());
+                reader.WaitOutput("ejected 4003");
+                Assert.DoesNotContain("debited", reader.Output());
+            }
+        }
+
+        [Fact]
+        public void ACardRemovedDuringThePinIsAnError()
+        {
+            using (Reader reader = new Reader(5, 5))
+            {
+                reader.Person("insert 4004 1234 500");
+                reader.Acceptor.AcceptCard(50);
+                Assert.Equal("AutorizationRequest", reader.Next());
+                reader.Person("remove");
+                Assert.Equal("CardAcceptorError Ошибка авторизации", reader.Next());
+                Assert.DoesNotContain("debited", reader.Output());
+            }
+        }
+
+        [Fact]
+        public void InsufficientFundsAreAnErrorAndTheBalanceStays()
+        {
+            using (Reader reader = new Reader(5, 5))
+            {
+                reader.Person("insert 4005 1234 40");
+                reader.Acceptor.AcceptCard(50);
+                Assert.Equal("AutorizationRequest", reader.Next());
+                reader.Person("pin 1234");
+                Assert.Equal("CardAcceptorError Ошибка при списании средств", reader.Next());
+                reader.WaitOutput("ejected 4005");
+                Assert.Contains("refused 4005 50 balance 40", reader.Output());
+            }
+        }
+
+        [Fact]
+        public void NoCardInTimeOrNoPinInTimeEndsThePaymentWithAnError()
+        {
+            using (Reader reader = new Reader(1, 1))
+            {
+                reader.Acceptor.AcceptCard(10);
+                Assert.Equal("CardAcceptorError Истекло время ожидания карты", reader.Next());
+
+                reader.Person("insert 4006 1234 100");
+                reader.Acceptor.AcceptCard(10);
+                Assert.Equal("AutorizationRequest", reader.Next());
+                Assert.Equal("CardAcceptorError Ввод ПИН кода отменен пользователем", reader.Next());
+                reader.WaitOutput("ejected 4006");
+            }
+        }
+
+        [Fact]
+        public void ThePinGuardStopsOnceThePinIsChecked()
+        {
+            using (Reader reader = new Reader(5, 1))
+            {
+                reader.Person("insert 4007 1234 100");
+                reader.Acceptor.AcceptCard(10);
+                Assert.Equal("AutorizationRequest", reader.Next());
+                reader.Person("pin 1234");
+                Assert.Equal("CardAccepted", reader.Next());
+                // Past the PIN timeout: a guard left running would now stop PIN entry on the reader.
+                Thread.Sleep(1500);
+                Assert.DoesNotContain("pin stopped", reader.Output());
+            }
+        }
+
+        [Fact]
+        public void ANegativeAmountOrAnIncompleteConfigIsRefused()
+        {
+            using (Reader reader = new Reader(5, 5))
+            {
+                reader.Acceptor.AcceptCard(-1);
+                Assert.Equal("CardAcceptorError Ошибка списания средств", reader.Next());
+            }
+            ICardAcceptor acceptor = Reader.Load("SolneFen");
+            XmlDocument config = new XmlDocument();
+            config.LoadXml("<CardAcceptor assembly=\"SolneFen\"><PurseNumber>1</PurseNumber></CardAcceptor>");
+            Assert.Throws<CardAcceptorInitializationException>(delegate { acceptor.Initialize(config.DocumentElement); });
+        }
+
+        [Fact]
+        public void TheEmptyAcceptorRefusesACardAndIgnoresTheRest()
+        {
+            ICardAcceptor acceptor = Reader.Load("EmptyCardAcceptor");
+            BlockingCollection<string> events = Reader.Record(acceptor);
+            acceptor.Initialize(null);
+            acceptor.GetBalance();
+            acceptor.ChargeCard(10);
+            acceptor.EjectCard();
+            acceptor.AcceptCard(10);
+            Assert.Equal(new[] { "CardAcceptorError Ошибка чтения карты. Отсутствует устройство" }, events.ToArray());
+        }
+
+        /// <summary>
+        /// A SolneFen reader in a device folder of its own, with the events it raised in order.
+        /// </summary>
+        private class Reader : IDisposable
+        {
+            public readonly ICardAcceptor Acceptor;
+            private readonly BlockingCollection<string> events;
+            private readonly string folder;
+
+            public Reader(int waitCardTimeout, int authorizationTimeout)
+            {
+                folder = Path.Combine(Path.GetTempPath(), "card-tests-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(folder);
+                Environment.SetEnvironmentVariable("KIOSK_DEVICES", folder);
+                Acceptor = Load("SolneFen");
+                events = Record(Acceptor);
+                XmlDocument config = new XmlDocument();
+                config.LoadXml("<CardAcceptor assembly=\"SolneFen\"><PurseNumber>1</PurseNumber>" +
+                    "<WaitCardTimeout>" + waitCardTimeout + "</WaitCardTimeout>" +
+                    "<AuthorizationTimeout>" + authorizationTimeout + "</AuthorizationTimeout>" +
+                    "<CheckCardSamplingTime>100</CheckCardSamplingTime></CardAcceptor>");
+                Acceptor.Initialize(config.DocumentElement);
+            }
+
+            /// <summary>As the service's DomainEnvironment does: the assembly by name, its first ICardAcceptor.</summary>
+            public static ICardAcceptor Load(string assembly)
+            {
+                foreach (Type type in Assembly.Load(assembly).GetTypes())
+                    if (typeof(ICardAcceptor).IsAssignableFrom(type))
+                        return (ICardAcceptor)Activator.CreateInstance(type);
+                throw new ArgumentException(assembly);
+            }
+
+            public static BlockingCollection<string> Record(ICardAcceptor acceptor)
+            {
+                BlockingCollection<string> events = new BlockingCollection<string>();
+                acceptor.AutorizationRequest += delegate { events.Add("AutorizationRequest"); };
+                acceptor.CardAccepted += delegate { events.Add("CardAccepted"); };
+                acceptor.CardCharged += delegate { events.Add("CardCharged"); };
+                acceptor.CardEnabled += delegate { events.Add("CardEnabled"); };
+                acceptor.DeviceReady += delegate { events.Add("DeviceReady"); };
+                acceptor.ValueResponse += delegate(string cardId, int value) { events.Add("ValueResponse " + value); };
+                acceptor.CardAcceptorError += delegate(string message) { events.Add("CardAcceptorError " + message); };
+                return events;
+            }
+
+            public void Person(string line)
+            {
+                File.AppendAllText(Path.Combine(folder, "CardReader.input"), line + "\n");
+            }
+
+            public string Next()
+            {
+                string e;
+                Assert.True(events.TryTake(out e, 10000), "no event from the reader");
+                return e;
+            }
+
+            public string Output()
+            {
+                string file = Path.Combine(folder, "CardReader.output");
+                return File.Exists(file) ? File.ReadAllText(file) : string.Empty;
+            }
+
+            public void WaitOutput(string line)
+            {
+                for (int i = 0; i < 100 && !Output().Contains(line); i++)
+                    Thread.Sleep(100);
+                Assert.Contains(line, Output());
+            }
+
+            public void Dispose()
+            {
+                // Back to the initial state (the card out), where Stop ends the machine's thread.
+                Person("remove");
+                Thread.Sleep(400);
+                ((SydeVia.SolneFen.RalmebexCardReaderDevice)Acceptor).Stop();
+            }
+        }
+    }
+}
