@@ -205,7 +205,7 @@ namespace SydeVia.Xenus
 						return "Неизвестен";
 				}
 			}
-			catch (InvalidOperationException Ex)
+			catch (SystemException Ex)
 			{
 				return "Сервис не установлен";
 			}
@@ -264,7 +264,7 @@ namespace SydeVia.Xenus
 							break;
 					}
 				}
-				catch (InvalidOperationException Ex)
+				catch (SystemException Ex)
 				{
 					startButton.Enabled = false;
 					stopButton.Enabled = false;
