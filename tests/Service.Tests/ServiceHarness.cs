@@ -14,7 +14,8 @@
 // Use from another test project: link this file
 //     <Compile Include="..\Service.Tests\ServiceHarness.cs" Link="ServiceHarness.cs" />
 // and reference ..\..\001_Quavovel\QuavovelService.csproj and ..\..\006_SybeTia\SybeTia.csproj,
-// System.Runtime.Remoting and System.Xml. Then:
+// System.Runtime.Remoting and System.Xml, and the projects of the adapters its config names
+// (RennoVex, the Empty* adapters, stubs/QuavovelKeyListener...), so that they are in bin/. Then:
 //     using (ServiceHarness service = new ServiceHarness())
 //     {
 //         service.SetNode("Quavovel/Adapters/Printer", "<Printer assembly=\"FrPrinter\" />");
@@ -25,7 +26,10 @@
 //         service.DeviceInput("BillValidator", "insert 100");
 //         Assert.True(ServiceHarness.Until(() => service.DeviceOutput("FiscalPrinter").Contains("...")));
 //         service.Command(0x81);                            // a service command, as typed in the console
-//     }
+//         Assert.Contains("...", service.Log());            // the service's log (DEBUG)
+//         service.Run(SomeStaticMethod);                    // code run inside the service's AppDomain
+//         service.Stop();                                   // as the host stops it; Start again keeps
+//     }                                                     // WorkingFolder (collector.xml); Dispose deletes it
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -33,7 +37,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using System.Runtime.Serialization.Formatters;
@@ -149,10 +152,13 @@ namespace Service.Tests
             {
                 port.Value = Port.ToString();
             }
-            SetNode("log4net", "<log4net><appender name=\"File\" type=\"log4net.Appender.FileAppender\"><file value=\""
-                + Path.Combine(WorkingFolder, "QuavovelService.log") + "\" /><layout type=\"log4net.Layout.PatternLayout\">"
-                + "<conversionPattern value=\"%date %-5level %logger - %message%newline%exception\" /></layout></appender>"
-                + "<root><level value=\"DEBUG\" /><appender-ref ref=\"File\" /></root></log4net>");
+            if (Config.SelectSingleNode("configuration/configSections/section[@name='log4net']") != null)
+            {
+                SetNode("log4net", "<log4net><appender name=\"File\" type=\"log4net.Appender.FileAppender\"><file value=\""
+                    + Path.Combine(WorkingFolder, "QuavovelService.log") + "\" /><layout type=\"log4net.Layout.PatternLayout\">"
+                    + "<conversionPattern value=\"%date %-5level %logger - %message%newline%exception\" /></layout></appender>"
+                    + "<root><level value=\"DEBUG\" /><appender-ref ref=\"File\" /></root></log4net>");
+            }
             string configFile = Path.Combine(WorkingFolder, "QuavovelService.exe.config");
             Config.Save(configFile);
 
