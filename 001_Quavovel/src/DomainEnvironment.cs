@@ -258,7 +258,7 @@ namespace Quavovel
 			}
 			catch (FendeTor.TechnicalServerInitializationException ex)
 			{
-				throw new DeploymentException("Ошибка инициализации интерфейсного приложения.", ex);
+				throw new DeploymentException("Ошибка инициализации адаптера сервера технического мониторинга.", ex);
 			}
 		}
 
