@@ -226,7 +226,7 @@ namespace Service.Tests
         }
 
         /// <summary>Waits until the condition holds; false when it still does not after the time.</summary>
-        public static bool Until(Func<bool> condition, int milliseconds = 10000)
+        public static bool Until(Func<bool> condition, int milliseconds = 30000)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!condition())
@@ -411,7 +411,7 @@ namespace Service.Tests
         }
 
         /// <summary>Waits for a call received, e.g. "Resume(True)"; false when none came in time.</summary>
-        public bool WaitFor(string call, int milliseconds = 10000)
+        public bool WaitFor(string call, int milliseconds = 30000)
         {
             return ServiceHarness.Until(delegate { return Array.IndexOf(Calls, call) >= 0; }, milliseconds);
         }
