@@ -225,7 +225,8 @@ namespace Pinicola
             }
 
             // Сообщаем подключаемому модулю о готовности.
-            PinicolaInterface.InterfaceConnected();
+            if(PinicolaInterface != null)
+                PinicolaInterface.InterfaceConnected();
         }
         #region Internal properties
         internal VariableManager VariableManager

@@ -1,4 +1,10 @@
+using System;
+using System.Collections;
 using System.Reflection;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Runtime.Serialization.Formatters;
+using System.Xml;
 using SybeTia;
 using PinicolaInterface;
 using log4net;
@@ -43,6 +49,42 @@ namespace PinicolaRemoting {
 		private VoidHandler GetBalanceHandler;
 
 		#region Implementation of IPinicolaInterface
+
+		/// <summary>
+		/// Connects to the dispatcher named by the node's "url" attribute. The client channel also
+		/// listens (on a free port), because the proxy is handed to the dispatcher as an event target.
+		/// </summary>
+		public void Initialize(XmlNode node) {
+			if(ChannelServices.GetChannel("PinicolaRemoting") == null) {
+				BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
+				serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
+				IDictionary properties = new Hashtable();
+				properties["name"] = "PinicolaRemoting";
+				properties["port"] = 0;
+				properties["bindTo"] = "127.0.0.1";
+				ChannelServices.RegisterChannel(new TcpChannel(properties, new BinaryClientFormatterSinkProvider(), serverProvider), false);
+			}
+
+			string url = node.Attributes["url"].Value;
+			remoteDispatcher = (IQuavovelRemoteDispatcher)Activator.GetObject(typeof(IQuavovelRemoteDispatcher), url);
+			proxy = new RemoteEventProxy();
+
+			InterfaceConnectedHandler = new VoidHandler(remoteDispatcher.InterfaceConnected);
+			BeginSessionHandler = new VoidHandler(remoteDispatcher.BeginSession);
+			EndSessionHandler = new VoidHandler(remoteDispatcher.EndSession);
+			EnableBillAcceptorHandler = new EnableBillAcceptorDelegateHandler(remoteDispatcher.EnableBillAcceptor);
+			DisableBillAcceptorHandler = new VoidHandler(remoteDispatcher.DisableBillAcceptor);
+			CreateRequestHandler = new ParameterizedHandler(remoteDispatcher.CreateRequest);
+			PrintCheckHandler = new ParameterizedHandler(remoteDispatcher.PrintCheck);
+			AcceptCardHandler = new AcceptCardDelegateHandler(remoteDispatcher.AcceptCard);
+			CallSimpleDeviceHandler = new CallSimpleDeviceDelegateHandler(remoteDispatcher.CallSimpleDevice);
+			ChargeCardHandler = new ChargeCardDelegateHandler(remoteDispatcher.ChargeCard);
+			GetCardHandler = new VoidHandler(remoteDispatcher.GetCard);
+			EjectCardHandler = new VoidHandler(remoteDispatcher.EjectCard);
+			GetBalanceHandler = new VoidHandler(remoteDispatcher.GetBalance);
+
+			SubscribeToEvents();
+		}
 
 		public event VoidHandler BillAcceptanceStarted;
 		public event NamedStringHandler RequestCompleted;

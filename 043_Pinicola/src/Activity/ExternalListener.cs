@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using log4net;
 using System.Reflection;
 using Pinicola.Activity;
@@ -76,6 +77,17 @@ namespace Pinicola.Activity
             VariableManager variableManager, RequestManager requestManager, 
             SimpleDeviceManager simpleDeviceManager)
         {
+            this.handlersPool = handlersPool;
+            this.variableManager = variableManager;
+            this.requestManager = requestManager;
+            this.simpleDeviceManager = simpleDeviceManager;
+
+            // No transport is loaded when the configuration names no assembly.
+            if (pinicolaInterface == null)
+            {
+                return;
+            }
+
             // Добавляем себя в обработчик всех событий.
             pinicolaInterface.BillAcceptanceStarted +=
                 new VoidHandler(this.OnBillAcceptanceStarted);
@@ -120,11 +132,6 @@ namespace Pinicola.Activity
                 new NamedStringHandler(this.OnSimpleDeviceSuccess);
             pinicolaInterface.SimpleDeviceFailure +=
                 new NamedStringHandler(this.OnSimpleDeviceFailure);
-
-            this.handlersPool = handlersPool;
-            this.variableManager = variableManager;
-            this.requestManager = requestManager;
-            this.simpleDeviceManager = simpleDeviceManager;
         }
         
         #region [ Обработчики пришедших событий //////////////////////////////////////////////////////////////// ]
@@ -134,6 +141,7 @@ namespace Pinicola.Activity
         /// </summary>
         private void OnBillAcceptanceStarted()
         {
+            if (OnFormThread(new VoidHandler(this.OnBillAcceptanceStarted))) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnBillAcceptanceStarted.");
@@ -159,6 +167,7 @@ namespace Pinicola.Activity
         /// <param name="nominal">Номинал купюры.</param>
         private void OnBillAccepted(int nominal)
         {
+            if (OnFormThread(new BillAcceptedHandler(this.OnBillAccepted), nominal)) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnBillAccepted.");
@@ -185,6 +194,7 @@ namespace Pinicola.Activity
         /// </summary>
         private void OnBillAcceptorError()
         {
+            if (OnFormThread(new VoidHandler(this.OnBillAcceptorError))) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnBillAcceptorError.");
@@ -206,6 +216,7 @@ namespace Pinicola.Activity
         /// </summary>
         private void OnCheckPrinted()
         {
+            if (OnFormThread(new VoidHandler(this.OnCheckPrinted))) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnCheckPrinted.");
@@ -224,6 +235,7 @@ namespace Pinicola.Activity
 
         private void OnRequestCompleted(string type, string response)
         {
+            if (OnFormThread(new NamedStringHandler(this.OnRequestCompleted), type, response)) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnRequestCompleted.");
@@ -253,6 +265,7 @@ namespace Pinicola.Activity
 
         private void OnRequestError(string type, string response)
         {
+            if (OnFormThread(new NamedStringHandler(this.OnRequestError), type, response)) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnRequestError.");
@@ -284,6 +297,7 @@ namespace Pinicola.Activity
         /// <param name="isPrinterAvailable">true, если доступен принтер; false - в противном.</param>
         private void OnPause(bool isPrinterAvailable) 
         {
+            if (OnFormThread(new BoolHandler(this.OnPause), isPrinterAvailable)) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnPause.");
@@ -312,6 +326,7 @@ namespace Pinicola.Activity
         /// </summary>
         private void OnStop()
         {
+            if (OnFormThread(new VoidHandler(this.OnStop))) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnStop.");
@@ -334,6 +349,7 @@ namespace Pinicola.Activity
         /// <param name="isPrinterAvailable"> Флаг, указывающий на то, что принтер присутствует.</param>
         private void OnResume(bool isPrinterAvailable) 
         {
+            if (OnFormThread(new BoolHandler(this.OnResume), isPrinterAvailable)) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnResume.");
@@ -361,6 +377,7 @@ namespace Pinicola.Activity
         /// </summary>
         private void OnPrinterError() 
         {
+            if (OnFormThread(new VoidHandler(this.OnPrinterError))) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnPrinterError.");
@@ -391,6 +408,7 @@ namespace Pinicola.Activity
         /// <param name="description"> Описание ошибки.</param>
         private void OnSettingsError(string description)
         {
+            if (OnFormThread(new ErrorHandler(this.OnSettingsError), description)) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnSettingsError.");
@@ -417,6 +435,7 @@ namespace Pinicola.Activity
         /// </summary>
         private void OnBillReturned() 
         {
+            if (OnFormThread(new VoidHandler(this.OnBillReturned))) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnBillReturned.");
@@ -440,6 +459,7 @@ namespace Pinicola.Activity
         /// <param name="operationId">Идентификатор проведенной операции.</param>
         private void OnCardAccepted(string cardId, string operationId) 
         {
+            if (OnFormThread(new OperationDataHandler(this.OnCardAccepted), cardId, operationId)) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnCardAccepted.");
@@ -471,6 +491,7 @@ namespace Pinicola.Activity
         /// <param name="description">Описание ошибки.</param>
         private void OnCardAcceptorError(string description) 
         {
+            if (OnFormThread(new ErrorHandler(this.OnCardAcceptorError), description)) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnCardAcceptorError.");
@@ -498,6 +519,7 @@ namespace Pinicola.Activity
         /// <param name="operationId">Идентификатор проведенной операции.</param>
         private void OnCardCharged(string cardId, string operationId) 
         {
+            if (OnFormThread(new OperationDataHandler(this.OnCardCharged), cardId, operationId)) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnCardCharged.");
@@ -528,6 +550,7 @@ namespace Pinicola.Activity
         /// <param name="result">Величина, которая лежит на карте.</param>
         private void OnCardValueResponse(string cardId, int result) 
         {
+            if (OnFormThread(new CardResultHandler(this.OnCardValueResponse), cardId, result)) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnCardValueResponse.");
@@ -558,6 +581,7 @@ namespace Pinicola.Activity
         /// <param name="cardId">Идентификатор карты, которая вставлена в карто-приемник.</param>
         private void OnCardEnabled(string cardId) 
         {
+            if (OnFormThread(new StringResponseHandler(this.OnCardEnabled), cardId)) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnCardEnabled.");
@@ -585,6 +609,7 @@ namespace Pinicola.Activity
         /// </summary>
         private void OnCardAcceptorReady() 
         {
+            if (OnFormThread(new VoidHandler(this.OnCardAcceptorReady))) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnCardAcceptorReady.");
@@ -608,6 +633,7 @@ namespace Pinicola.Activity
         /// <param name="message">Сообщение об успешном выполнении операции.</param>
         private void OnSimpleDeviceSuccess(string deviceName, string message)
         {
+            if (OnFormThread(new NamedStringHandler(this.OnSimpleDeviceSuccess), deviceName, message)) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnSimpleDeviceSuccess.");
@@ -638,6 +664,7 @@ namespace Pinicola.Activity
         /// <param name="message">Сообщение о неудачном выполнении операции.</param>
         private void OnSimpleDeviceFailure(string deviceName, string message)
         {
+            if (OnFormThread(new NamedStringHandler(this.OnSimpleDeviceFailure), deviceName, message)) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnSimpleDeviceFailure.");
@@ -667,6 +694,21 @@ namespace Pinicola.Activity
         /// <param name="source">Исходная строка.</param>
         /// <param name="regex">Регулярное выражение.</param>
         /// <returns>Значение по регулярному выражению.</returns>
+        /// <summary>
+        /// Remote events arrive on remoting threads: the handler is run again on the form's thread,
+        /// and true is returned, when it was called from another thread.
+        /// </summary>
+        private bool OnFormThread(Delegate handler, params object[] args)
+        {
+            ISynchronizeInvoke syncronizer = Manager.Instance.InterfaceManager.Syncronizer;
+            if (syncronizer == null || !syncronizer.InvokeRequired)
+            {
+                return false;
+            }
+            syncronizer.Invoke(handler, args);
+            return true;
+        }
+
         private string GetValue(string source, System.Text.RegularExpressions.Regex regex)
         {
             string res = string.Empty;
@@ -720,6 +762,7 @@ namespace Pinicola.Activity
         /// </summary>
         private void OnCardAuthorizationRequest()
         {
+            if (OnFormThread(new VoidHandler(this.OnCardAuthorizationRequest))) return;
             if (log.IsDebugEnabled)
             {
                 log.Debug("Вызван метод OnCardAuthorizationRequest.");

@@ -29,7 +29,7 @@ namespace Pinicola.Visualization
 		/// <summary>
 		/// Переменные, хранящие свойства объекта.
 		/// </summary>
-		private Hashtable	screens;
+		private Hashtable	screens = new Hashtable();
 		/// <summary>
 		/// Initialize, Dispose and a failed SetActiveScreen all set this to NullScreen, so after
 		/// any of them the null checks below do not skip it.

@@ -3,6 +3,11 @@ using System;
 namespace Pinicola.Activity.Variables
 {
 	/// <summary>
+	/// Обработчик событий изменения переменной.
+	/// </summary>
+	public delegate void VariableChangeHandler(Variable variable);
+
+	/// <summary>
 	/// Определяет переменную времени выполнения рабочего потока,
 	/// имя которой содержится в свойстве name.
 	/// </summary>

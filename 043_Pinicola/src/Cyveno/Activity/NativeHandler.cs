@@ -1,8 +1,8 @@
 using System.Collections;
 
-using Cyveno.Activity.Actions;
+using Pinicola.Activity.Actions;
  
-namespace Cyveno.Activity
+namespace Pinicola.Activity
 {
 	/// <summary>
 	/// Handler that runs its actions in the order they were added.

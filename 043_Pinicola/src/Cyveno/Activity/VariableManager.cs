@@ -4,9 +4,10 @@ using System.Text.RegularExpressions;
 
 using log4net;
 
-using Cyveno.Activity.Variables;
+using Pinicola.Activity.Variables;
+using Pinicola.Activity.Variables.Infrastructure;
 
-namespace Cyveno.Activity
+namespace Pinicola.Activity
 {
 	/// <summary>
 	/// Менеджер переменных

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Xml;
 
-namespace Cyveno.Parsing
+namespace Pinicola.Parsing
 {
 	/// <summary>
 	/// Turns XML reader events into calls on one StateMachine. Begin tags, end tags and attributes

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 
-namespace Cyveno.Visualization
+namespace Pinicola.Visualization
 {
 	/// <summary>
 	/// Draws a control at its own offset. Enter and Leave must be called as a pair around the
@@ -20,6 +20,19 @@ namespace Cyveno.Visualization
 			this.offset = offset;
 			this.clip = clip;
 		}
+
+		/// <summary>
+		/// A child's context: the offset is added to the parent's, and the clip, given in the
+		/// child's own coordinates, is cut to the part of the parent's clip that it covers.
+		/// </summary>
+		public GraphicsContext(GraphicsContext parent, Point offset, Rectangle clip)
+		{
+			this.graphics = parent.graphics;
+			this.offset = new Point(parent.offset.X + offset.X, parent.offset.Y + offset.Y);
+			Rectangle parentClip = parent.clip;
+			parentClip.Offset(-offset.X, -offset.Y);
+			this.clip = Rectangle.Intersect(clip, parentClip);
+		}
 		
 		/// <summary>
 		/// The saved state is held in a single field. Calling Enter twice before Leave overwrites
@@ -34,7 +47,7 @@ namespace Cyveno.Visualization
 			graphics.Transform = new Matrix();
 			graphics.TranslateTransform(offset.X, offset.Y);
 			Region clipRegion = graphics.Clip;
-			clipRegion.Union(new Region(clip));
+			clipRegion.Intersect(new Region(clip));
 			graphics.Clip = clipRegion;
 		}
 

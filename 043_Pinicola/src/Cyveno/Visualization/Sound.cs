@@ -6,7 +6,7 @@ using System.Diagnostics;
 
 using log4net;
 
-namespace Cyveno.Visualization
+namespace Pinicola.Visualization
 {
 	/// <summary>
 	/// Класс для воспроизведения звуков

@@ -1,5 +1,4 @@
 using System;
-using Pinicola.Utils;
 
 namespace Pinicola.Parsing.DataModel
 {

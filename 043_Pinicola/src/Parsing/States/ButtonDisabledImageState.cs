@@ -1,8 +1,6 @@
 using System.Reflection;
 using log4net;
-using Pinicola.Utils;
 using Pinicola.Parsing.DataModel;
-using Pinicola.Parsing.Actions;
 
 namespace Pinicola.Parsing.States
 {

@@ -1,4 +1,3 @@
-using Pinicola.Utils;
 using Pinicola.Parsing.DataModel;
 
 namespace Pinicola.Parsing.States

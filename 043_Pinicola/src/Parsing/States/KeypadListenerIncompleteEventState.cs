@@ -1,5 +1,4 @@
 using log4net;
-using Pinicola.Utils;
 using Pinicola.Parsing.DataModel;
 
 namespace Pinicola.Parsing.States

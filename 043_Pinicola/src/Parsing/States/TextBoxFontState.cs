@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using log4net;
-using Pinicola.Utils;
 using Pinicola.Parsing.DataModel;
 
 namespace Pinicola.Parsing.States

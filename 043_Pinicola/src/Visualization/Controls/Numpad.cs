@@ -6,13 +6,14 @@ using System.Collections;
 using log4net;
 
 using Pinicola.Activity;
+using Pinicola.Activity.Variables;
 using Pinicola.Activity.Variables.Infrastructure;
 
 namespace Pinicola.Visualization.Controls {
 	///<summary>
 	///Цифровая панель, содержит 10 цифровых кнопок и 2 кнопки - бэкспейс и очистка
 	///</summary>
-	public class Numpad : SizeableControl {
+	public partial class Numpad : SizeableControl {
 		/// <summary>
 		/// Buttons are indexed row by row: 0–8 are digits 1–9, 9 is backspace "*", 10 is zero, 11
 		/// is clear "#".

@@ -2,7 +2,7 @@ using System;
 
 using log4net;
 
-namespace Cyveno.Activity.Actions
+namespace Pinicola.Activity.Actions
 {
 
 	internal class AcceptCardAction : Action
@@ -43,7 +43,7 @@ namespace Cyveno.Activity.Actions
 			{
 				// The resolved text must be a decimal Int32, e.g. "150"; text that is not a
 				// number, or is out of range, becomes an ExecutionException.
-				Manager.Instance.CyvenoInterface.AcceptCard(Convert.ToInt32(localVal));
+				Manager.Instance.PinicolaInterface.AcceptCard(Convert.ToInt32(localVal));
 			}
 			catch (FormatException)
 			{

@@ -3,9 +3,9 @@ using System.Text.RegularExpressions;
 
 using log4net;
 
-using Cyveno.Activity.Variables;
+using Pinicola.Activity.Variables;
 
-namespace Cyveno.Activity.Actions
+namespace Pinicola.Activity.Actions
 {
 	/// <summary>
 	/// Выполняет разбор строки переданной в качестве второго параметра согласно
@@ -78,7 +78,7 @@ namespace Cyveno.Activity.Actions
 				// Only named groups are written back; a group's name must be the name of an
 				// existing variable, e.g. (?<sys_CardId>\d+) fills sys_CardId.
 				string groupName = sourceRegex.GroupNameFromNumber(i);
-				if (groupName != string.Empty)
+				if (groupName != i.ToString())
 				{
 					// Получаем подстроку, попавшую в группу
 					string value = groups[i].Value;

@@ -1,4 +1,4 @@
-namespace Cyveno.Parsing.DataModel
+namespace Pinicola.Parsing.DataModel
 {
 	/// <summary>
 	/// One parameter object per element kind, all created in the constructor, so none of the

@@ -1,7 +1,7 @@
-using Cyveno.Visualization.Controls;
-using Cyveno.Visualization;
+using Pinicola.Visualization.Controls;
+using Pinicola.Visualization;
 
-namespace Cyveno.Parsing.DataModel
+namespace Pinicola.Parsing.DataModel
 {
 	/// <summary>
 	/// Plain holder of one text box's layout: name, position, size, inner indents, font, file name

@@ -1,4 +1,4 @@
-namespace Cyveno.Parsing.DataModel
+namespace Pinicola.Parsing.DataModel
 {
 	/// <summary>
 	/// Settings for one script timer: name, start state, timeout and the event raised when it

@@ -3,13 +3,13 @@ using System.Drawing.Drawing2D;
 
 using log4net;
 
-namespace Cyveno.Visualization.Controls
+namespace Pinicola.Visualization.Controls
 {
 	/// <summary>
 	/// Shows its images one after another, switching after interval milliseconds; an interval of 0
 	/// leaves the first image shown.
 	/// </summary>
-	public class Banner : Cyveno.Visualization.Controls.SizeableControl
+	public class Banner : Pinicola.Visualization.Controls.SizeableControl
 	{
 
 		#region Данные

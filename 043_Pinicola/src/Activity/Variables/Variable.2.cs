@@ -1,7 +1,0 @@
-namespace Pinicola.Activity.Variables
-{
-	/// <summary>
-	/// Обработчик событий изменения переменной.
-	/// </summary>
-	public delegate void VariableChangeHandler(Variable variable);
-}
