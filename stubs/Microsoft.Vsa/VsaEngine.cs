@@ -62,10 +62,11 @@ namespace Microsoft.JScript.Vsa
                 {
                     scripts.Add(new object[] { item, Engine.PrepareScript(item.SourceText ?? string.Empty, item.Name) });
                 }
-                catch (ParseErrorException e)
+                catch (ScriptPreparationException e)
                 {
+                    ParseErrorException error = (ParseErrorException)e.InnerException;
                     ok = false;
-                    if (!Site.OnCompilerError(new Error(item, e.LineNumber, e.Description)))
+                    if (!Site.OnCompilerError(new Error(item, error.LineNumber, error.Description)))
                         break;
                 }
             }

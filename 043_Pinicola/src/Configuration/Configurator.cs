@@ -22,7 +22,7 @@ namespace Pinicola.Configuration
 		{
 			string programFolder = AppDomain.CurrentDomain.BaseDirectory;
 			transportNode = section.SelectSingleNode("Transport");
-			basePath = Path.Combine(programFolder, GetText(section, "BasePath", "."));
+			basePath = Path.GetFullPath(Path.Combine(programFolder, GetText(section, "BasePath", ".")));
 			interfaceFilename = Path.Combine(programFolder, GetText(section, "InterfaceFilename", String.Empty));
 			cursorVisible = Convert.ToBoolean(GetText(section, "CursorVisible", "true"));
 			topMostWindow = Convert.ToBoolean(GetText(section, "TopMostWindow", "false"));
