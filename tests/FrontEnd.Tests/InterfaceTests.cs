@@ -69,7 +69,7 @@ namespace FrontEnd.Tests
 
             Assert.Equal("cash", Front.ActiveScreen);
             Assert.Equal("(916) 123-45-67", Front.Value("numberText"));
-            Assert.Equal(10, Front.Value("paymentKey").Length);
+            Assert.Equal(20, Front.Value("paymentKey").Length);
             Assert.Equal(new string[] { "BeginSession", "EnableBillAcceptor " }, Front.Transport.Commands.ToArray());
 
             Front.Transport.RaiseBillAccepted(100);
@@ -79,12 +79,12 @@ namespace FrontEnd.Tests
                 File.ReadAllText(Path.Combine(Front.DeviceFolder, "Sound.output")));
             Front.Click("cash", 600, 500);
             Assert.Equal("wait", Front.ActiveScreen);
-            Assert.Equal("CreateRequest MobilePayment provider=1;phone=9161234567;sum=150;key=" + Front.Value("paymentKey") + ";",
+            Assert.Equal("CreateRequest MobilePayment provider=1;phone_number=9161234567;gross_sum=150.00;net_sum=150.00;key=" + Front.Value("paymentKey") + ";",
                 Front.Transport.Commands[3]);
 
             Front.Transport.RaiseRequestCompleted("MobilePayment", "accepted");
             Assert.Equal("reply", Front.ActiveScreen);
-            Assert.StartsWith("PrintCheck Payment Provider=Mobile operator;Number=(916) 123-45-67;Sum=150;", Front.Transport.Commands[4]);
+            Assert.Equal("PrintCheck PaymentCheck Service=Mobile operator;Account=(916) 123-45-67;Sum=150.00;", Front.Transport.Commands[4]);
             Front.Transport.RaiseCheckPrinted();
             Assert.Equal("EndSession", Front.Transport.Commands[5]);
             Manager.Instance.InterfaceManager.SetActiveScreen("start");
