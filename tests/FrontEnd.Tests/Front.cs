@@ -127,6 +127,7 @@ namespace FrontEnd.Tests
 
         public void RaiseBillAccepted(int nominal) { BillAccepted(nominal); }
         public void RaisePause(bool printerAvailable) { Pause(printerAvailable); }
+        public void RaiseResume(bool printerAvailable) { Resume(printerAvailable); }
         public void RaiseCheckPrinted() { CheckPrinted(); }
         public void RaiseRequestCompleted(string type, string response) { RequestCompleted(type, response); }
         public void RaiseSimpleDeviceFailure(string name, string response) { SimpleDeviceFailure(name, response); }

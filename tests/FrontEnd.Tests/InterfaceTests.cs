@@ -51,6 +51,11 @@ namespace FrontEnd.Tests
             Assert.Equal("menu", Front.ActiveScreen);
             Front.Click("menu", 160, 530);
             Assert.Equal("start", Front.ActiveScreen);
+
+            Front.Transport.RaisePause(true);
+            Assert.Equal("alert", Front.ActiveScreen);
+            Front.Transport.RaiseResume(true);
+            Assert.Equal("start", Front.ActiveScreen);
         }
 
         [Fact]
