@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Reflection;
+using System.Threading;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using System.Runtime.Serialization.Formatters;
@@ -30,9 +31,13 @@ namespace PinicolaRemoting {
 		private RemoteEventProxy proxy;
 
 		/// <summary>
-		/// Each command method forwards to one of these handler fields, so a field must be assigned
-		/// before its command is called. Calling BeginInvoke on a null field throws
-		/// NullReferenceException in the caller.
+		/// The commands not sent yet, each a handler and its arguments.
+		/// </summary>
+		private readonly Queue commands = new Queue();
+
+		/// <summary>
+		/// Each command method forwards to one of these handler fields, which Initialize assigns. A
+		/// command given before Initialize fails on the sending thread and is logged.
 		/// </summary>
 		private VoidHandler InterfaceConnectedHandler;
 		private VoidHandler BeginSessionHandler;
@@ -111,21 +116,20 @@ namespace PinicolaRemoting {
 		public event NamedStringHandler SimpleDeviceFailure;
 
 		/// <summary>
-		/// BeginInvoke with no callback returns at once and runs the handler on a pool thread.
-		/// EndInvoke is never called, so the caller never sees an exception from the handler.
-		/// Separate commands may also reach the dispatcher in any order, for example
-		/// EnableBillAcceptor before BeginSession.
+		/// Each command returns at once; the commands reach the dispatcher one after another on a
+		/// pool thread, in the order they were given (EnableBillAcceptor after BeginSession). A
+		/// command that fails is logged, and the caller never sees its exception.
 		/// </summary>
 		public void InterfaceConnected() {
-			InterfaceConnectedHandler.BeginInvoke(null, null);
+			Send(InterfaceConnectedHandler);
 		}
 
 		public void BeginSession() {
-			BeginSessionHandler.BeginInvoke(null, null);
+			Send(BeginSessionHandler);
 		}
 
 		public void EndSession() {
-			EndSessionHandler.BeginInvoke(null, null);
+			Send(EndSessionHandler);
 		}
 
 		/// <summary>
@@ -133,23 +137,23 @@ namespace PinicolaRemoting {
 		/// handler.
 		/// </summary>
 		public void EnableBillAcceptor(string forbiddenNominals) {
-			EnableBillAcceptorHandler.BeginInvoke(forbiddenNominals, null, null);
+			Send(EnableBillAcceptorHandler, forbiddenNominals);
 		}
 
 		public void DisableBillAcceptor() {
-			DisableBillAcceptorHandler.BeginInvoke(null, null);
+			Send(DisableBillAcceptorHandler);
 		}
 
 		public void CreateRequest(string type, string parameters) {
-			CreateRequestHandler.BeginInvoke(type, parameters, null, null);
+			Send(CreateRequestHandler, type, parameters);
 		}
 
 		public void PrintCheck(string type, string parameters) {
-			PrintCheckHandler.BeginInvoke(type, parameters, null, null);
+			Send(PrintCheckHandler, type, parameters);
 		}
 
 		public void CallSimpleDevice(string name, string parameters) {
-			CallSimpleDeviceHandler.BeginInvoke(name, parameters, null, null);
+			Send(CallSimpleDeviceHandler, name, parameters);
 		}
 
 		/// <summary>
@@ -157,23 +161,54 @@ namespace PinicolaRemoting {
 		/// given.
 		/// </summary>
 		public void AcceptCard(int amount) {
-			AcceptCardHandler.BeginInvoke(amount, null, null);
+			Send(AcceptCardHandler, amount);
 		}
 
 		public void GetBalance() {
-			GetBalanceHandler.BeginInvoke(null, null);
+			Send(GetBalanceHandler);
 		}
 
 		public void ChargeCard(int amount) {
-			ChargeCardHandler.BeginInvoke(amount, null, null);
+			Send(ChargeCardHandler, amount);
 		}
 
 		public void GetCard() {
-			GetCardHandler.BeginInvoke(null, null);
+			Send(GetCardHandler);
 		}
 
 		public void EjectCard() {
-			EjectCardHandler.BeginInvoke(null, null);
+			Send(EjectCardHandler);
+		}
+
+		/// <summary>
+		/// Queues a command; the first one queued starts the pool thread that sends them all.
+		/// </summary>
+		private void Send(Delegate command, params object[] args) {
+			lock(commands) {
+				commands.Enqueue(new object[] { command, args });
+				if(commands.Count == 1)
+					ThreadPool.QueueUserWorkItem(new WaitCallback(SendQueued));
+			}
+		}
+
+		private void SendQueued(object state) {
+			while(true) {
+				object[] item;
+				lock(commands) {
+					item = (object[])commands.Peek();
+				}
+				try {
+					((Delegate)item[0]).DynamicInvoke((object[])item[1]);
+				}
+				catch(Exception e) {
+					log.Error("Ошибка вызова команды.", e);
+				}
+				lock(commands) {
+					commands.Dequeue();
+					if(commands.Count == 0)
+						return;
+				}
+			}
 		}
 
 		#endregion

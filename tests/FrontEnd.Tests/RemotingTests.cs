@@ -69,12 +69,13 @@ namespace FrontEnd.Tests
             transport.Pause += delegate(bool printerAvailable) { Note("Pause " + printerAvailable); };
             transport.BillAccepted += delegate(int nominal) { Note("BillAccepted " + nominal); };
 
+            // Given one after another, the commands reach the service in their order.
             transport.BeginSession();
-            Assert.True(Wait("BeginSession"));
             transport.PrintCheck("PaymentCheck", "Sum=10.00;");
-            Assert.True(Wait("PrintCheck PaymentCheck Sum=10.00;"));
             transport.EndSession();
             Assert.True(Wait("EndSession"));
+            lock (received)
+                Assert.Equal(new string[] { "BeginSession", "PrintCheck PaymentCheck Sum=10.00;", "EndSession" }, received.ToArray());
 
             service.Pause(false);
             Assert.True(Wait("Pause False"));
