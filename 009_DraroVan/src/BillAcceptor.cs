@@ -42,7 +42,7 @@ namespace DraroVan
 		public BillAcceptor()
 		{
 			// The constructor already opens the port and starts the state machine. Device events
-			// can therefore arrive before Initialize has filled the nominal table.
+			// come once polling starts, with the host's first Reset.
 			type = DeviceType.Inproc;
 			driver = new WBADrvClass();
 			Caster caster = new Caster(this);

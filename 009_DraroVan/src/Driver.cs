@@ -53,6 +53,59 @@ namespace DraroVan
 		}
 
 		/// <summary>
+		/// Команды купюроприемнику. Каждая отправляется через commandSender
+		/// с повторами; true, если драйвер принял команду.
+		/// </summary>
+		public bool ReadStatus()
+		{
+			return commandSender.ExecuteCommand( driver.ReadStatus );
+		}
+
+		public bool Enable()
+		{
+			driver.InhibitStatus = 0;
+			return commandSender.ExecuteCommand( driver.WriteInhibitStatus );
+		}
+
+		public bool Disable()
+		{
+			driver.InhibitStatus = 1;
+			return commandSender.ExecuteCommand( driver.WriteInhibitStatus );
+		}
+
+		public bool Reset()
+		{
+			return commandSender.ExecuteCommand( driver.Reset );
+		}
+
+		public bool Return()
+		{
+			return commandSender.ExecuteCommand( driver.Return );
+		}
+
+		public bool Stack()
+		{
+			return commandSender.ExecuteCommand( driver.Stack1 );
+		}
+
+		public bool Ack()
+		{
+			return commandSender.ExecuteCommand( driver.Ack );
+		}
+
+		/// <summary>
+		/// Читает состояние купюроприемника и запоминает код номинала купюры,
+		/// находящейся в эскроу (<see cref="Denomination"/>).
+		/// </summary>
+		public bool GetDenomination()
+		{
+			if( !commandSender.ExecuteCommand( driver.ReadStatus ) )
+				return false;
+			denomination = driver.Denomination;
+			return true;
+		}
+
+		/// <summary>
 		/// Возвращает код номинала, с которым можно перейти в состоние
 		/// принятия решения (<see cref="!DorriTiaStateMachine.EscrowState">EscrowState</see>).
 		/// </summary>

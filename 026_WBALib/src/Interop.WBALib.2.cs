@@ -217,6 +217,11 @@ namespace WBALib {
             }
         }
         
+        event IWBAEvents_StackedEventHandler IWBAEvents_Event.Stacked { add { add_Stacked(value); } remove { remove_Stacked(value); } }
+        event IWBAEvents_RejectEventHandler IWBAEvents_Event.Reject { add { add_Reject(value); } remove { remove_Reject(value); } }
+        event IWBAEvents_BillEventHandler IWBAEvents_Event.Bill { add { add_Bill(value); } remove { remove_Bill(value); } }
+        event IWBAEvents_ErrorEventHandler IWBAEvents_Event.Error { add { add_Error(value); } remove { remove_Error(value); } }
+        
         public IWBAEvents_EventProvider(object pConnectionPointContainer) {
             // The cast throws InvalidCastException if the object does not implement the container
             // interface. No connection point is looked up until the first subscription.

@@ -77,6 +77,20 @@ namespace WBALib
         public virtual extern bool ReadBootVersion();
         [DispId(0x19), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern bool Ack();
+        [DispId(1)]
+        public virtual extern int ResultCode { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; }
+        [DispId(2)]
+        public virtual extern string ResultDescription { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        [DispId(4)]
+        public virtual extern bool PortOpened { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; }
+        [DispId(7)]
+        public virtual extern int StatusCode { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; }
+        [DispId(8)]
+        public virtual extern string StatusDescription { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        [DispId(9)]
+        public virtual extern int Denomination { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; }
+        [DispId(43)]
+        public virtual extern int InhibitStatus { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
     }
 
     /// <summary>
@@ -136,6 +150,20 @@ namespace WBALib
         public virtual extern bool ReadBootVersion();
         [DispId(0x19), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern bool Ack();
+        [DispId(1)]
+        public virtual extern int ResultCode { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; }
+        [DispId(2)]
+        public virtual extern string ResultDescription { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        [DispId(4)]
+        public virtual extern bool PortOpened { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; }
+        [DispId(7)]
+        public virtual extern int StatusCode { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; }
+        [DispId(8)]
+        public virtual extern string StatusDescription { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+        [DispId(9)]
+        public virtual extern int Denomination { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; }
+        [DispId(43)]
+        public virtual extern int InhibitStatus { [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] get; [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)] set; }
         /// <summary>
         /// Polling runs inside the driver and raises the events; subscribe to the events before
         /// starting polling so early notifications are not lost, and stop polling before closing
@@ -161,5 +189,9 @@ namespace WBALib
         public virtual extern void AboutBox();
         [DispId(0x3d), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern int SetDefaults();
+        public virtual extern event IWBAEvents_ErrorEventHandler Error;
+        public virtual extern event IWBAEvents_BillEventHandler Bill;
+        public virtual extern event IWBAEvents_RejectEventHandler Reject;
+        public virtual extern event IWBAEvents_StackedEventHandler Stacked;
     }
 }

@@ -83,6 +83,26 @@ namespace WBALib
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(25)]
 		bool Ack();
+		/// <summary>
+		/// The driver's state after the last call: ResultCode and ResultDescription give the result of
+		/// the exchange (0, or a negative error), StatusCode and StatusDescription the validator's last
+		/// status, Denomination the note code of an escrow status. WriteInhibitStatus sends
+		/// InhibitStatus (1 inhibits acceptance, 0 allows it).
+		/// </summary>
+		[DispId(1)]
+		int ResultCode { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+		[DispId(2)]
+		string ResultDescription { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+		[DispId(4)]
+		bool PortOpened { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+		[DispId(7)]
+		int StatusCode { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+		[DispId(8)]
+		string StatusDescription { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+		[DispId(9)]
+		int Denomination { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+		[DispId(43)]
+		int InhibitStatus { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
 	}
 	[Guid("CE9EC66B-C3C0-4F0A-8CC0-4F1E71F956AC")]
 	[TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
@@ -161,6 +181,20 @@ namespace WBALib
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(25)]
 		bool Ack();
+		[DispId(1)]
+		int ResultCode { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+		[DispId(2)]
+		string ResultDescription { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+		[DispId(4)]
+		bool PortOpened { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+		[DispId(7)]
+		int StatusCode { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+		[DispId(8)]
+		string StatusDescription { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+		[DispId(9)]
+		int Denomination { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+		[DispId(43)]
+		int InhibitStatus { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
 		/// <summary>
 		/// Members added by this version come only after the full inherited list, matching the
 		/// native vtable layout.
@@ -247,6 +281,20 @@ namespace WBALib
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(25)]
 		bool Ack();
+		[DispId(1)]
+		int ResultCode { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+		[DispId(2)]
+		string ResultDescription { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+		[DispId(4)]
+		bool PortOpened { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+		[DispId(7)]
+		int StatusCode { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+		[DispId(8)]
+		string StatusDescription { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.BStr)] get; }
+		[DispId(9)]
+		int Denomination { [MethodImpl(MethodImplOptions.InternalCall)] get; }
+		[DispId(43)]
+		int InhibitStatus { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] set; }
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(26)]
 		bool StartPolling();
@@ -276,16 +324,12 @@ namespace WBALib
 	/// <summary>
 	/// These delegate types are for managed subscribers only and are not exposed to COM.
 	/// </summary>
-	[TypeLibType(TypeLibTypeFlags.FHidden)]
 	[ComVisible(false)]
 	public delegate void IWBAEvents_BillEventHandler([In] int Summ, out bool Accept);
-	[TypeLibType(TypeLibTypeFlags.FHidden)]
 	[ComVisible(false)]
 	public delegate void IWBAEvents_ErrorEventHandler([In] int ErrorCode, [In] int ExtErrorCode, [In, MarshalAs(UnmanagedType.BStr)] string ErrorDescription);
-	[TypeLibType(TypeLibTypeFlags.FHidden)]
 	[ComVisible(false)]
 	public delegate void IWBAEvents_RejectEventHandler([In] int ErrorCode, [In] int ExtErrorCode, [In, MarshalAs(UnmanagedType.BStr)] string ErrorDescription);
-	[TypeLibType(TypeLibTypeFlags.FHidden)]
 	[ComVisible(false)]
 	public delegate void IWBAEvents_StackedEventHandler();
 	/// <summary>
@@ -377,5 +421,34 @@ namespace WBALib
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(4)]
 		void Stacked();
+	}
+	/// <summary>
+	/// The coclass interfaces: what code names when it creates a driver object.
+	/// </summary>
+	[Guid("20CD2E87-DF4A-4C98-8556-D9D10299B805")]
+	[CoClass(typeof(WBADrvClass))]
+	[ComImport]
+	public interface WBADrv : IWBA003
+	{
+	}
+	[Guid("C384EAA6-1551-45ED-B163-58650594BF01")]
+	[CoClass(typeof(WBADrv2Class))]
+	[ComImport]
+	public interface WBADrv2 : IWBA003_3, IWBAEvents_Event
+	{
+	}
+	/// <summary>
+	/// The IWBAEvents callbacks as .NET events; IWBAEvents_EventProvider connects a handler to the
+	/// driver's connection point.
+	/// </summary>
+	[ComEventInterface(typeof(IWBAEvents), typeof(IWBAEvents_EventProvider))]
+	[TypeLibType(TypeLibTypeFlags.FHidden)]
+	[ComVisible(false)]
+	public interface IWBAEvents_Event
+	{
+		event IWBAEvents_ErrorEventHandler Error;
+		event IWBAEvents_BillEventHandler Bill;
+		event IWBAEvents_RejectEventHandler Reject;
+		event IWBAEvents_StackedEventHandler Stacked;
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Reflection;
 using System.Threading;
-using CastorLib4Net;
 using DraroVan.Automata.DorriTiaAutomaton;
 using log4net;
 
@@ -39,8 +38,8 @@ namespace DraroVan.Adapters
             actions[70] = new Action(this.dorriTiaStateMachine.SafeJamInStackerReceived);
             actions[22] = new Action(this.dorriTiaStateMachine.SafeStackedReceived);
             actions[21] = new Action(this.dorriTiaStateMachine.SafeVendValidReceived);
-            actions[68] = new Action(this.dorriTiaStateMachine.StackerOpenReceived);
-            actions[67] = new Action(this.dorriTiaStateMachine.StackerFullReceived);
+            actions[68] = new Action(this.dorriTiaStateMachine.SafeStackerOpenReceived);
+            actions[67] = new Action(this.dorriTiaStateMachine.SafeStackerFullReceived);
         }
 
         public void StartPolling() {

@@ -3,7 +3,6 @@ using DraroVan.Automata.AcceptorAutomaton.States;
 
 using log4net;
 using State = DraroVan.Automata.AcceptorAutomaton.States.State;
-using CastorLib4Net;
 using DraroVan.Automata.DorriTiaAutomaton;
 using DraroVan.Automata.DorriTiaAutomaton.States;
 

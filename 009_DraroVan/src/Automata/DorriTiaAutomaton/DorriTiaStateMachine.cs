@@ -94,22 +94,26 @@ namespace DraroVan.Automata.DorriTiaAutomaton
             AddEdge(initialState, State.transportCommandErrorEvent, errorState);
             AddEdge(initialState, State.stackerOpentEvent, errorState);
 			AddEdge(initialState, InitialState.stackerFullReceivedEvent, errorState);
+            AddEdge(initialState, State.failureReceivedEvent, errorState);
 
             // PowerUpState
             AddEdge(powerUpState, State.disabledReceivedEvent, disableState);
             AddEdge(powerUpState, State.transportCommandErrorEvent, errorState);
             AddEdge(powerUpState, State.failureReceivedEvent, errorState);
+            AddEdge(powerUpState, State.stackerOpentEvent, errorState);
 
             // PowerUpWithBillInAcceptorState
             AddEdge(powerUpWithBillInAcceptorState, State.disabledReceivedEvent, disableState);
             AddEdge(powerUpWithBillInAcceptorState, State.transportCommandErrorEvent, errorState);
             AddEdge(powerUpWithBillInAcceptorState, PowerUpWithBillInAcceptorState.jamInAcceptorEvent, errorState);
             AddEdge(powerUpWithBillInAcceptorState, State.failureReceivedEvent, errorState);
+            AddEdge(powerUpWithBillInAcceptorState, State.stackerOpentEvent, errorState);
 
             // PowerUpWithBillInStackerState
             AddEdge(powerUpWithBillInStackerState, State.disabledReceivedEvent, disableState);
             AddEdge(powerUpWithBillInStackerState, State.transportCommandErrorEvent, errorState);
             AddEdge(powerUpWithBillInStackerState, State.failureReceivedEvent, errorState);
+            AddEdge(powerUpWithBillInStackerState, State.stackerOpentEvent, errorState);
 
             // DisableState
             AddEdge(disableState, DisableState.enabledReceivedEvent, enableState);
@@ -118,6 +122,7 @@ namespace DraroVan.Automata.DorriTiaAutomaton
 			// status.
 			AddEdge(disableState, DisableState.escrowReceivedEvent, enableState);
 			AddEdge(disableState, State.stackerOpentEvent, errorState);
+			AddEdge(disableState, State.failureReceivedEvent, errorState);
 				
 			// EnableState
             AddEdge(enableState, State.disabledReceivedEvent, disableState);
@@ -126,6 +131,7 @@ namespace DraroVan.Automata.DorriTiaAutomaton
             AddEdge(enableState, EnableState.jamInAcceptorReceivedEvent, errorState);
             AddEdge(enableState, State.transportCommandErrorEvent, errorState);
             AddEdge(enableState, EnableState.stackerFullReceivedEvent, errorState);
+            AddEdge(enableState, State.failureReceivedEvent, errorState);
 
             // StackingState
             AddEdge(stackingState, StackingState.stackedEvent, enableState);
@@ -136,6 +142,7 @@ namespace DraroVan.Automata.DorriTiaAutomaton
             // enabled status.
             AddEdge(stackingState, StackingState.enabledReceivedEvent, enableState);
             AddEdge(stackingState, State.transportCommandErrorEvent, errorState);
+            AddEdge(stackingState, State.failureReceivedEvent, errorState);
 
             // ErrorState
             AddEdge(errorState, State.disabledReceivedEvent, disableState);

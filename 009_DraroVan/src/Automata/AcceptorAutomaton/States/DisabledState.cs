@@ -1,16 +1,15 @@
-using log4net;
+using DraroVan.Automata.AcceptorAutomaton.DataModel;
 
 namespace DraroVan.Automata.AcceptorAutomaton.States
 {
-	/// <summary>
-	/// It overrides nothing, so every call uses State's own implementation.
-	/// </summary>
-	internal class DisabledState: State
-	{
-		public DisabledState( IEventSink eventSink,
-							  DataModel.StateMachineData data )
-			: base( eventSink, data )
-		{
-		}
-	}
+    /// <summary>
+    /// Adds no handlers and has no outgoing edge. Only Reset returns the acceptor machine to
+    /// enabled.
+    /// </summary>
+    class DisabledState : State
+    {
+        public DisabledState(IEventSink eventSink, StateMachineData data) : base(eventSink, data)
+        {
+        }
+    }
 }

@@ -29,9 +29,13 @@ namespace DraroVan.Automata.AcceptorAutomaton.States
 			}
 		}
 
+		/// <summary>
+		/// The device is enabled again after Return: the note is back in the inlet.
+		/// </summary>
 		public override void EnabledReceived()
 		{
 			eventSink.CastEvent( enabledReceivedEvent );
+			data.Caster.OnReturnDone();
 		}
 
 		public override void Stack()

@@ -1,4 +1,3 @@
-using AlriNix.Entities;
 
 namespace DraroVan.Automata.ConnectorAutomaton.DataModel
 {

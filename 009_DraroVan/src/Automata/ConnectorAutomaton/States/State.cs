@@ -1,4 +1,3 @@
-using AlriNix.Entities;
 using QuavovelDeviceInterface;
 
 namespace DraroVan.Automata.ConnectorAutomaton.States

@@ -55,11 +55,19 @@ namespace DraroVan.Automata.DorriTiaAutomaton.States
             data.Caster.OnDeviceUnavailableError("Ошибка открытия порта.\nСообщение от драйвера: " + description);
         }
 
-        public override void PortOpened()
+        /// <summary>
+        /// Polling starts with the host's first Reset, which it sends once it has subscribed to the
+        /// events, so no status reaches the host before it listens. The device is reset as from the
+        /// power-up states.
+        /// </summary>
+        public override void Reset()
         {
-            // Polling starts only after the port is open. A second PortOpened would start the same
-            // poll thread again, which throws.
             data.PollingAdapter.StartPolling();
+            if (!Driver.Instance.Reset())
+            {
+                eventSink.CastEvent(transportCommandErrorEvent);
+                data.Caster.OnDeviceUnavailableError("Ошибка передачи команды купюроприемнику.\nСообщение от драйвера: " + Driver.Instance.ResultDescription);
+            }
         }
 
         public override void StackerFullReceived()

@@ -41,6 +41,8 @@ namespace DraroVan.Automata.DorriTiaAutomaton.States
             // Both machines move before OnStackDone, so the host callback sees the bill already
             // stacked in both.
             data.StackerStateMachine.StackedReceived();
+            // The note has left escrow, so the acceptor machine is enabled again for the next one.
+            data.AcceptorStateMachine.Reset();
             eventSink.CastEvent(stackedEvent);
             data.Caster.OnStackDone();
         }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using QuavovelDeviceInterface;
-using QuavovelDeviceInterface.Args;
 
 namespace DraroVan.Automata.DorriTiaAutomaton.States
 {
