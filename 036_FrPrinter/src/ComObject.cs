@@ -14,20 +14,52 @@ namespace FrPrinter
 
 		/// <summary>
 		/// Takes a ProgID and creates the control through late binding. No type library is
-		/// referenced at compile time.
+		/// referenced at compile time. A failure is thrown as ComException.
 		/// </summary>
 		public ComObject(string ProgID)
 		{
             try
             {
-                type = Type.GetTypeFromProgID(ProgID, false);
+                type = GetTypeFromProgID(ProgID);
                 instance = Activator.CreateInstance(type);
             }
             catch (Exception e)
             {
-                new ComException("Невозможно создать экземпляр объекта '" + ProgID + "'", e);
+                throw new ComException("Невозможно создать экземпляр объекта '" + ProgID + "'", e);
             }
 
+		}
+
+		/// <summary>
+		/// The registered COM class of the ProgID. Where the system has none (Mono has no ProgID
+		/// activation), the managed class carrying that ProgID in the assembly named after it.
+		/// </summary>
+		private static Type GetTypeFromProgID(string progID)
+		{
+			Type comType = null;
+			try
+			{
+				comType = Type.GetTypeFromProgID(progID, false);
+			}
+			catch (NotImplementedException)
+			{
+			}
+			if (comType != null)
+			{
+				return comType;
+			}
+			foreach (Type managedType in Assembly.Load(progID).GetTypes())
+			{
+				foreach (System.Runtime.InteropServices.ProgIdAttribute id in
+					managedType.GetCustomAttributes(typeof(System.Runtime.InteropServices.ProgIdAttribute), false))
+				{
+					if (id.Value == progID)
+					{
+						return managedType;
+					}
+				}
+			}
+			return null;
 		}
 
         /// <summary>

@@ -173,16 +173,16 @@ namespace FrPrinter
 		}
 
 		/// <summary>
-		/// check must be the FrPrinter.Check returned by CreateCheck, or the cast throws. Length is
-		/// read before anything is printed. A check holding an image line therefore throws
-		/// InvalidCastException here, outside the try, and nothing prints.
+		/// check must be the FrPrinter.Check returned by CreateCheck. Length is read before
+		/// anything is printed. A foreign check or one holding an image line therefore prints
+		/// nothing and is reported through NotSupported.
 		/// </summary>
 		public void Print(ICheck check)
 		{
-            int length = ((FrPrinter.Check)check).Length;
-
             try
             {
+                int length = ((FrPrinter.Check)check).Length;
+
                 firmware.StartPrinting();
 
                 // Fixed 300 ms pause between StartPrinting and the first line.
@@ -235,6 +235,15 @@ namespace FrPrinter
                 {
                     // Handlers receive only the message text; the exception itself is only logged.
                     _unavoidableError(ex.Message);
+                }
+            }
+            catch (InvalidCastException ex)
+            {
+                log.Error("Ошибка печати чека", ex);
+
+                if (_notSupported != null)
+                {
+                    _notSupported(ex.Message);
                 }
             }
         }

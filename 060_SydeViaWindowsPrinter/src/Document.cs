@@ -20,6 +20,24 @@ namespace SydeVia.WindowsPrinter
         private int topMargin;
         #endregion
 
+        #region Constructors ---------------------------------------------------
+        /// <summary>
+        /// Инициализирует новый документ.
+        /// </summary>
+        /// <param name="settings">Настройки печати.</param>
+        /// <param name="graphics">Поверхность для рисования.</param>
+        /// <param name="topMargin">
+        /// Сдвиг первой строки по вертикали: ноль или минус уже напечатанная на
+        /// предыдущей странице часть строки.</param>
+        public Document(Settings settings, Graphics graphics, int topMargin)
+        {
+            this.settings = settings;
+            this.graphics = graphics;
+            this.topMargin = topMargin;
+            currentTopLeft = new Point(settings.DocumentSettings.LeftMargin,
+                settings.DocumentSettings.TopMargin + topMargin);
+        }
+        #endregion
 
         #region Методы  ---------------------------------------------------------
         /// <summary>

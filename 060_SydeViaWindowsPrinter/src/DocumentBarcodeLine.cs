@@ -46,6 +46,7 @@ namespace SydeVia.WindowsPrinter
             // on a following page.
             Barcode.Barcode barcode = new Barcode.Barcode();
             barcode.Code = text;
+            barcode.barHeight = height;
             // Code 128 types choose an explicit or automatic code set. Every other barcode type
             // falls back to Code 39.
             switch (type)

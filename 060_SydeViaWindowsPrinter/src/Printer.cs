@@ -25,6 +25,7 @@ namespace SydeVia.WindowsPrinter
         Int32 currentLine;
         Int32 topMargin;
         DeviceType deviceType;
+        PrintController printController;
         #endregion
 
         #region Контруткоры инициализация ------------------------------------
@@ -117,7 +118,7 @@ namespace SydeVia.WindowsPrinter
                 document.PrintPage += new PrintPageEventHandler(PrintPageEventHandler);
                 // StandardPrintController sends the job without the progress dialog of the default
                 // controller.
-                document.PrintController = new StandardPrintController();
+                document.PrintController = printController;
                 // Print returns after every page requested through HasMorePages has been handled.
                 document.Print();
             }
@@ -148,8 +149,22 @@ namespace SydeVia.WindowsPrinter
         {
             if (xmlNode == null) throw new ArgumentNullException("xmlNode");
             // If the XML is invalid, the Settings constructor throws before assignment and the
-            // previous settings remain in use.
-            settings = new Settings(xmlNode);
+            // previous settings remain in use. The error reaches the caller as the printer's
+            // initialization failure.
+            try
+            {
+                settings = new Settings(xmlNode);
+            }
+            catch (SettingsException ex)
+            {
+                throw new PrinterInitializationException(ex.Message, ex);
+            }
+            // Under Mono the printer's pages report no visible area, which the page handler
+            // measures: there each page is drawn as an image and then sent (stubs/PageImagePrinter).
+            if (System.Type.GetType("Mono.Runtime") == null)
+                printController = new StandardPrintController();
+            else
+                printController = new PageImagePrinter.PageImagePrintController();
         }
 
         /// <summary>
