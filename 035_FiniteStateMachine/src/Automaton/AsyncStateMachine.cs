@@ -29,6 +29,9 @@ namespace SydeVia.SolneFen.Automaton
 			mutex = new Mutex();
 			controlThread = new Thread(new ThreadStart(ThreadFunction));
 			controlThread.Name = "AsyncStateMachineContrlThread";
+			// The thread waits for events as long as the program runs; it must not keep the program
+			// alive once its host has stopped.
+			controlThread.IsBackground = true;
 		}
 
 		//---------------------------------------------------------------------
