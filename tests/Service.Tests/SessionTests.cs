@@ -10,7 +10,7 @@ namespace Service.Tests
         [Fact]
         public void AFrontEndDrivesASessionThroughRemoting()
         {
-            using (ServiceHarness service = new ServiceHarness())
+            using (ServiceHarness service = StartTests.WithEmptyAdapters())
             {
                 service.SetNode("Quavovel/Adapters/Printer", "<Printer assembly=\"Service.Tests\" />");
                 service.Start();
@@ -140,7 +140,7 @@ namespace Service.Tests
 
         private static ServiceHarness StartWithTestDevices(string printer)
         {
-            ServiceHarness service = new ServiceHarness();
+            ServiceHarness service = StartTests.WithEmptyAdapters();
             service.SetNode("Quavovel/Adapters/Printer", printer);
             service.SetNode("Quavovel/Adapters/BillAcceptor", "<BillAcceptor assembly=\"Service.Tests\" />");
             service.Start();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Xml;
 using Xunit;
 
 // The services of the tests run one at a time (ServiceHarness), and the tests count their processes.
@@ -17,10 +18,9 @@ namespace Service.Tests
             using (ServiceHarness service = new ServiceHarness())
             {
                 service.Start();
-                foreach (string assembly in new string[] { "EmptyBillAcceptor", "EmptyPrinter", "EmptyPaymentServerAdapter",
-                    "EmptyTechnicalServerAdapter", "EmptyConnector", "EmptySwitcher", "RennoVex", "EmptyCardAcceptor" })
+                foreach (XmlAttribute assembly in service.Config.SelectNodes("configuration/Quavovel/Adapters/*/@assembly"))
                 {
-                    Assert.Contains("Загрузка сборки: " + assembly + ",", service.Log());
+                    Assert.Contains("Загрузка сборки: " + assembly.Value + ",", service.Log());
                 }
 
                 // The front end and the key listener (both the stand-in here).
@@ -63,7 +63,7 @@ namespace Service.Tests
         [Fact]
         public void ServiceCommandsReachThePrinterAndTheTechnicalServer()
         {
-            using (ServiceHarness service = new ServiceHarness())
+            using (ServiceHarness service = WithEmptyAdapters())
             {
                 service.SetNode("Quavovel/Adapters/Printer", "<Printer assembly=\"Service.Tests\" />");
                 service.Start();
@@ -81,7 +81,7 @@ namespace Service.Tests
         [Fact]
         public void TheCashCountersAreKeptAndAChangedFileStopsTheStart()
         {
-            using (ServiceHarness service = new ServiceHarness())
+            using (ServiceHarness service = WithEmptyAdapters())
             {
                 service.SetNode("Quavovel/Adapters/BillAcceptor", "<BillAcceptor assembly=\"Service.Tests\" />");
                 string counters = Path.Combine(service.WorkingFolder, "collector.xml");
@@ -100,6 +100,17 @@ namespace Service.Tests
                 File.WriteAllText(counters, File.ReadAllText(counters).Replace("Nominal100=\"2\"", "Nominal100=\"20\""));
                 Assert.Equal("Нарушение цифровой подписи в файле инкассационных данных.", service.TryStart());
             }
+        }
+
+        /// <summary>A service whose slots hold the empty adapters, whatever the shipped config names.</summary>
+        internal static ServiceHarness WithEmptyAdapters()
+        {
+            ServiceHarness service = new ServiceHarness();
+            service.SetNode("Quavovel/Adapters", "<Adapters><BillAcceptor assembly=\"EmptyBillAcceptor\" /><Printer assembly=\"EmptyPrinter\" />"
+                + "<PaymentServer assembly=\"EmptyPaymentServerAdapter\" /><TechnicalServer assembly=\"EmptyTechnicalServerAdapter\" />"
+                + "<Connector assembly=\"EmptyConnector\" /><Switcher assembly=\"EmptySwitcher\" /><FrontEnd assembly=\"RennoVex\" />"
+                + "<CardAcceptor assembly=\"EmptyCardAcceptor\" /></Adapters>");
+            return service;
         }
 
         private static void Insert100()
