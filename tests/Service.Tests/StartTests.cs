@@ -17,10 +17,10 @@ namespace Service.Tests
             using (ServiceHarness service = new ServiceHarness())
             {
                 service.Start();
-                foreach (string assembly in new string[] { "EmptyBillAcceptor", "EmptyPrinter", "EmptyPaymentServerAdapter",
-                    "EmptyTechnicalServerAdapter", "EmptyConnector", "EmptySwitcher", "RennoVex", "EmptyCardAcceptor" })
+                // Every slot's adapter, whichever the shipped config names.
+                foreach (System.Xml.XmlElement slot in service.Config.SelectNodes("/configuration/Quavovel/Adapters/*"))
                 {
-                    Assert.Contains("Загрузка сборки: " + assembly + ",", service.Log());
+                    Assert.Contains("Загрузка сборки: " + slot.GetAttribute("assembly") + ",", service.Log());
                 }
 
                 // The front end and the key listener (both the stand-in here).
