@@ -1,86 +1,66 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
-using System.Runtime.Remoting;
-using System.Runtime.Remoting.Channels;
-using System.Runtime.Remoting.Channels.Tcp;
-using System.Runtime.Serialization.Formatters;
 using System.Threading;
 using System.Xml;
 using PinicolaRemoting;
-using RennoVex;
+using Service.Tests;
 using Xunit;
 
 namespace FrontEnd.Tests
 {
     /// <summary>
-    /// PinicolaRemoting, as the front end loads it, linked over TCP remoting to the service's
-    /// dispatcher (RennoVex) published on a free port of this machine.
+    /// PinicolaRemoting, the transport that the front end loads, linked to the service (run by the
+    /// service tests' harness on a free port) as the front end's configuration links it.
     /// </summary>
     [Collection("Front end")]
     public class RemotingTests
     {
-        private static readonly List<string> received = new List<string>();
+        private readonly List<string> received = new List<string>();
 
-        private static void Note(string what)
+        private void Note(string what)
         {
             lock (received)
                 received.Add(what);
         }
 
-        private static bool Wait(string what)
+        private bool Received(string what)
         {
-            for (int i = 0; i < 100; i++)
-            {
-                lock (received)
-                    if (received.Contains(what))
-                        return true;
-                Thread.Sleep(50);
-            }
-            return false;
+            return ServiceHarness.Until(delegate { lock (received) return received.Contains(what); });
         }
 
         [Fact]
-        public void CommandsReachTheServiceAndItsEventsComeBack()
+        public void CommandsReachTheServiceInTheirOrderAndItsEventsComeBack()
         {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
-            serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
-            IDictionary properties = new Hashtable();
-            properties["name"] = "ServiceSide";
-            properties["port"] = port;
-            properties["bindTo"] = "127.0.0.1";
-            ChannelServices.RegisterChannel(new TcpChannel(properties, null, serverProvider), false);
-            RemotingServices.Marshal(new QuavovelRemoteDispatcher(), "QuavovelRemoteDispatcher");
-            RennoVex.FrontEnd service = new RennoVex.FrontEnd();
-            service.BeginSession += delegate { Note("BeginSession"); };
-            service.PrintCheck += delegate(string type, string parameters) { Note("PrintCheck " + type + " " + parameters); };
-            service.EndSession += delegate { Note("EndSession"); };
+            using (ServiceHarness service = new ServiceHarness())
+            {
+                service.SetNode("Quavovel/Adapters/Printer", "<Printer assembly=\"EmptyPrinter\" />");
+                service.SetNode("Quavovel/Adapters/CardAcceptor", "<CardAcceptor assembly=\"EmptyCardAcceptor\" />");
+                service.Start();
+                XmlDocument node = new XmlDocument();
+                node.LoadXml("<Transport assembly='PinicolaRemoting' url='" + service.Url + "' />");
+                PinicolaInteface transport = new PinicolaInteface();
+                transport.Initialize(node.DocumentElement);
+                transport.Resume += delegate(bool printerAvailable) { Note("Resume " + printerAvailable); };
+                transport.Pause += delegate(bool printerAvailable) { Note("Pause " + printerAvailable); };
+                transport.CheckPrinted += delegate { Note("CheckPrinted"); };
+                transport.SettingsError += delegate(string description) { Note("SettingsError " + description); };
 
-            XmlDocument document = new XmlDocument();
-            document.LoadXml("<Transport assembly='PinicolaRemoting' url='tcp://127.0.0.1:" + port + "/QuavovelRemoteDispatcher' />");
-            PinicolaInteface transport = new PinicolaInteface();
-            transport.Initialize(document.DocumentElement);
-            transport.Pause += delegate(bool printerAvailable) { Note("Pause " + printerAvailable); };
-            transport.BillAccepted += delegate(int nominal) { Note("BillAccepted " + nominal); };
+                transport.InterfaceConnected();
+                Assert.True(Received("Resume True"));
 
-            // Given one after another, the commands reach the service in their order.
-            transport.BeginSession();
-            transport.PrintCheck("PaymentCheck", "Sum=10.00;");
-            transport.EndSession();
-            Assert.True(Wait("EndSession"));
-            lock (received)
-                Assert.Equal(new string[] { "BeginSession", "PrintCheck PaymentCheck Sum=10.00;", "EndSession" }, received.ToArray());
+                // Given one after another, the commands reach the service in their order.
+                transport.BeginSession();
+                transport.EnableBillAcceptor("");
+                transport.PrintCheck("PaymentCheck", "Service=Mobile;Account=9161234567;Sum=100.00;");
+                Assert.True(Received("CheckPrinted"));
+                transport.EndSession();
+                Assert.True(ServiceHarness.Until(delegate { return service.Log().Contains("воздействие EndSession"); }));
+                string log = service.Log();
+                Assert.True(log.IndexOf("воздействие BeginSession") < log.IndexOf("воздействие EnableBillAcceptor"));
+                Assert.True(log.IndexOf("воздействие EnableBillAcceptor") < log.IndexOf("воздействие PrintCheck"));
 
-            service.Pause(false);
-            Assert.True(Wait("Pause False"));
-            service.BillAccepted(500);
-            Assert.True(Wait("BillAccepted 500"));
+                transport.CallSimpleDevice("NoSuchDevice", "test");
+                Assert.True(Received("Pause True"));
+            }
         }
     }
 }

@@ -17,7 +17,7 @@ namespace FrontEnd.Tests
               </Interface>");
             JScriptAdapter adapter = new JScriptAdapter("Tests.Script");
             adapter.AddAssemblyReference("mscorlib.dll");
-            adapter.AddGlobalObject("Quavovel", new Quavovel());
+            adapter.AddGlobalObject("Quavovel", new Pinicola.Scripting.Quavovel());
             adapter.AddGlobalObject("Interface", new Interface());
             adapter.AddSourceCode("globals.js",
                 "Quavovel.Variables.CreateString('js_text', 'a');\n" +
