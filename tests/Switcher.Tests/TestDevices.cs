@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Xml;
+using DeviceFiles;
 using GaldaVia;
 using NordeZa;
 using QuavovelDeviceInterface;
@@ -15,7 +16,7 @@ using Xunit;
 namespace Switcher.Tests
 {
     /// <summary>A device that asks for a reset when the test says so and counts its power-ups.</summary>
-    internal class TestDevice : IDevice
+    public class TestDevice : IDevice
     {
         public event QuavovelDeviceNotificationHandler OnResetRequest;
         public event QuavovelDeviceNotificationHandler OnSystemRebootRequest;
@@ -23,17 +24,35 @@ namespace Switcher.Tests
         /// <summary>The name the switcher knows the device by.</summary>
         public string Name { get; protected set; }
         public int PowerUps;
-        public void Initialize(XmlNode node) { }
-        public void PowerUp() { PowerUps++; }
+        public virtual void Initialize(XmlNode node) { }
+        public void PowerUp()
+        {
+            PowerUps++;
+            DeviceFolder.Write(Name, "powered up");
+        }
         public void AskReset() { OnResetRequest(this); }
     }
 
-    internal class TestSimpleDevice : TestDevice, ISimpleDevice
+    /// <summary>
+    /// Also the service's test device: named in SimpleDevices as
+    /// &lt;SimpleDevice assembly="Switcher.Tests"/&gt;, it is "ResetTestDevice" and asks for a reset on
+    /// each "reset" line appended to ResetTestDevice.input.
+    /// </summary>
+    public class TestSimpleDevice : TestDevice, ISimpleDevice
     {
+        private DeviceInput input;
+        public TestSimpleDevice() : this("ResetTestDevice") { }
         public TestSimpleDevice(string name) { Name = name; }
         public event SimpleDeviceResultHandler ExecutionSucceed;
         public event SimpleDeviceResultHandler ExecutionFailed;
         public void Execute(string parameters) { }
+
+        public override void Initialize(XmlNode node)
+        {
+            input = new DeviceInput(Name);
+            input.Line += delegate(string line) { if (line == "reset") AskReset(); };
+            input.Start();
+        }
     }
 
     internal class TestConnector : TestDevice, IConnector
