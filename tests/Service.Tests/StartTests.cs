@@ -18,7 +18,7 @@ namespace Service.Tests
             {
                 service.Start();
                 foreach (string assembly in new string[] { "EmptyBillAcceptor", "EmptyPrinter", "EmptyPaymentServerAdapter",
-                    "EmptyTechnicalServerAdapter", "EmptyConnector", "EmptySwitcher", "RennoVex", "EmptyCardAcceptor" })
+                    "EmptyTechnicalServerAdapter", "EmptyConnector", "CrossBoardSwitcher", "RennoVex", "EmptyCardAcceptor" })
                 {
                     Assert.Contains("Загрузка сборки: " + assembly + ",", service.Log());
                 }
