@@ -140,7 +140,8 @@ namespace Service.Tests
             string error = TryStart();
             if (error != null)
             {
-                Stop();
+                // The test fails here; a start expected to fail is TryStart's.
+                Dispose();
                 throw new InvalidOperationException("The service did not start: " + error);
             }
         }

@@ -50,7 +50,7 @@ namespace Service.Tests
             };
             for (int i = 0; i < cases.GetLength(0); i++)
             {
-                using (ServiceHarness service = new ServiceHarness())
+                using (ServiceHarness service = WithEmptyAdapters())
                 {
                     service.SetNode(cases[i, 0], cases[i, 1]);
                     Assert.Equal(cases[i, 2], service.TryStart());
