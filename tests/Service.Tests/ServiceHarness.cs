@@ -6,7 +6,8 @@
 // new Launcher().StartUp(), later Stop(), and passes service command codes to
 // Launcher.ServiceCommandAcceptor. The config starts as a copy of the shipped bin/QuavovelService.exe.config
 // (or the XML text given), with the remoting channel on a free port chosen at run time, the log in the
-// temporary folder and, for the shipped copy, the front end set to the key listener stand-in.
+// temporary folder and, for the shipped copy, the front end set to the key listener stand-in and the
+// technical server slot to EmptyTechnicalServerAdapter (the shipped one talks to a fixed port).
 // The service's current folder (collector.xml, collector_log.xml) is WorkingFolder, and KIOSK_DEVICES
 // (the device stand-ins' .input/.output files) is DevicesFolder. Both are process-wide, so one service
 // runs at a time in a test process: Start waits for the previous one to stop.
@@ -57,10 +58,12 @@ namespace Service.Tests
         private string previousDirectory;
         private string previousDevices;
 
-        /// <summary>The shipped bin/QuavovelService.exe.config, with the front end set to the key listener stand-in.</summary>
+        /// <summary>The shipped bin/QuavovelService.exe.config, with the front end set to the key listener stand-in
+        /// and the empty technical server adapter.</summary>
         public ServiceHarness() : this(File.ReadAllText(Path.Combine(BinFolder, "QuavovelService.exe.config")))
         {
             SetNode("Quavovel/Settings/FrontEndExecutable", "<FrontEndExecutable>QuavovelKeyListener.exe</FrontEndExecutable>");
+            SetNode("Quavovel/Adapters/TechnicalServer", "<TechnicalServer assembly=\"EmptyTechnicalServerAdapter\" />");
         }
 
         /// <summary>This config text instead of the shipped one.</summary>
