@@ -96,7 +96,8 @@ namespace DeviceFiles
                 int end;
                 while ((end = partial.IndexOf('\n')) >= 0)
                 {
-                    string line = partial.Substring(0, end).TrimEnd('\r').Trim();
+                    // A file written as UTF-8 by .NET (File.AppendAllText) begins with a byte order mark.
+                    string line = partial.Substring(0, end).TrimEnd('\r').Trim().TrimStart('\uFEFF');
                     partial = partial.Substring(end + 1);
                     if (line.Length > 0)
                         lines.Add(line);
