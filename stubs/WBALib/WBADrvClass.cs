@@ -106,8 +106,10 @@ namespace WBALib
             {
                 if (input == null)
                     return Fail(-4, "Port closed");
-                foreach (string line in input.ReadNew())
-                    Act(line.Split(' '));
+                // A person acts on the status already shown, so a new status is reported first.
+                if (statusCode == status)
+                    foreach (string line in input.ReadNew())
+                        Act(line.Split(' '));
                 statusCode = status;
                 if (status == Stacking)
                     Set(VendValid);
