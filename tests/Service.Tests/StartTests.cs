@@ -17,8 +17,8 @@ namespace Service.Tests
             using (ServiceHarness service = new ServiceHarness())
             {
                 service.Start();
-                foreach (string assembly in new string[] { "EmptyBillAcceptor", "EmptyPrinter", "EmptyPaymentServerAdapter",
-                    "EmptyTechnicalServerAdapter", "EmptyConnector", "EmptySwitcher", "RennoVex", "EmptyCardAcceptor" })
+                foreach (string assembly in new string[] { "DraroVan", "FrPrinter", "EmptyPaymentServerAdapter",
+                    "EmptyTechnicalServerAdapter", "EmptyConnector", "EmptySwitcher", "RennoVex", "SolneFen" })
                 {
                     Assert.Contains("Загрузка сборки: " + assembly + ",", service.Log());
                 }
@@ -66,6 +66,7 @@ namespace Service.Tests
             using (ServiceHarness service = new ServiceHarness())
             {
                 service.SetNode("Quavovel/Adapters/Printer", "<Printer assembly=\"Service.Tests\" />");
+                service.SetNode("Quavovel/Adapters/BillAcceptor", "<BillAcceptor assembly=\"Service.Tests\" />");
                 service.Start();
 
                 service.Command(0x81);
