@@ -8,15 +8,13 @@ namespace Cash.Tests
     /// <summary>
     /// The cash jobs through the service as its host joins it: the shipped config, whose bill acceptor is
     /// DraroVan on the validator stand-in fed through BillValidator.input, the test acting as the front
-    /// end. The printer is the service tests' TestPrinter, which writes what it is given to
-    /// TestPrinter.output.
+    /// end; the checks are printed by the shipped printer, whose stand-in writes them to FiscalPrinter.output.
     /// </summary>
     public class CashTests
     {
         private static ServiceHarness Start()
         {
             ServiceHarness service = new ServiceHarness();
-            service.SetNode("Quavovel/Adapters/Printer", "<Printer assembly=\"Cash.Tests\" />");
             service.Start();
             return service;
         }
@@ -47,6 +45,10 @@ namespace Cash.Tests
                 Assert.True(frontEnd.WaitFor("BillAccepted(100)"));
                 service.DeviceInput("BillValidator", "insert 50");
                 Assert.True(frontEnd.WaitFor("BillAccepted(50)"));
+                // As the shipped interface ends a paid session.
+                frontEnd.Dispatcher.DisableBillAcceptor();
+                frontEnd.Dispatcher.PrintCheck("PaymentCheck", "Service=Связь;Account=12345;Sum=150.00;");
+                Assert.True(frontEnd.WaitFor("CheckPrinted()"));
                 frontEnd.Dispatcher.EndSession();
 
                 Assert.True(ServiceHarness.Until(delegate { return service.DeviceOutput("BillValidator").EndsWith("disabled\n"); }));
@@ -54,7 +56,7 @@ namespace Cash.Tests
                 Assert.Contains("stacked 50\n", service.DeviceOutput("BillValidator"));
                 Assert.Contains("Nominal50=\"1\" Nominal100=\"1\"", Collector(service, "collector.xml"));
                 Assert.Contains("вложенной суммой 150 рублей", service.Log());
-                Assert.Equal("OpenCheck\nOpenCheck\nCloseCheck\n", service.DeviceOutput("TestPrinter"));
+                Assert.Contains("Sale 1 x 150.00: Связь\nCloseCheck 150.00", service.DeviceOutput("FiscalPrinter"));
             }
         }
 
@@ -87,12 +89,13 @@ namespace Cash.Tests
 
                 service.DeviceInput("BillValidator", "open");
                 Assert.True(frontEnd.WaitFor("Pause(True)"));
-                Assert.True(ServiceHarness.Until(delegate { return service.DeviceOutput("TestPrinter").Contains("Инкассация"); }));
-                string check = service.DeviceOutput("TestPrinter");
-                Assert.Contains("Инкассация № 1", check);
-                Assert.Contains("Сумма            500", check);
+                Assert.True(ServiceHarness.Until(delegate { return service.DeviceOutput("FiscalPrinter").Contains("Инкассация"); }));
+                string check = service.DeviceOutput("FiscalPrinter");
+                Assert.Contains("Инкассация № 1\n", check);
+                Assert.Contains("Сумма            500\n", check);
                 Assert.Contains("Nominal500=\"0\"", Collector(service, "collector.xml"));
                 Assert.Contains("<Nominal500 count=\"1\" sum=\"500\"", Collector(service, "collector_log.xml"));
+                Assert.Contains("Обработка события 'collect'", service.Log());
 
                 service.DeviceInput("BillValidator", "close");
                 Assert.True(frontEnd.WaitFor("Resume(True)"));
@@ -129,7 +132,7 @@ namespace Cash.Tests
                 frontEnd.Clear();
 
                 service.DeviceInput("BillValidator", "open");
-                Assert.True(ServiceHarness.Until(delegate { return service.DeviceOutput("TestPrinter").Contains("Инкассация № 1"); }));
+                Assert.True(ServiceHarness.Until(delegate { return service.DeviceOutput("FiscalPrinter").Contains("Инкассация № 1"); }));
                 service.DeviceInput("BillValidator", "close");
                 Assert.True(frontEnd.WaitFor("Resume(True)"));
             }
