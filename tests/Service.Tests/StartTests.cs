@@ -66,6 +66,7 @@ namespace Service.Tests
             using (ServiceHarness service = WithEmptyAdapters())
             {
                 service.SetNode("Quavovel/Adapters/Printer", "<Printer assembly=\"Service.Tests\" />");
+                service.SetNode("Quavovel/Adapters/BillAcceptor", "<BillAcceptor assembly=\"Service.Tests\" />");
                 service.Start();
 
                 service.Command(0x81);
