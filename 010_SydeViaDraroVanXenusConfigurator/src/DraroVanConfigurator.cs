@@ -20,7 +20,7 @@ namespace SydeVia.DraroVan.XenusConfigurator
 /// </summary>
 public class DraroVanConfigurator : Configurator
 {
-	public static string assemblyName = "DraroVan, Version=0.4.0.1569, Culture=neutral, PublicKeyToken=f95bfadfe0098fe7";
+	public static string assemblyName = "DraroVan";
 
 	/// <summary>
 	/// Keyed by note code; a code appears at most once because AddNominal refuses duplicates.

@@ -10,7 +10,7 @@ namespace SydeVia.CrossBoardSwitcherConfigurator
     {
         protected ArrayList reles = new ArrayList();
 
-        public static readonly string assemblyName = "CrossBoardSwitcher, Version=0.1.0.1570, Culture=neutral, PublicKeyToken=13f8efbad68df782";
+        public static readonly string assemblyName = "CrossBoardSwitcher";
 
         public static readonly string  ReleNodeName = "Rele";
         public static readonly string[] ReleIndexes = new string[]
@@ -19,7 +19,7 @@ namespace SydeVia.CrossBoardSwitcherConfigurator
         public CrossBoardSwitcherConfiguratorClass(XmlNode configurationNode)
             : base(configurationNode)
         {
-            // The assembly value must match the expected assembly's full name.
+            // The assembly value must contain the adapter assembly's simple name.
             AddOption("AssemblyName", "//@assembly", nameToRegex(assemblyName), true);
             AddOption("available", "//@available", ".*", false);
             AddOption("ComportNumber", "ComportNumber", "^\\d+$");

@@ -16,9 +16,9 @@ namespace SydeVia.DumbReleSwitcherConfigurator
 	{
 		#region Консанты.
 		/// <summary>
-		/// Имя сборки драйвера (вместе с номером версии).
+		/// Простое имя сборки драйвера (сборки не подписаны и загружаются по простому имени).
 		/// </summary>
-		public static readonly string assemblyName = "DumbReleSwitcher, Version=0.1.0.1571, Culture=neutral, PublicKeyToken=d30ccb39cf6d2039";
+		public static readonly string assemblyName = "DumbReleSwitcher";
 
 		/// <summary>
 		/// Relay channels are child elements of the configuration node with this name.

@@ -5,7 +5,7 @@ namespace SydeVia.EmptySwitcherConfigurator
 {
     public class EmptySwitcherConfiguratorClass : SydeVia.Xenus.Configuration.Configurator
     {
-        public static string assemblyName = "EmptySwitcher, Version=0.1.0.1559, Culture=neutral, PublicKeyToken=0a8755beaa000b08";
+        public static string assemblyName = "EmptySwitcher";
 
         public EmptySwitcherConfiguratorClass(XmlNode configurationNode) : base ( configurationNode)
         {

@@ -54,9 +54,9 @@ namespace EmptyTechnicalServerConfigurator
 			this.AddOption("AssemblyName", "//@assembly", this.nameToRegex(assemblyName), true);
 		}
 		/// <summary>
-		/// Version and public key token are part of this name. It feeds both the default
+		/// The simple name of the adapter assembly. It feeds both the default
 		/// configuration and the compatibility option, so a change here affects both.
 		/// </summary>
-		public static string assemblyName = @"EmptyTechnicalServerAdapter, Version=1.4.0.1394, Culture=neutral, PublicKeyToken=02c71900bebf9b16";
+		public static string assemblyName = @"EmptyTechnicalServerAdapter";
 	}
 }

@@ -15,7 +15,7 @@ namespace EmptyConnectorConfigurator
         /// <summary>
         /// Сборка с адаптером подключения.
         /// </summary>
-        public static string assemblyName  = "EmptyConnector, Version=1.1.2.1560, Culture=neutral, PublicKeyToken=cd2146cc6f5f8425";
+        public static string assemblyName  = "EmptyConnector";
 
         /// <summary>
         /// Конструктор с параметрами.

@@ -7,10 +7,10 @@ namespace EmptyPaymentServerConfigurator
     public class EmptyPaymentServerConfiguratorClass : Configurator
     {
         /// <summary>
-        /// Changing the version or key here changes both the default node and what counts as
+        /// Changing the name here changes both the default node and what counts as
         /// compatible.
         /// </summary>
-        public static string assemblyName = "EmptyPaymentServerAdapter, Version=0.1.1.518, Culture=neutral, PublicKeyToken=62c1388b3a388f9d";
+        public static string assemblyName = "EmptyPaymentServerAdapter";
 
         public EmptyPaymentServerConfiguratorClass(XmlNode configurationNode)
             : base(configurationNode)

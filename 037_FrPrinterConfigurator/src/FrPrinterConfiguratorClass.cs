@@ -9,7 +9,7 @@ namespace FrPrinterConfigurator
     /// Shared by the match pattern below and the plugin's default entry, so changing it changes
     /// both.
     /// </summary>
-    public static string assemblyName = "FrPrinter, Version=0.6.2.1770, Culture=neutral, PublicKeyToken=4ff6376317af29be";
+    public static string assemblyName = "FrPrinter";
 
     public FrPrinterConfiguratorClass(XmlNode configurationNode)
       :base(configurationNode)

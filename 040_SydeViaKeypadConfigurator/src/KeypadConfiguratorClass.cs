@@ -15,7 +15,7 @@ namespace SydeVia.KeypadConfigurator
         /// <summary>
         /// Наименование сборки драйвера (атрибут "assembly").
         /// </summary>
-        public static string assemblyName = "KeyPadDevice, Version=0.3.0.1575, Culture=neutral, PublicKeyToken=c8899837d5402e0d";
+        public static string assemblyName = "KeyPadDevice";
         /// <summary>
         /// Имя устройства (атрибут "as").
         /// </summary>

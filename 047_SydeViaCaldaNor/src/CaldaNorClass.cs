@@ -25,8 +25,6 @@ namespace SydeVia.CaldaNor
 		/// DefaultConfiguration embeds this same string, so the default root always matches the
 		/// pattern built from it.
 		/// </summary>
-		public static string assemblyName = "SolneFen, "+ 
-			"Version=0.2.0.1557, Culture=neutral, " +
-			"PublicKeyToken=e4f52308d8cde011";  
+		public static string assemblyName = "SolneFen";  
 	}
 }

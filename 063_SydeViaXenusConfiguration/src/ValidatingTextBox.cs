@@ -31,7 +31,10 @@ namespace SydeVia.Xenus.Configuration
 		private void ShowValidity()
 		{
 			bool valid = regex.Length == 0 || System.Text.RegularExpressions.Regex.IsMatch(Text, regex);
-			BackColor = valid ? SystemColors.Window : Color.MistyRose;
+			if (valid)
+				ResetBackColor();
+			else
+				BackColor = Color.MistyRose;
 		}
 	}
 }

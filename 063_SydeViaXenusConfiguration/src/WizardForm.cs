@@ -6,9 +6,9 @@ using System.Windows.Forms;
 namespace SydeVia.Xenus.Wizard
 {
 	/// <summary>
-	/// The dialog of a configurator's wizard: it hosts the pages added to it, one at a time, above
-	/// a Next (Finish on the final page) and a Cancel button. Finish closes it with
-	/// DialogResult.OK once the current page's PageChange agrees; Cancel closes it with
+	/// The dialog of a configurator's wizard: it hosts the pages added to it, one at a time and
+	/// filling it, above a Next (Finish on the final page) and a Cancel button. Finish closes it
+	/// with DialogResult.OK once the current page's PageChange agrees; Cancel closes it with
 	/// DialogResult.Cancel.
 	/// </summary>
 	public class WizardForm : Form
@@ -62,9 +62,9 @@ namespace SydeVia.Xenus.Wizard
 			MinimizeBox = false;
 			MaximizeBox = false;
 			ShowInTaskbar = false;
-			StartPosition = FormStartPosition.CenterParent;
+			StartPosition = FormStartPosition.CenterScreen;
 			Text = "Мастер настройки";
-			ClientSize = new Size(400, 300);
+			ClientSize = new Size(520, 380);
 		}
 
 		/// <summary>
@@ -75,11 +75,11 @@ namespace SydeVia.Xenus.Wizard
 		{
 			WizardPage page = (WizardPage)Activator.CreateInstance(pageType, args);
 			page.Visible = false;
-			page.Location = new Point(0, 0);
-			contentPanel.Controls.Add(page);
-			pages.Add(page);
 			ClientSize = new Size(Math.Max(ClientSize.Width, page.Width),
 				Math.Max(ClientSize.Height, page.Height + buttonPanel.Height));
+			page.Dock = DockStyle.Fill;
+			contentPanel.Controls.Add(page);
+			pages.Add(page);
 			return page;
 		}
 
