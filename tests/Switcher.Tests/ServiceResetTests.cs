@@ -27,6 +27,8 @@ namespace Switcher.Tests
                 service.SetNode("Quavovel/SimpleDevices", "<SimpleDevices><SimpleDevice assembly='Switcher.Tests' /></SimpleDevices>");
                 service.Start();
                 FrontEndClient frontEnd = service.ConnectFrontEnd();
+                // The terminal waits, its bill acceptor ready (the shipped one reports it after a poll).
+                Assert.True(ServiceHarness.Until(delegate { return service.Log().Contains("в состояние AwaitingState"); }));
 
                 service.DeviceInput("ResetTestDevice", "reset");
 
