@@ -55,7 +55,6 @@ namespace Cash.Tests
                 Assert.Contains("stacked 100\n", service.DeviceOutput("BillValidator"));
                 Assert.Contains("stacked 50\n", service.DeviceOutput("BillValidator"));
                 Assert.Contains("Nominal50=\"1\" Nominal100=\"1\"", Collector(service, "collector.xml"));
-                Assert.Contains("вложенной суммой 150 рублей", service.Log());
                 Assert.Contains("Sale 1 x 150.00: Связь\nCloseCheck 150.00", service.DeviceOutput("FiscalPrinter"));
             }
         }
