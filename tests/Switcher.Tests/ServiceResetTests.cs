@@ -12,6 +12,7 @@ namespace Switcher.Tests
     /// </summary>
     public class ServiceResetTests
     {
+        private const string Awaiting = "в состояние AwaitingState по событию billAcceptorInitialized";
         private const string PausedForTheReset = "из состояния AwaitingState в состояние PauseState по событию resetDeviceRequestEvent";
         private const string Resumed = "из состояния PauseState в состояние AwaitingState по событию resumeRequest";
 
@@ -27,6 +28,7 @@ namespace Switcher.Tests
                 service.SetNode("Quavovel/SimpleDevices", "<SimpleDevices><SimpleDevice assembly='Switcher.Tests' /></SimpleDevices>");
                 service.Start();
                 FrontEndClient frontEnd = service.ConnectFrontEnd();
+                Assert.True(ServiceHarness.Until(delegate { return service.Log().Contains(Awaiting); }));
 
                 service.DeviceInput("ResetTestDevice", "reset");
 
