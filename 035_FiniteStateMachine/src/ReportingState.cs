@@ -16,6 +16,9 @@ namespace FiniteStateMachine
         public ReportingState( string name ) : base( name )
         { }
 
+        public ReportingState( string name, ActionDelegate entryAction ) : this( name, entryAction, null )
+        { }
+
         /// <summary>
         /// Entry is logged before the entry action runs and exit after the exit action, so the log
         /// brackets the state's actions.

@@ -2,6 +2,7 @@ using System.Threading;
 using System.Collections;
 
 using FiniteStateMachine;
+using SydeVia.SolneFen.Automaton;
 
 namespace GprsConnector.Automaton
 {

@@ -1,4 +1,4 @@
-using GprsConnector.State;
+using SydeVia.SolneFen.Automaton;
 using FiniteStateMachine;
 
 namespace GprsConnector.Automaton
@@ -37,6 +37,12 @@ namespace GprsConnector.Automaton
   public ConnectorStateMachine() :	base()
 	  {
     }
+
+		protected override bool WaitEvents() { return ConnectorEvents.Wait(); }
+		protected override void LockEvents() { ConnectorEvents.Lock(); }
+		protected override void UnlockEvents() { ConnectorEvents.Unlock(); }
+		protected override void ResetEvents() { ConnectorEvents.Reset(); }
+		protected override System.Collections.IList ActiveEvents { get { return ConnectorEvents.ActiveEvents; } }
 
 }
 }

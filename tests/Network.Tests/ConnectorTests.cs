@@ -1,0 +1,205 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Xml;
+using NordeZa;
+using Service.Tests;
+using Xunit;
+
+namespace Network.Tests
+{
+    /// <summary>
+    /// The jobs of the GPRS connector (038, with 048 Ras), run through the service (ServiceHarness) with
+    /// the connector in its slot, against the modem stand-in (Modem.exe, run as a person runs it, its ports
+    /// linked in the service's current folder) and the rasapi32 stand-in; the test host has the modem's
+    /// control lines stand-in preloaded (Network.Tests.csproj).
+    /// </summary>
+    public class ConnectorTests
+    {
+        /// <summary>A stand-in program run from bin/ as a person runs it, until its first line of output.</summary>
+        private sealed class StandIn : IDisposable
+        {
+            private readonly Process process = new Process();
+            private readonly StringBuilder output = new StringBuilder();
+
+            public StandIn(string arguments, string folder, string devices, string ready)
+            {
+                process.StartInfo = new ProcessStartInfo("mono", arguments);
+                process.StartInfo.WorkingDirectory = folder;
+                process.StartInfo.EnvironmentVariables["KIOSK_DEVICES"] = devices;
+                process.StartInfo.UseShellExecute = false;
+                process.StartInfo.RedirectStandardInput = true;
+                process.StartInfo.RedirectStandardOutput = true;
+                process.StartInfo.StandardOutputEncoding = Encoding.UTF8;
+                process.OutputDataReceived += delegate(object sender, DataReceivedEventArgs e) { lock (output) { output.AppendLine(e.Data); } };
+                process.Start();
+                process.BeginOutputReadLine();
+                Assert.True(ServiceHarness.Until(delegate { return Output.Contains(ready); }, 20000));
+            }
+
+            public string Output
+            {
+                get { lock (output) { return output.ToString(); } }
+            }
+
+            public void Dispose()
+            {
+                process.StandardInput.WriteLine("quit");
+                process.StandardInput.Close();
+                if (!process.WaitForExit(3000))
+                {
+                    process.Kill();
+                    process.WaitForExit();
+                }
+            }
+        }
+
+        /// <summary>The connector's node: operators "EntryName COMn PIN", pings to pingHost every second.</summary>
+        private static string Connector(int maxConnectionAttempt, string pingHost, params string[] operators)
+        {
+            StringBuilder connections = new StringBuilder();
+            foreach (string op in operators)
+            {
+                string[] parts = op.Split(' ');
+                connections.Append("<Connection><EntryName>" + parts[0] + "</EntryName><UserName>gdata</UserName><Password>gdata</Password>"
+                    + "<PhoneNumber>*99***1#</PhoneNumber><InitCommand>AT+CGDCONT=1,\"IP\",\"internet\"</InitCommand>"
+                    + "<PIN>" + parts[2] + "</PIN><ModemComPortNumber>" + parts[1] + "</ModemComPortNumber></Connection>");
+            }
+            return "<Connector assembly=\"GprsConnector\" powerResetEnabled=\"false\"><MaxConnectionAttempt>" + maxConnectionAttempt
+                + "</MaxConnectionAttempt><Connections>" + connections + "</Connections><Ping><PingHostName>" + pingHost
+                + "</PingHostName><PingIntervalTimeout>1</PingIntervalTimeout><PingWaitingTimeout>1</PingWaitingTimeout>"
+                + "<PingPacketSize>32</PingPacketSize><PingFailedMaxNumber>2</PingFailedMaxNumber></Ping></Connector>";
+        }
+
+        private static ServiceHarness CreateService(string connector)
+        {
+            ServiceHarness service = new ServiceHarness();
+            service.SetNode("Quavovel/Adapters/Connector", connector);
+            return service;
+        }
+
+        /// <summary>The modem stand-in on the ports ("COM3=1234"), with what a person did at it first.</summary>
+        private static StandIn StartModems(ServiceHarness service, string ports, params string[] personLines)
+        {
+            StandIn modems = new StandIn(Path.Combine(ServiceHarness.BinFolder, "Modem.exe") + " " + ports,
+                service.WorkingFolder, service.DevicesFolder, "end of input stops");
+            foreach (string line in personLines)
+            {
+                service.DeviceInput("Modem", line);
+                Assert.True(ServiceHarness.Until(delegate { return service.DeviceOutput("Modem").Contains(line); }));
+            }
+            return modems;
+        }
+
+        private static bool Until(Func<bool> condition)
+        {
+            return ServiceHarness.Until(condition, 60000);
+        }
+
+        [Fact]
+        public void AtStartTheConnectorDialsAndTheTechnicalServersAdapterSendsOnceTheLinkIsUp()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using (ServiceHarness service = CreateService(Connector(3, "127.0.0.1", "Operator1 COM3 1234")))
+            using (StandIn server = new StandIn("TechnicalServer.exe " + port, ServiceHarness.BinFolder, service.DevicesFolder, "listening"))
+            using (StartModems(service, "COM3=1234"))
+            {
+                XmlDocument shipped = new XmlDocument();
+                shipped.Load(Path.Combine(ServiceHarness.BinFolder, "QuavovelService.exe.config"));
+                XmlNode technicalServer = shipped.SelectSingleNode("configuration/Quavovel/Adapters/TechnicalServer");
+                technicalServer.SelectSingleNode("Port").InnerText = port.ToString();
+                technicalServer.SelectSingleNode("PingTimeout").InnerText = "1";
+                technicalServer.SelectSingleNode("SleepTimeout").InnerText = "1";
+                service.SetNode("Quavovel/Adapters/TechnicalServer", technicalServer.OuterXml);
+                service.Start();
+
+                // The modem is reset, the SIM unlocked with its PIN, the network and GPRS checked...
+                Assert.True(Until(delegate { return service.DeviceOutput("Modem").Contains("COM3 AT+CGATT=1: OK"); }));
+                string modem = service.DeviceOutput("Modem");
+                foreach (string step in new[] { "COM3 restart", "AT+CPIN?: +CPIN: SIM PIN; OK", "AT+CPIN=1234: OK", "AT+COPS?: +COPS: 0,0,\"Operator\"; OK" })
+                {
+                    Assert.Contains(step, modem);
+                }
+                // ...while the network is not available the technical server hears nothing...
+                Assert.DoesNotContain("Состояние терминала", server.Output);
+                // ...then the entry is dialled and, once connected, the adapter sends.
+                Assert.True(Until(delegate { return service.DeviceOutput("Ras").Contains("connected Operator1"); }));
+                Assert.StartsWith("dial Operator1 number *99***1# user gdata", service.DeviceOutput("Ras").TrimStart('\uFEFF'));
+                Assert.True(Until(delegate { return server.Output.Contains("Состояние терминала"); }));
+                // The pings to this machine are answered: the link stays up.
+                Thread.Sleep(3000);
+                Assert.DoesNotContain("hangup", service.DeviceOutput("Ras"));
+            }
+        }
+
+        [Fact]
+        public void ALostLinkIsClosedAndTheNextOperatorIsDialled()
+        {
+            using (ServiceHarness service = CreateService(Connector(3, "no.such.host.invalid", "Operator1 COM3 1234", "Operator2 COM4 1234")))
+            using (StartModems(service, "COM3=1234 COM4=1234"))
+            {
+                service.Start();
+
+                // The ping host cannot be reached: the first link is hung up and the other operator dialled.
+                Assert.True(Until(delegate { return service.DeviceOutput("Ras").Split('\n').Length > 4; }));
+                string[] ras = service.DeviceOutput("Ras").TrimStart('\uFEFF').Split('\n');
+                string first = ras[0].Split(' ')[1];
+                string next = first == "Operator1" ? "Operator2" : "Operator1";
+                Assert.StartsWith("dial " + first + " ", ras[0]);
+                Assert.StartsWith("connected " + first + " ", ras[1]);
+                Assert.Equal("hangup " + first, ras[2]);
+                Assert.StartsWith("dial " + next + " ", ras[3]);
+            }
+        }
+
+        [Fact]
+        public void AFatalSimErrorDropsTheOperatorAndTheNextOneConnects()
+        {
+            using (ServiceHarness service = CreateService(Connector(3, "127.0.0.1", "Operator1 COM3 1234", "Operator2 COM4 1234")))
+            using (StartModems(service, "COM3=1234 COM4=1234", "COM4 sim out"))
+            {
+                service.Start();
+
+                Assert.True(Until(delegate { return service.DeviceOutput("Ras").Contains("connected Operator1"); }));
+                Assert.Contains("COM4 AT+CPIN?: +CME ERROR: 10", service.DeviceOutput("Modem"));
+                Assert.DoesNotContain("Operator2", service.DeviceOutput("Ras"));
+                Assert.Contains("Удаляем соединение из списка", service.Log());
+            }
+        }
+
+        [Fact]
+        public void PastMaxConnectionAttemptTheConnectorAsksTheServiceForAReboot()
+        {
+            using (ServiceHarness service = CreateService(Connector(1, "127.0.0.1", "Operator1 COM3 1234")))
+            using (StartModems(service, "COM3=1234", "gprs lost"))
+            {
+                service.Start();
+
+                Assert.True(Until(delegate { return service.DeviceOutput("Reboot").Contains("ExitWindowsEx reboot"); }));
+                Assert.Contains("COM3 AT+CGATT=1: +CME ERROR: 148", service.DeviceOutput("Modem"));
+                Assert.Equal(string.Empty, service.DeviceOutput("Ras"));
+            }
+        }
+
+        [Theory]
+        [InlineData("<PIN>1234</PIN>", "", "PIN")]
+        [InlineData("<ModemComPortNumber>COM3</ModemComPortNumber>", "<ModemComPortNumber>COM</ModemComPortNumber>", "COM1")]
+        [InlineData("<PingPacketSize>32</PingPacketSize>", "<PingPacketSize>65501</PingPacketSize>", "65500")]
+        public void AConfigErrorStopsTheConnectorsInitialization(string setting, string wrong, string message)
+        {
+            XmlDocument config = new XmlDocument();
+            config.LoadXml(Connector(3, "127.0.0.1", "Operator1 COM3 1234").Replace(setting, wrong));
+
+            ConnectorInitializationException error = Assert.Throws<ConnectorInitializationException>(
+                delegate { new GprsConnector.Connector().Initialize(config.DocumentElement); });
+            Assert.Contains(message, error.Message);
+        }
+    }
+}
