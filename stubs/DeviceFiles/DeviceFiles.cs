@@ -96,7 +96,7 @@ namespace DeviceFiles
                 int end;
                 while ((end = partial.IndexOf('\n')) >= 0)
                 {
-                    string line = partial.Substring(0, end).TrimEnd('\r').Trim();
+                    string line = partial.Substring(0, end).TrimEnd('\r').Trim().TrimStart('\uFEFF');
                     partial = partial.Substring(end + 1);
                     if (line.Length > 0)
                         lines.Add(line);
