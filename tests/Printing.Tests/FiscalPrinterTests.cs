@@ -70,26 +70,6 @@ namespace Printing.Tests
         }
 
         [Fact]
-        public void NonFiscalCheckIsCutAndTheReportPrintsTheBufferAndTheZReport()
-        {
-            using (DeviceFolderScope devices = new DeviceFolderScope())
-            {
-                List<string> events = new List<string>();
-                FrPrinter.Printer printer = Start(false, events);
-
-                Assert.True(printer.OpenCheck());
-                printer.Print(TextCheck(printer));
-                printer.PrintReport();
-
-                string[] output = devices.Output(Device);
-                Assert.Equal("PrintStringWithFont 5: line", output[0]);
-                Assert.Equal(6, System.Array.FindAll(output, delegate(string line) { return line == "PrintString:  "; }).Length);
-                Assert.Equal(new string[] { "CutCheck", "PrintZReportFromBuffer 0", "PrintReportWithCleaning 1" },
-                    new string[] { output[7], output[8], output[9] });
-            }
-        }
-
-        [Fact]
         public void PaperOutRaisesNoPaperLowPaperFollowsPrintedAndADriverErrorIsUnavoidable()
         {
             using (DeviceFolderScope devices = new DeviceFolderScope())

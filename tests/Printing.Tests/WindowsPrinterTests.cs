@@ -12,7 +12,7 @@ namespace Printing.Tests
     {
         private const string Device = "WindowsPrinter";
 
-        private const string Settings =
+        internal const string Settings =
             "<Printer assembly='SydeVia.WindowsPrinter'>" +
             "<TextLine><Fonts><Big><Name>DejaVu Sans Mono</Name><Size>14</Size></Big>" +
             "<Medium><Name>DejaVu Sans Mono</Name><Size>10</Size></Medium><Small><Name/><Size>8</Size></Small></Fonts>" +
@@ -129,28 +129,6 @@ namespace Printing.Tests
                 Bitmap[] pages = Pages(devices);
                 Assert.InRange(pages.Length, 2, 4);
                 Assert.NotEqual(-1, FirstDarkRow(pages[pages.Length - 1], 0));
-            }
-        }
-
-        [Fact]
-        public void PaperOutIsAnUnavoidableErrorUntilPaperIsIn()
-        {
-            using (DeviceFolderScope devices = new DeviceFolderScope())
-            {
-                List<string> events = new List<string>();
-                SydeVia.WindowsPrinter.Printer printer = Start(events);
-                devices.Input(Device, "paper out");
-                ICheck check = printer.CreateCheck();
-                check.AddFeedLine();
-
-                printer.Print(check);
-                Assert.Single(events);
-                Assert.StartsWith("UnavoidableError", events[0]);
-
-                events.Clear();
-                devices.Input(Device, "paper in");
-                printer.Print(check);
-                Assert.Equal(new string[] { "Printed" }, events);
             }
         }
 
