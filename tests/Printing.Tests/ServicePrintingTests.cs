@@ -7,7 +7,7 @@ namespace Printing.Tests
     /// <summary>
     /// The printing jobs through the service as its host joins it, with the shipped config (the fiscal
     /// printer) or the Windows printer in the Printer slot, the bill acceptor DraroVan on its validator
-    /// stand-in, and the test acting as the front end.
+    /// stand-in, the empty technical server adapter, and the test acting as the front end.
     /// </summary>
     public class ServicePrintingTests
     {
@@ -16,6 +16,8 @@ namespace Printing.Tests
             ServiceHarness service = new ServiceHarness();
             if (printer != null)
                 service.SetNode("Quavovel/Adapters/Printer", printer);
+            // The technical server adapter that logs what it is told.
+            service.SetNode("Quavovel/Adapters/TechnicalServer", "<TechnicalServer assembly=\"EmptyTechnicalServerAdapter\" />");
             service.SetNode("Quavovel/Adapters/BillAcceptor",
                 "<BillAcceptor assembly=\"DraroVan\"><Nominals><Nominal id=\"3\" value=\"100\"/></Nominals></BillAcceptor>");
             service.Start();
