@@ -98,6 +98,7 @@ static void Line(char *line)
 {
     char word[16], id[ID_LEN], digits[32];
     unsigned long balance;
+    if (strncmp(line, "\xEF\xBB\xBF", 3) == 0) line += 3;   /* a UTF-8 byte order mark opening the file */
     int n = sscanf(line, "%15s %63s %31s %lu", word, id, digits, &balance);
     if (n >= 3 && strcmp(word, "insert") == 0) {
         int i = Card(id);

@@ -13,103 +13,12 @@ using Xunit;
 namespace Card.Tests
 {
     /// <summary>
-    /// The SolneFen card acceptor as the service joins it (loaded by name, the first ICardAcceptor,
-    /// Initialize with its config node), driven through the SCMetPay stand-in's device files.
+    /// The rules under the card jobs (CardServiceTests): the SolneFen card acceptor as the service
+    /// joins it (loaded by name, the first ICardAcceptor, Initialize with its config node), driven
+    /// through the SCMetPay stand-in's device files.
     /// </summary>
     public class CardReaderTests
     {
-        [Fact]
-        public void AcceptCardDebitsTheCardAfterThePinAndEjectsIt()
-        {
-            using (Reader reader = new Reader(5, 5))
-            {
-                reader.Person("insert 4000 1234 500");
-                reader.Acceptor.AcceptCard(120);
-                Assert.Equal("AutorizationRequest", reader.Next());
-                reader.Person("pin 1234");
-                Assert.Equal("CardAccepted", reader.Next());
-                reader.WaitOutput("ejected 4000");
-                Assert.Contains("debited 4000 120 balance 380", reader.Output());
-            }
-        }
-
-        [Fact]
-        public void ChargeCardReportsTheChargeAndTheNewBalance()
-        {
-            using (Reader reader = new Reader(5, 5))
-            {
-                // As the service does: every CardCharged is followed by GetBalance.
-                reader.Acceptor.CardCharged += delegate { reader.Acceptor.GetBalance(); };
-                reader.Person("insert 4001 1111 300");
-                reader.Acceptor.ChargeCard(100);
-                Assert.Equal("AutorizationRequest", reader.Next());
-                reader.Person("pin 1111");
-                Assert.Equal("CardCharged", reader.Next());
-                Assert.Equal("ValueResponse 200", reader.Next());
-                reader.WaitOutput("ejected 4001");
-            }
-        }
-
-        [Fact]
-        public void GetBalanceAnswersForTheCardInTheReaderAndEjectCardGivesItBack()
-        {
-            using (Reader reader = new Reader(5, 5))
-            {
-                reader.Acceptor.GetBalance();
-                Assert.StartsWith("CardAcceptorError", reader.Next());
-                reader.Person("insert 4002 2222 75");
-                reader.Acceptor.GetBalance();
-                Assert.Equal("ValueResponse 75", reader.Next());
-                reader.Acceptor.EjectCard();
-                reader.WaitOutput("ejected 4002");
-            }
-        }
-
-        [Fact]
-        public void AWrongPinIsAnErrorAndNothingIsDebited()
-        {
-            using (Reader reader = new Reader(5, 5))
-            {
-                reader.Person("insert 4003 1234 500");
-                reader.Acceptor.AcceptCard(50);
-                Assert.Equal("AutorizationRequest", reader.Next());
-                reader.Person("pin 9999");
-                Assert.Equal("CardAcceptorError ПИН введен неверно", reader.Next());
-                reader.WaitOutput("ejected 4003");
-                Assert.DoesNotContain("debited", reader.Output());
-            }
-        }
-
-        [Fact]
-        public void ACardRemovedDuringThePinIsAnError()
-        {
-            using (Reader reader = new Reader(5, 5))
-            {
-                reader.Person("insert 4004 1234 500");
-                reader.Acceptor.AcceptCard(50);
-                Assert.Equal("AutorizationRequest", reader.Next());
-                reader.Person("remove");
-                // The reader finds the card gone when it takes its keypad or while it waits for the PIN.
-                Assert.StartsWith("CardAcceptorError ", reader.Next());
-                Assert.DoesNotContain("debited", reader.Output());
-            }
-        }
-
-        [Fact]
-        public void InsufficientFundsAreAnErrorAndTheBalanceStays()
-        {
-            using (Reader reader = new Reader(5, 5))
-            {
-                reader.Person("insert 4005 1234 40");
-                reader.Acceptor.AcceptCard(50);
-                Assert.Equal("AutorizationRequest", reader.Next());
-                reader.Person("pin 1234");
-                Assert.Equal("CardAcceptorError Ошибка при списании средств", reader.Next());
-                reader.WaitOutput("ejected 4005");
-                Assert.Contains("refused 4005 50 balance 40", reader.Output());
-            }
-        }
-
         [Fact]
         public void NoCardInTimeOrNoPinInTimeEndsThePaymentWithAnError()
         {
@@ -145,30 +54,19 @@ namespace Card.Tests
         }
 
         [Fact]
-        public void ANegativeAmountOrAnIncompleteConfigIsRefused()
+        public void ANegativeAmountNoCardForTheBalanceOrAnIncompleteConfigIsRefused()
         {
             using (Reader reader = new Reader(5, 5))
             {
                 reader.Acceptor.AcceptCard(-1);
                 Assert.Equal("CardAcceptorError Ошибка списания средств", reader.Next());
+                reader.Acceptor.GetBalance();
+                Assert.Equal("CardAcceptorError Ошибка при работе с картой", reader.Next());
             }
             ICardAcceptor acceptor = Reader.Load("SolneFen");
             XmlDocument config = new XmlDocument();
             config.LoadXml("<CardAcceptor assembly=\"SolneFen\"><PurseNumber>1</PurseNumber></CardAcceptor>");
             Assert.Throws<CardAcceptorInitializationException>(delegate { acceptor.Initialize(config.DocumentElement); });
-        }
-
-        [Fact]
-        public void TheEmptyAcceptorRefusesACardAndIgnoresTheRest()
-        {
-            ICardAcceptor acceptor = Reader.Load("EmptyCardAcceptor");
-            BlockingCollection<string> events = Reader.Record(acceptor);
-            acceptor.Initialize(null);
-            acceptor.GetBalance();
-            acceptor.ChargeCard(10);
-            acceptor.EjectCard();
-            acceptor.AcceptCard(10);
-            Assert.Equal(new[] { "CardAcceptorError Ошибка чтения карты. Отсутствует устройство" }, events.ToArray());
         }
 
         /// <summary>
@@ -186,7 +84,10 @@ namespace Card.Tests
                 Directory.CreateDirectory(folder);
                 Environment.SetEnvironmentVariable("KIOSK_DEVICES", folder);
                 Acceptor = Load("SolneFen");
-                events = Record(Acceptor);
+                events = new BlockingCollection<string>();
+                Acceptor.AutorizationRequest += delegate { events.Add("AutorizationRequest"); };
+                Acceptor.CardAccepted += delegate { events.Add("CardAccepted"); };
+                Acceptor.CardAcceptorError += delegate(string message) { events.Add("CardAcceptorError " + message); };
                 XmlDocument config = new XmlDocument();
                 config.LoadXml("<CardAcceptor assembly=\"SolneFen\"><PurseNumber>1</PurseNumber>" +
                     "<WaitCardTimeout>" + waitCardTimeout + "</WaitCardTimeout>" +
@@ -202,19 +103,6 @@ namespace Card.Tests
                     if (typeof(ICardAcceptor).IsAssignableFrom(type))
                         return (ICardAcceptor)Activator.CreateInstance(type);
                 throw new ArgumentException(assembly);
-            }
-
-            public static BlockingCollection<string> Record(ICardAcceptor acceptor)
-            {
-                BlockingCollection<string> events = new BlockingCollection<string>();
-                acceptor.AutorizationRequest += delegate { events.Add("AutorizationRequest"); };
-                acceptor.CardAccepted += delegate { events.Add("CardAccepted"); };
-                acceptor.CardCharged += delegate { events.Add("CardCharged"); };
-                acceptor.CardEnabled += delegate { events.Add("CardEnabled"); };
-                acceptor.DeviceReady += delegate { events.Add("DeviceReady"); };
-                acceptor.ValueResponse += delegate(string cardId, int value) { events.Add("ValueResponse " + value); };
-                acceptor.CardAcceptorError += delegate(string message) { events.Add("CardAcceptorError " + message); };
-                return events;
             }
 
             public void Person(string line)
@@ -248,6 +136,7 @@ namespace Card.Tests
                 Person("remove");
                 Thread.Sleep(400);
                 ((SydeVia.SolneFen.RalmebexCardReaderDevice)Acceptor).Stop();
+                Directory.Delete(folder, true);
             }
         }
     }
