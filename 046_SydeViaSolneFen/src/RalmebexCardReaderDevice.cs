@@ -94,8 +94,8 @@ namespace SydeVia.SolneFen
 		}
 
 		/// <summary>
-		/// The reader only debits its purse: a charge runs the same cycle as AcceptCard and ends
-		/// with CardCharged.
+		/// Пополнение карты: the same cycle as AcceptCard, crediting the purse instead of debiting
+		/// it, and ending with CardCharged.
 		/// </summary>
 		public void ChargeCard(int amount)
 		{
@@ -627,16 +627,16 @@ namespace SydeVia.SolneFen
 		{
 			// The cast assumes debitValue is non-negative, which AcceptCard guarantees.
 			uint amount = ConvertAmount((uint)debitValue, this.device.PurseExponent);
-			// подготавливаем данные списания
-			resultCode = this.device.PrepareDebit( amount );
+			// подготавливаем данные списания (пополнения)
+			resultCode = charging ? this.device.PrepareCredit( amount ) : this.device.PrepareDebit( amount );
 
 			log.Info("Подготовка суммы к списанию. Сумма: " + amount.ToString() + ", экспонента: " + device.PurseExponent.ToString() + ", код валюты: " + device.CurrencyCode  );
 		}
 
 		void CompeteDebit( )
 		{
-			// снимаем сумму
-			resultCode = this.device.CompleteDebit( );
+			// снимаем (зачисляем) сумму
+			resultCode = charging ? this.device.CompleteCredit( ) : this.device.CompleteDebit( );
 
 			log.Info("Запрос на списание средств" );
 		}

@@ -70,6 +70,12 @@ namespace SydeVia.SolneFen
         [DllImport("SCMetPay.dll")]
         private static extern int SCMPGetBalance(out uint pdwBalance);
 
+        [DllImport("SCMetPay.dll")]
+        private static extern int SCMPPrepareCredit(uint dwAmount);
+
+        [DllImport("SCMetPay.dll")]
+        private static extern int SCMPCompleteCredit();
+
         /// <summary>
         /// Both values stay null and 0 until SelectPurse has run at least once.
         /// </summary>
@@ -142,6 +148,16 @@ namespace SydeVia.SolneFen
         public int GetBalance(out uint balance)
         {
             return SCMPGetBalance(out balance);
+        }
+
+        public int PrepareCredit(uint amount)
+        {
+            return SCMPPrepareCredit(amount);
+        }
+
+        public int CompleteCredit()
+        {
+            return SCMPCompleteCredit();
         }
 
         public int PurseExponent

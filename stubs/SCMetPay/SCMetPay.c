@@ -10,7 +10,8 @@
  *   remove                               the card is pulled out
  * What the reader did: lines appended to $KIOSK_DEVICES/CardReader.output
  *   inserted <id> / removed <id> / pin ok <id> / pin wrong <id> / pin cancelled <id> / pin stopped
- *   debited <id> <amount> balance <balance> / refused <id> <amount> balance <balance> / ejected <id>
+ *   debited <id> <amount> balance <balance> / refused <id> <amount> balance <balance> /
+ *   credited <id> <amount> balance <balance> / ejected <id>
  * KIOSK_DEVICES defaults to the folder of this library (the programs' folder). Only lines appended
  * after the reader was first opened count.
  */
@@ -51,6 +52,8 @@ static char typed[ID_LEN];         /* a PIN typed and not yet checked */
 static int cancelled, stopped, authorized;
 static unsigned long prepared;
 static int hasPrepared;
+static unsigned long credit;
+static int hasCredit;
 
 static void Folder(char *path, size_t size)
 {
@@ -235,6 +238,28 @@ int SCMPCompleteDebit(void)
     cards[card].balance -= prepared;
     hasPrepared = 0;
     Output("debited %s %lu balance %lu", cards[card].id, prepared, cards[card].balance);
+    return End(SCMP_OK);
+}
+
+/* A top-up of the purse, prepared and completed as a debit is. */
+int SCMPPrepareCredit(unsigned int amount)
+{
+    Begin();
+    if (card < 0) return End(SCMP_NO_CARD);
+    if (!authorized) return End(SCMP_NOT_AUTHORIZED);
+    credit = amount;
+    hasCredit = 1;
+    return End(SCMP_OK);
+}
+
+int SCMPCompleteCredit(void)
+{
+    Begin();
+    if (card < 0) return End(SCMP_NO_CARD);
+    if (!hasCredit) return End(SCMP_NO_DEBIT);
+    cards[card].balance += credit;
+    hasCredit = 0;
+    Output("credited %s %lu balance %lu", cards[card].id, credit, cards[card].balance);
     return End(SCMP_OK);
 }
 

@@ -27,7 +27,7 @@ namespace Card.Tests
         }
 
         [Fact]
-        public void ChargingACardGivesTheNewBalanceWhichTheCardKeeps()
+        public void ToppingUpACardGivesTheNewBalanceWhichTheCardKeeps()
         {
             using (ServiceHarness service = new ServiceHarness())
             {
@@ -37,14 +37,15 @@ namespace Card.Tests
                 Assert.True(frontEnd.WaitFor("CardAuthorizationRequest()"));
                 service.DeviceInput("CardReader", "pin 1111");
                 Assert.True(frontEnd.WaitFor("CardCharged(,)"));
-                Assert.True(frontEnd.WaitFor("CardValueResponse(,200)"));
+                Assert.True(frontEnd.WaitFor("CardValueResponse(,400)"));
+                Assert.Contains("credited 4001 100 balance 400", service.DeviceOutput("CardReader"));
                 Assert.True(ServiceHarness.Until(() => service.DeviceOutput("CardReader").Contains("ejected 4001")));
 
                 // The same card again, its balance left out: the reader knows it; then it is given back.
                 frontEnd.Clear();
                 service.DeviceInput("CardReader", "insert 4001 1111");
                 frontEnd.Dispatcher.GetBalance();
-                Assert.True(frontEnd.WaitFor("CardValueResponse(,200)"));
+                Assert.True(frontEnd.WaitFor("CardValueResponse(,400)"));
                 frontEnd.Dispatcher.EjectCard();
                 Assert.True(ServiceHarness.Until(() => service.DeviceOutput("CardReader").EndsWith("ejected 4001\n")));
             }
