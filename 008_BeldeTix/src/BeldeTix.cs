@@ -4,6 +4,7 @@ using NordeZa;
 using IxteFen;
 using PriveRix;
 using SydeVia.Hatch.Cryptography;
+using SydeVia.Hatch.PlumeCommunicator;
 
 namespace BeldeTix
 {

@@ -95,9 +95,8 @@ namespace SydeVia.CustomizablePayment.RequestConvertor
       if (type == "check")
       {
         string key = keypairs["key"];
-        // A missing key gives null, and Regex.IsMatch throws ArgumentNullException on null, which
-        // is not turned into a ConversionException.
-        if (!regexKey.IsMatch(key))
+        // A missing key gives null, which fails the format check like a malformed one.
+        if (key == null || !regexKey.IsMatch(key))
         {
           throw new ConversionException("Ошибка преобразования запроса: поле 'key' не соответствует формату.");
         }
@@ -117,7 +116,7 @@ namespace SydeVia.CustomizablePayment.RequestConvertor
       else if (type == "pay")
       {
         string net_sum_str = keypairs["net_sum"];
-        if (!regexNetSum.IsMatch(net_sum_str))
+        if (net_sum_str == null || !regexNetSum.IsMatch(net_sum_str))
         {
           throw new ConversionException("Ошибка преобразования запроса: поле 'net_sum' не соответствует формату.");
         }
@@ -128,7 +127,7 @@ namespace SydeVia.CustomizablePayment.RequestConvertor
         string gross_sum_str = keypairs["gross_sum"];
         // The gross sum is checked with the net-sum pattern, which has the same form as the
         // gross-sum one.
-        if (!regexNetSum.IsMatch(gross_sum_str))
+        if (gross_sum_str == null || !regexNetSum.IsMatch(gross_sum_str))
         {
           throw new ConversionException("Ошибка преобразования запроса: поле 'gross_sum' не соответствует формату.");
         }
@@ -137,14 +136,14 @@ namespace SydeVia.CustomizablePayment.RequestConvertor
 
         string provider = keypairs["provider"];
         // An empty provider matches, because the pattern allows zero word characters.
-        if (!regexProvider.IsMatch(provider))
+        if (provider == null || !regexProvider.IsMatch(provider))
         {
           throw new ConversionException("Ошибка преобразования запроса: поле 'provider' не соответствует формату.");
         }
         keypairs.Remove("provider");
 
         string key = keypairs["key"];
-        if (!regexKey.IsMatch(key))
+        if (key == null || !regexKey.IsMatch(key))
         {
           throw new ConversionException("Ошибка преобразования запроса: поле 'key' не соответствует формату.");
         }
