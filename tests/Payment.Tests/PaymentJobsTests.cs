@@ -25,7 +25,6 @@ namespace Payment.Tests
             service.Config.SelectSingleNode("configuration/Quavovel/Adapters/PaymentServer/Port").InnerText = paymentServerPort.ToString();
             service.Config.SelectSingleNode("configuration/Quavovel/Adapters/PaymentServer/BufferSize").InnerText = bufferSize;
             service.Config.SelectSingleNode("configuration/Quavovel/Adapters/PaymentServer/SleepTimeout").InnerText = "1";
-            service.SetNode("Quavovel/Adapters/TechnicalServer", "<TechnicalServer assembly=\"EmptyTechnicalServerAdapter\" />");
             service.Start();
             frontEnd = service.ConnectFrontEnd();
             frontEnd.Dispatcher.InterfaceConnected();
