@@ -33,6 +33,7 @@ namespace Switcher.Tests
                 service.DeviceInput("ResetTestDevice", "reset");
 
                 Assert.True(ServiceHarness.Until(delegate { return service.DeviceOutput("ResetTestDevice") == "powered up\n"; }));
+                Assert.True(ServiceHarness.Until(delegate { return service.Log().Contains(Resumed); }));
                 Assert.True(ServiceHarness.Until(delegate { return Array.Exists(frontEnd.Calls, call => call.StartsWith("Resume(")); }));
                 string log = service.Log();
                 Assert.InRange(log.IndexOf(PausedForTheReset), 0, log.IndexOf(Resumed));
