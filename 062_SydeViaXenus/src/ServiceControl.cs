@@ -298,7 +298,7 @@ namespace SydeVia.Xenus
 					// Encoding.Default is the system ANSI code page, so the sender must write in
 					// that code page for the text to read correctly.
 					string returnData = System.Text.Encoding.Default.GetString(receiveBytes);
-					richTextBox_quavovelLog.AppendText(returnData + System.Environment.NewLine);
+					richTextBox_quavovelLog.BeginInvoke(new Action<string>(richTextBox_quavovelLog.AppendText), returnData + System.Environment.NewLine);
 				}
 			}
 			catch (System.Threading.ThreadAbortException)

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -7,6 +8,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Windows.Forms;
 using SydeVia.Xenus;
+using Service.Tests;
 using SydeVia.Xenus.Wizard;
 using Xunit;
 
@@ -89,26 +91,60 @@ namespace Xenus.Tests
             }
         }
 
+        private static void NoteLoadedAssemblies()
+        {
+            AppDomain.CurrentDomain.SetData("loaded", string.Join(",", Array.ConvertAll(AppDomain.CurrentDomain.GetAssemblies(),
+                delegate(Assembly assembly) { return assembly.GetName().Name; })));
+        }
+
         [Fact]
-        public void ChoosingAnotherAdapterWritesItsDefaultConfiguration()
+        public void AdaptersChosenAndSettingsFinishedInTheWizardAreWhatTheServiceThenRuns()
         {
             using (ProgramFolder folder = new ProgramFolder(Plugins))
             {
                 InProgram(delegate(MainForm form)
                 {
-                    ComboBox plugins = Ui.Find<ComboBox>(OpenPage(form, "Quavovel/Адаптеры/Адаптер контроллера питания."), "pluginComboBox");
+                    ComboBox switchers = Ui.Find<ComboBox>(OpenPage(form, "Quavovel/Адаптеры/Адаптер контроллера питания."), "pluginComboBox");
                     using (new Answers(Answers.Press("Yes")))
-                        plugins.SelectedIndex = plugins.Items.IndexOf("Заглушка контроллера питания");
+                        switchers.SelectedIndex = switchers.Items.IndexOf("Заглушка контроллера питания");
+                    Button defaults = Ui.Find<Button>(OpenPage(form, "Quavovel/Адаптеры/Адаптер сервера технического мониторинга."), "defaultButton");
+                    using (new Answers(Answers.Press("Yes")))
+                        defaults.PerformClick();
+                    Button configure = Ui.Find<Button>(OpenPage(form, "Quavovel/Общие настройки"), "configureButton");
+                    using (new Answers(Answers.On<WizardForm>(delegate(WizardForm wizard)
+                    {
+                        Ui.SetText(wizard, "textBox_CompanyName", "Kiosk LLC");
+                        Ui.SetText(wizard, "textBox_FrontEndExecutable", "QuavovelKeyListener.exe");
+                        Ui.Button(wizard, "Готово").PerformClick();
+                    })))
+                        configure.PerformClick();
                 });
                 Assert.Contains("<Switcher assembly=\"EmptySwitcher\" />", folder.ConfigText);
+
+                using (ServiceHarness service = new ServiceHarness(folder.ConfigText))
+                {
+                    service.Start();
+                    service.Run(NoteLoadedAssemblies);
+                    string[] loaded = ((string)service.Domain.GetData("loaded")).Split(',');
+                    Assert.Contains("EmptySwitcher", loaded);
+                    Assert.Contains("EmptyTechnicalServerAdapter", loaded);
+                    Assert.DoesNotContain("CrossBoardSwitcher", loaded);
+                    FrontEndClient frontEnd = service.ConnectFrontEnd();
+                    frontEnd.Dispatcher.InterfaceConnected();
+                    Assert.True(frontEnd.WaitFor("Resume(True)"));
+                    frontEnd.Dispatcher.BeginSession();
+                    frontEnd.Dispatcher.PrintCheck("PaymentCheck", "Service=Связь;Account=1;Sum=10.00;");
+                    Assert.True(ServiceHarness.Until(delegate { return service.DeviceOutput("FiscalPrinter").Contains("Kiosk LLC"); }));
+                }
             }
         }
 
         [Fact]
-        public void WizardRunFromThePageSavesOnFinishOnlyAndRefusesAWrongValue()
+        public void WizardRunFromThePageRefusesAWrongValueAndItsCancelChangesNothing()
         {
             using (ProgramFolder folder = new ProgramFolder(Plugins))
             {
+                string shipped = folder.ConfigText;
                 InProgram(delegate(MainForm form)
                 {
                     Button configure = Ui.Find<Button>(OpenPage(form, "Quavovel/Общие настройки"), "configureButton");
@@ -119,27 +155,14 @@ namespace Xenus.Tests
                             Ui.Button(wizard, "Готово").PerformClick();
                         }),
                         Answers.Press("OK"),
-                        Answers.On<WizardForm>(delegate(WizardForm wizard)
-                        {
-                            Ui.SetText(wizard, "textBox_CashBoxCapacity", "2000");
-                            Ui.Button(wizard, "Готово").PerformClick();
-                        })))
+                        Answers.On<WizardForm>(delegate(WizardForm wizard) { Ui.Button(wizard, "Отмена").PerformClick(); })))
                     {
                         configure.PerformClick();
                         Assert.Equal(new string[] { "Общие настройки", "Ошибка сохранения настроек", "Общие настройки" }, answers.Captions);
                     }
-                    Assert.Contains("<CashBoxCapacity>2000</CashBoxCapacity>", folder.ConfigText);
-
-                    configure = Ui.Find<Button>(Ui.Find<Panel>(form, "pagePanel"), "configureButton");
-                    using (new Answers(Answers.On<WizardForm>(delegate(WizardForm wizard)
-                    {
-                        Ui.SetText(wizard, "textBox_CashBoxCapacity", "3000");
-                        Ui.Button(wizard, "Отмена").PerformClick();
-                    })))
-                        configure.PerformClick();
-                    Assert.Contains("<CashBoxCapacity>2000</CashBoxCapacity>", folder.ConfigText);
-                    Assert.Equal("2000", Ui.Find<TextBox>(Ui.Find<Panel>(form, "pagePanel"), "textBox_CashBoxCapacity").Text);
+                    Assert.Equal("1000", Ui.Find<TextBox>(Ui.Find<Panel>(form, "pagePanel"), "textBox_CashBoxCapacity").Text);
                 });
+                Assert.Equal(shipped, folder.ConfigText);
             }
         }
 

@@ -125,29 +125,18 @@ namespace Xenus.Tests
     }
 
     /// <summary>
-    /// A temporary current folder holding a service config and the plug-in descriptors, as the
-    /// program finds them beside it.
+    /// A temporary current folder holding a copy of the shipped service config and the plug-in
+    /// descriptors, as the program finds them beside it.
     /// </summary>
     internal sealed class ProgramFolder : IDisposable
     {
-        public const string Config =
-            "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n<Quavovel>\n" +
-            "<Settings><TerminalParameters><CompanyName>Firm</CompanyName><CompanyINN>1</CompanyINN>" +
-            "<CompanyAddress>A</CompanyAddress><CompanyPhone>2</CompanyPhone><CompanyWWW>w</CompanyWWW>" +
-            "<TerminalNumber>007</TerminalNumber><TerminalAddress>B</TerminalAddress></TerminalParameters>" +
-            "<FrontEndExecutable>PinicolaGui.exe</FrontEndExecutable><CashBoxCapacity>1000</CashBoxCapacity></Settings>\n" +
-            "<Adapters>\n<BillAcceptor assembly=\"DraroVan\"><Nominals><Nominal id=\"2\" value=\"10\" /></Nominals></BillAcceptor>\n" +
-            "<Switcher assembly=\"CrossBoardSwitcher\" available=\"True\"><ComportNumber>1</ComportNumber><WatchDog enabled=\"True\">" +
-            "<WaitingTime>60000</WaitingTime><StartupTime>300000</StartupTime><AutostartEnabled>False</AutostartEnabled><ResetMode>1</ResetMode></WatchDog></Switcher>\n" +
-            "</Adapters>\n</Quavovel>\n</configuration>\n";
-
         private readonly string previous = Environment.CurrentDirectory;
         public readonly string Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "xenus-" + Guid.NewGuid().ToString("N"));
 
         public ProgramFolder(params string[] plugins)
         {
             Directory.CreateDirectory(System.IO.Path.Combine(Path, "XenusPlugins"));
-            File.WriteAllText(ConfigFile, Config);
+            File.Copy(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "QuavovelService.exe.config"), ConfigFile);
             foreach (string plugin in plugins)
                 File.WriteAllText(System.IO.Path.Combine(Path, "XenusPlugins", plugin + ".xp"), "<XenusPlugin AssemblyName=\"" + plugin + "\" />");
             Environment.CurrentDirectory = Path;
