@@ -4,7 +4,7 @@
 // current folder. It answers the AT commands that the connector sends (model MC35i, SIM PIN, PIN
 // attempts, operator, signal, GPRS attach, IMEI, SIM id, restart), with +CME ERROR codes once AT+CMEE=1.
 // The modem control lines of the port, which a pseudo-terminal lacks, are libModemLines.so's (modemlines.c).
-//   mono Modem.exe COM3=1234 [COM4 ...]     one modem a port; =PIN: the SIM asks for that PIN
+//   mono Modem.exe COM3=1234 [COM4 ...]     one modem a port; =PIN: the SIM asks for that PIN; quit stops
 // A person's lines in Modem.input, for every modem or, after a port name, for one ("COM4 sim out"):
 // "sim out", "sim in" (pull the SIM, put it back), "network lost", "network back" (no GSM network),
 // "gprs lost", "gprs back" (the operator refuses GPRS). Modem.output gets each command with its answer
@@ -54,8 +54,14 @@ namespace ModemStandIn
                 modems.Add(modem);
                 Console.WriteLine(modem.port + ": " + modem.link + " -> " + modem.Line);
             }
-            Console.WriteLine("Enter or end of input stops.");
-            Console.ReadLine();
+            Console.WriteLine("Type quit to stop.");
+            string line;
+            while ((line = Console.ReadLine()) != "quit")
+            {
+                // At the end of its input it keeps answering, so it can also run in the background.
+                if (line == null)
+                    Thread.Sleep(Timeout.Infinite);
+            }
             foreach (Modem modem in modems)
                 modem.Dispose();
         }

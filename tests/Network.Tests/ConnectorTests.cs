@@ -49,7 +49,6 @@ namespace Network.Tests
             public void Dispose()
             {
                 process.StandardInput.WriteLine("quit");
-                process.StandardInput.Close();
                 if (!process.WaitForExit(3000))
                 {
                     process.Kill();
@@ -86,7 +85,7 @@ namespace Network.Tests
         private static StandIn StartModems(ServiceHarness service, string ports, params string[] personLines)
         {
             StandIn modems = new StandIn(Path.Combine(ServiceHarness.BinFolder, "Modem.exe") + " " + ports,
-                service.WorkingFolder, service.DevicesFolder, "end of input stops");
+                service.WorkingFolder, service.DevicesFolder, "quit to stop");
             foreach (string line in personLines)
             {
                 service.DeviceInput("Modem", line);
