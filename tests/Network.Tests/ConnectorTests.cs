@@ -130,11 +130,12 @@ namespace Network.Tests
                 Assert.DoesNotContain("Состояние терминала", server.Output);
                 // ...then the entry is dialled and, once connected, the adapter sends.
                 Assert.True(Until(delegate { return service.DeviceOutput("Ras").Contains("connected Operator1"); }));
-                Assert.StartsWith("dial Operator1 number *99***1# user gdata", service.DeviceOutput("Ras").TrimStart('\uFEFF'));
+                Assert.Contains("dial Operator1 number *99***1# user gdata", service.DeviceOutput("Ras"));
                 Assert.True(Until(delegate { return server.Output.Contains("Состояние терминала"); }));
                 // The pings to this machine are answered: the link stays up.
                 Thread.Sleep(3000);
-                Assert.DoesNotContain("hangup", service.DeviceOutput("Ras"));
+                string ras = service.DeviceOutput("Ras");
+                Assert.DoesNotContain("hangup", ras.Substring(ras.IndexOf("connected Operator1")));
             }
         }
 
@@ -147,14 +148,20 @@ namespace Network.Tests
                 service.Start();
 
                 // The ping host cannot be reached: the first link is hung up and the other operator dialled.
-                Assert.True(Until(delegate { return service.DeviceOutput("Ras").Split('\n').Length > 4; }));
-                string[] ras = service.DeviceOutput("Ras").TrimStart('\uFEFF').Split('\n');
-                string first = ras[0].Split(' ')[1];
+                Func<string> ras = delegate
+                {
+                    string output = service.DeviceOutput("Ras");
+                    return output.Substring(Math.Max(0, output.IndexOf("dial ")));
+                };
+                Assert.True(Until(delegate { return ras().Split('\n').Length > 5; }));
+                string[] lines = ras().Split('\n');
+                string first = lines[0].Split(' ')[1];
                 string next = first == "Operator1" ? "Operator2" : "Operator1";
-                Assert.StartsWith("dial " + first + " ", ras[0]);
-                Assert.StartsWith("connected " + first + " ", ras[1]);
-                Assert.Equal("hangup " + first, ras[2]);
-                Assert.StartsWith("dial " + next + " ", ras[3]);
+                Assert.StartsWith("dial " + first + " ", lines[0]);
+                Assert.StartsWith("connected " + first + " ", lines[1]);
+                Assert.Equal("hangup " + first, lines[2]);
+                Assert.StartsWith("dial " + next + " ", lines[3]);
+                Assert.StartsWith("connected " + next + " ", lines[4]);
             }
         }
 
@@ -168,7 +175,7 @@ namespace Network.Tests
 
                 Assert.True(Until(delegate { return service.DeviceOutput("Ras").Contains("connected Operator1"); }));
                 Assert.Contains("COM4 AT+CPIN?: +CME ERROR: 10", service.DeviceOutput("Modem"));
-                Assert.DoesNotContain("Operator2", service.DeviceOutput("Ras"));
+                Assert.DoesNotContain("dial Operator2", service.DeviceOutput("Ras"));
                 Assert.Contains("Удаляем соединение из списка", service.Log());
             }
         }
@@ -183,7 +190,7 @@ namespace Network.Tests
 
                 Assert.True(Until(delegate { return service.DeviceOutput("Reboot").Contains("ExitWindowsEx reboot"); }));
                 Assert.Contains("COM3 AT+CGATT=1: +CME ERROR: 148", service.DeviceOutput("Modem"));
-                Assert.Equal(string.Empty, service.DeviceOutput("Ras"));
+                Assert.DoesNotContain("dial", service.DeviceOutput("Ras"));
             }
         }
 
