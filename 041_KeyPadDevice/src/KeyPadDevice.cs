@@ -3,7 +3,6 @@ using System.Text;
 using System.Xml;
 using KeyPadDevice;
 using SerialPortLib;
-using Quavovel.MDDR.DeviceInterface;
 
 namespace KeyPadDevice
 {
@@ -881,6 +880,20 @@ namespace KeyPadDevice
                 b = (byte)((char)ch - 'A' + 10);
             }
             return b;
+        }
+
+        /// <summary>
+        /// Reads len bytes into buf from pos out of hex text, two digits a byte; digits missing at the
+        /// end of the text give 0.
+        /// </summary>
+        private void SetHexString(int pos, string s, int len)
+        {
+            for (int i = 0; i < len; i++)
+            {
+                char high = 2 * i < s.Length ? s[2 * i] : '0';
+                char low = 2 * i + 1 < s.Length ? s[2 * i + 1] : '0';
+                buf[pos + i] = (byte)(HexCharToByte(high) * 16 + HexCharToByte(low));
+            }
         }
 
         /// <summary>

@@ -1,3 +1,5 @@
+using System.IO.Ports;
+
 namespace SerialPorts
 {
 	public class Settings
