@@ -12,6 +12,7 @@ namespace Switcher.Tests
     /// </summary>
     public class ServiceResetTests
     {
+        private const string Awaiting = "в состояние AwaitingState по событию billAcceptorInitialized";
         private const string PausedForTheReset = "из состояния AwaitingState в состояние PauseState по событию resetDeviceRequestEvent";
         private const string Resumed = "из состояния PauseState в состояние AwaitingState по событию resumeRequest";
 
@@ -27,10 +28,12 @@ namespace Switcher.Tests
                 service.SetNode("Quavovel/SimpleDevices", "<SimpleDevices><SimpleDevice assembly='Switcher.Tests' /></SimpleDevices>");
                 service.Start();
                 FrontEndClient frontEnd = service.ConnectFrontEnd();
+                Assert.True(ServiceHarness.Until(delegate { return service.Log().Contains(Awaiting); }));
 
                 service.DeviceInput("ResetTestDevice", "reset");
 
                 Assert.True(ServiceHarness.Until(delegate { return service.DeviceOutput("ResetTestDevice") == "powered up\n"; }));
+                Assert.True(ServiceHarness.Until(delegate { return service.Log().Contains(Resumed); }));
                 Assert.True(ServiceHarness.Until(delegate { return Array.Exists(frontEnd.Calls, call => call.StartsWith("Resume(")); }));
                 string log = service.Log();
                 Assert.InRange(log.IndexOf(PausedForTheReset), 0, log.IndexOf(Resumed));
