@@ -86,7 +86,7 @@ namespace Xenus.Tests
                     Control page = OpenPage(form, "Quavovel/Адаптеры/Адаптер контроллера питания.");
                     Assert.Equal("Контроллер питания кросс-платы", Ui.Find<ComboBox>(page, "pluginComboBox").Text);
                     Assert.Equal("1", Ui.Find<TextBox>(page, "textBox_ComportNumber").Text);
-                    Assert.IsType<VoidInformationControl>(Ui.Find<Panel>(OpenPage(form, "Quavovel/Простые устройства"), "infoPanel").Controls[0]);
+                    Assert.IsType<SydeVia.KeypadConfigurator.KeypadConfiguratorInformer>(Ui.Find<Panel>(OpenPage(form, "Quavovel/Простые устройства"), "infoPanel").Controls[0]);
                 });
             }
         }
