@@ -1,8 +1,8 @@
 // Stand-in for the serial port library (SerialPortLib) through which the PIN pad's protocol layer
 // (041, ZT598Prot) talks to the pad. There is no pad nor serial line here: a port opened through this
 // library has the pad's stand-in (PinPad.cs) at its other end, in the same process, so the bytes
-// written are the pad's input and what the pad sends is read back. Opening and closing the port are
-// lines in KeyPad.output (stubs/DeviceFiles).
+// written are the pad's input and what the pad sends is read back. Opening the port is a line in
+// KeyPad.output (stubs/DeviceFiles).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -47,7 +47,6 @@ namespace SerialPortLib
                 return;
             pad.Close();
             pad = null;
-            DeviceFolder.Write(PinPad.Device, "close " + portName);
             lock (incoming)
                 Monitor.PulseAll(incoming);
         }
