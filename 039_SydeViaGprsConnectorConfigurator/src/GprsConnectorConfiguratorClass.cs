@@ -11,10 +11,10 @@ namespace SydeVia.GprsConnectorConfigurator
 	partial class GprsConnectorConfiguratorClass : SydeVia.Xenus.Configuration.Configurator
 	{
         /// <summary>
-        /// Full assembly identity the configuration's assembly attribute must match; nameToRegex
-        /// turns it into the pattern checked by the AssemblyName option.
+        /// Simple name of the adapter assembly that the configuration's assembly attribute must
+        /// contain; nameToRegex turns it into the pattern checked by the AssemblyName option.
         /// </summary>
-        public static readonly string assemblyName = "GprsConnector, Version=0.7.1.1854, Culture=neutral, PublicKeyToken=3eab62ecf64509cc";
+        public static readonly string assemblyName = "GprsConnector";
 
         #region Conections Node
         /// <summary>
