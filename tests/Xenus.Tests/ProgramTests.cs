@@ -29,7 +29,7 @@ namespace Xenus.Tests
             "SydeVia.PinicolaConfigurator", "SydeVia.CaldaNor"
         };
 
-        private static void InProgram(Step<MainForm> body)
+        internal static void InProgram(Step<MainForm> body)
         {
             Ui.Run(delegate
             {
@@ -42,9 +42,9 @@ namespace Xenus.Tests
             });
         }
 
-        private delegate void Step<T>(T form);
+        internal delegate void Step<T>(T form);
 
-        private static Control OpenPage(MainForm form, string path)
+        internal static Control OpenPage(MainForm form, string path)
         {
             TreeView tree = Ui.Find<TreeView>(form, "optionsTree");
             TreeNodeCollection nodes = tree.Nodes;
