@@ -998,7 +998,7 @@ namespace SydeVia.InterfaceDesigner
 			private string paymentCreateRequestHandlerName = String.Empty;
 			private int commisionType = 0;
 
-			private XmlElement xmlNode;
+			internal XmlElement xmlNode;
 			private ProvidersCollection providersCollection;
 			
 			public event ResourceChangedEvent OnResourceChanged;
@@ -2104,9 +2104,8 @@ namespace SydeVia.InterfaceDesigner
 		}// class Provider
 		
 		/// <summary>
-		/// A list of Provider objects. Unlike ResourceCollection, adding or removing from the list
-		/// does not touch the XML on its own; Provider.Remove and Provider.CreateTypedXmlNode do
-		/// that.
+		/// A list of Provider objects. Like ResourceCollection, removing a provider from the list
+		/// also detaches its element, and adding a detached provider appends its element again.
 		/// </summary>
 		public class ProvidersCollection :IList
 		{
@@ -2304,6 +2303,8 @@ namespace SydeVia.InterfaceDesigner
 					throw new ArgumentNullException("provider");
 				}
 				provider.OnResourceChanged += new ResourceChangedEvent(this.OnCollectionItemChanged);
+				if (provider.xmlNode.ParentNode == null)
+					rootXmlNode.AppendChild(provider.xmlNode);
 				int result = dataCollection.Add(provider);
 				if( OnCollectionChanged != null )
 				{
@@ -2324,6 +2325,8 @@ namespace SydeVia.InterfaceDesigner
 					// Removing an unknown provider raises the event and changes nothing.
 					OnCollectionChanged(new ResourceChangedEventArgs(this, "remove", provider));
 				}
+				if (provider.xmlNode.ParentNode != null)
+					provider.xmlNode.ParentNode.RemoveChild(provider.xmlNode);
 				dataCollection.Remove(provider);
 			}
 			

@@ -3,11 +3,6 @@ using System.Collections;
 using System.Windows.Forms;
 namespace SydeVia.InterfaceDesigner
 {
-	public interface ICommand
-	{
-		Boolean Execute(object document);
-		void UnExecute(object document);
-	}
 	//CommandProcessor is argument for ICommands
 	public class CommandProcessor
 	{

@@ -835,7 +835,7 @@ namespace SydeVia.InterfaceDesigner
 					// The working directory is set to the executable's folder so its relative
 					// paths resolve. This also changes the editor's own current directory for any
 					// later relative paths.
-					System.IO.Directory.SetCurrentDirectory(Path.GetDirectoryName(initialDescriptor.frontendProcName));
+					System.IO.Directory.SetCurrentDirectory(Path.GetDirectoryName(Path.GetFullPath(initialDescriptor.frontendProcName)));
 
                     System.Diagnostics.Process.Start(initialDescriptor.frontendProcName);
 				}

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using SydeVia.InterfaceDesigner.DataModel;
+using static SydeVia.InterfaceDesigner.DataModel;
 
 namespace SydeVia.InterfaceDesigner.MenuEditor
 {

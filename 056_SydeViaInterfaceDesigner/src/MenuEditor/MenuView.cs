@@ -236,7 +236,7 @@ namespace SydeVia.InterfaceDesigner.MenuEditor
 			menues_treeView.EndUpdate();
 
 
-			Text = formName + nameSeparator + this.dataModel.providersFileName;
+			Text = formName + nameSeparator + this.dataModel.menuFileName;
 
 			Enabled = true;
 		}
@@ -517,6 +517,9 @@ namespace SydeVia.InterfaceDesigner.MenuEditor
 			point					= tree.PointToClient(point);
 			TreeNode hoverTreeNode	= tree.GetNodeAt( point );
 			TreeNode dragTreeNode	= (TreeNode)e.Data.GetData(typeof(TreeNode));
+			// A drop on empty space has no node to insert at.
+			if( hoverTreeNode == null )
+				return;
 			
 			DataModel.Menu hoverMenu = hoverTreeNode.Tag as DataModel.Menu;
 			DataModel.Menu dragMenu = dragTreeNode.Tag as DataModel.Menu;

@@ -5,8 +5,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 
-using SydeVia.InterfaceDesigner.DataModel;
-using SydeVia.InterfaceDesigner.ActionEditor;
+using static SydeVia.InterfaceDesigner.DataModel;
 
 namespace SydeVia.InterfaceDesigner.ProviderEditor
 {
@@ -122,7 +121,11 @@ namespace SydeVia.InterfaceDesigner.ProviderEditor
 			provider = null;
 
 			// Bindings must be removed before the next Present adds new ones for the same "Text"
-			// property; adding a second binding to the same property throws.
+			// property; adding a second binding to the same property throws. Mono keeps a removed
+			// binding writing into its provider, so each one is stopped first.
+			foreach (Control control in new Control[] { providerID_textBox, providerName_textBox, headerImage_textBox, contractNumberRegex_textBox })
+				foreach (Binding binding in control.DataBindings)
+					binding.DataSourceUpdateMode = DataSourceUpdateMode.Never;
 			providerID_textBox.DataBindings.Clear();
 			providerName_textBox.DataBindings.Clear();
 			headerImage_textBox.DataBindings.Clear();

@@ -146,7 +146,18 @@ namespace SydeVia.InterfaceDesigner.ProviderEditor
 		/// </summary>
 		private void testString_textBox_TextChanged(object sender, System.EventArgs e)
 		{
-			Regex r = new Regex(regex_textBox.Text);
+			Regex r;
+			try
+			{
+				r = new Regex(regex_textBox.Text);
+			}
+			catch (ArgumentException ex)
+			{
+				// An invalid pattern is reported in the result box.
+				result_textBox.Text = ex.Message;
+				result_textBox.ForeColor = Color.Red;
+				return;
+			}
 			
 			bool isMatch = r.IsMatch(testString_textBox.Text);
 			if (isMatch)

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
-using SydeVia.InterfaceDesigner.DataModel;
+using static SydeVia.InterfaceDesigner.DataModel;
 
 namespace SydeVia.InterfaceDesigner.ResourceEditor
 {

@@ -1,5 +1,5 @@
 using System;
-using SydeVia.InterfaceDesigner.ResourceEditor.DataModel;
+using static SydeVia.InterfaceDesigner.DataModel;
 
 namespace SydeVia.InterfaceDesigner.ResourceEditor.Commands
 {
