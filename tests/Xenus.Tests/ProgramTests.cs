@@ -29,7 +29,7 @@ namespace Xenus.Tests
             "SydeVia.PinicolaConfigurator", "SydeVia.CaldaNor"
         };
 
-        private static void InProgram(Step<MainForm> body)
+        internal static void InProgram(Step<MainForm> body)
         {
             Ui.Run(delegate
             {
@@ -42,9 +42,9 @@ namespace Xenus.Tests
             });
         }
 
-        private delegate void Step<T>(T form);
+        internal delegate void Step<T>(T form);
 
-        private static Control OpenPage(MainForm form, string path)
+        internal static Control OpenPage(MainForm form, string path)
         {
             TreeView tree = Ui.Find<TreeView>(form, "optionsTree");
             TreeNodeCollection nodes = tree.Nodes;
@@ -86,7 +86,7 @@ namespace Xenus.Tests
                     Control page = OpenPage(form, "Quavovel/Адаптеры/Адаптер контроллера питания.");
                     Assert.Equal("Контроллер питания кросс-платы", Ui.Find<ComboBox>(page, "pluginComboBox").Text);
                     Assert.Equal("1", Ui.Find<TextBox>(page, "textBox_ComportNumber").Text);
-                    Assert.IsType<VoidInformationControl>(Ui.Find<Panel>(OpenPage(form, "Quavovel/Простые устройства"), "infoPanel").Controls[0]);
+                    Assert.IsType<SydeVia.KeypadConfigurator.KeypadConfiguratorInformer>(Ui.Find<Panel>(OpenPage(form, "Quavovel/Простые устройства"), "infoPanel").Controls[0]);
                 });
             }
         }
