@@ -172,7 +172,8 @@ namespace Service.Tests
             Environment.CurrentDirectory = WorkingFolder;
             Environment.SetEnvironmentVariable("KIOSK_DEVICES", DevicesFolder);
             AppDomainSetup setup = new AppDomainSetup();
-            setup.ApplicationBase = BinFolder;
+            // With its separator, as a program's own folder is (the GPRS connector writes BaseDirectory + "phones.pbk").
+            setup.ApplicationBase = BinFolder + Path.DirectorySeparatorChar;
             setup.ConfigurationFile = configFile;
             domain = AppDomain.CreateDomain("QuavovelService", null, setup);
             try
