@@ -275,12 +275,12 @@ namespace SydeVia.GprsConnectorConfigurator
 		{
 			Label label = new Label();
 			label.Location = new Point(8, top + 3);
-			label.Size = new Size(136, 20);
+			label.Size = new Size(156, 20);
 			label.Text = caption;
 			TextBox textBox = new TextBox();
 			textBox.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-			textBox.Location = new Point(144, top);
-			textBox.Size = new Size(148, 20);
+			textBox.Location = new Point(164, top);
+			textBox.Size = new Size(128, 20);
 			groupBox_Connection.Controls.Add(label);
 			groupBox_Connection.Controls.Add(textBox);
 			return textBox;
