@@ -69,13 +69,13 @@ namespace Hatch.Tests
                 networkAvailable = true;
                 Assert.Throws<RequestCastException>(delegate { CreateCommunicator(wrongKey.Port).CastRequest(new byte[1]); });
             }
-            Assert.Throws<RequestCastException>(delegate { CreateCommunicator(FrameListener.FreePort()).CastRequest(new byte[1]); });
+            Assert.Throws<RequestCastException>(delegate { CreateCommunicator(Service.Tests.ServiceHarness.FreePort()).CastRequest(new byte[1]); });
         }
 
         [Fact]
         public void BufferedRequestWaitsForTheServerAndIsDeliveredOnce()
         {
-            int port = FrameListener.FreePort();
+            int port = Service.Tests.ServiceHarness.FreePort();
             Communicator communicator = CreateCommunicator(port);
             ManualResetEvent sent = new ManualResetEvent(false);
             communicator.PacketSendEvent += delegate { sent.Set(); };

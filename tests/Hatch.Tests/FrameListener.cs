@@ -47,15 +47,6 @@ namespace Hatch.Tests
             return new RsaEncryptor(new Key(config.SelectSingleNode("configuration/TechnicalServer/" + name + "/RSAKeyValue").OuterXml));
         }
 
-        public static int FreePort()
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
-        }
-
         private void Accept()
         {
             try

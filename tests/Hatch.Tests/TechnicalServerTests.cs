@@ -15,49 +15,6 @@ namespace Hatch.Tests
     /// </summary>
     public class TechnicalServerTests
     {
-        /// <summary>The stand-in server's process: its orders on standard input, what it printed so far.</summary>
-        private sealed class StandIn : IDisposable
-        {
-            private readonly Process process = new Process();
-            private readonly StringBuilder output = new StringBuilder();
-
-            public StandIn(int port)
-            {
-                process.StartInfo = new ProcessStartInfo("mono", "TechnicalServer.exe " + port);
-                process.StartInfo.WorkingDirectory = ServiceHarness.BinFolder;
-                process.StartInfo.UseShellExecute = false;
-                process.StartInfo.RedirectStandardInput = true;
-                process.StartInfo.RedirectStandardOutput = true;
-                process.StartInfo.StandardOutputEncoding = Encoding.UTF8;
-                process.OutputDataReceived += delegate(object sender, DataReceivedEventArgs e) { lock (output) { output.AppendLine(e.Data); } };
-                process.Start();
-                process.BeginOutputReadLine();
-                Assert.True(WaitFor("listening"));
-            }
-
-            public string Output
-            {
-                get { lock (output) { return output.ToString(); } }
-            }
-
-            public void Order(string order)
-            {
-                process.StandardInput.WriteLine(order);
-                process.StandardInput.Flush();
-            }
-
-            public bool WaitFor(string text, int milliseconds = 20000)
-            {
-                return ServiceHarness.Until(delegate { return Output.Contains(text); }, milliseconds);
-            }
-
-            public void Dispose()
-            {
-                process.Kill();
-                process.WaitForExit();
-            }
-        }
-
         private static ServiceHarness CreateService(int port, int pingTimeout, string privateKeyConfig = "QuavovelService.exe.config")
         {
             ServiceHarness service = new ServiceHarness();
@@ -85,7 +42,7 @@ namespace Hatch.Tests
         [Fact]
         public void TheTerminalsStateAndItsSecurityEventsReachTheServerAlsoWhenItComesUpLater()
         {
-            int port = FrameListener.FreePort();
+            int port = ServiceHarness.FreePort();
             using (ServiceHarness service = CreateService(port, 1))
             {
                 FrontEndClient frontEnd = service.ConnectFrontEnd();
@@ -100,7 +57,7 @@ namespace Hatch.Tests
                 service.Run(OpenStacker);
                 Assert.True(ServiceHarness.Until(delegate { return QueuedPackets(service) == 4; }));
 
-                using (StandIn server = new StandIn(port))
+                using (StandInProcess server = new StandInProcess("TechnicalServer.exe " + port, "listening"))
                 {
                     foreach (string type in new[] { "TerminalOpeningSecutiry", "TerminalInclinationSecutiry", "BillAccepterOpenedSecutiry", "CashCollectionSecutiry" })
                     {
@@ -117,8 +74,8 @@ namespace Hatch.Tests
         [Fact]
         public void TheServerDisablesTheTerminalAndEnablesItAgain()
         {
-            int port = FrameListener.FreePort();
-            using (StandIn server = new StandIn(port))
+            int port = ServiceHarness.FreePort();
+            using (StandInProcess server = new StandInProcess("TechnicalServer.exe " + port, "listening"))
             using (ServiceHarness service = CreateService(port, 1))
             {
                 FrontEndClient frontEnd = service.ConnectFrontEnd();
@@ -138,8 +95,8 @@ namespace Hatch.Tests
         [Fact]
         public void TheServerOrdersARebootThatIsAskedOnceAndReportedDoneAfterTheRestart()
         {
-            int port = FrameListener.FreePort();
-            using (StandIn server = new StandIn(port))
+            int port = ServiceHarness.FreePort();
+            using (StandInProcess server = new StandInProcess("TechnicalServer.exe " + port, "listening"))
             using (ServiceHarness service = CreateService(port, 3))
             {
                 server.Order("reboot");
@@ -156,8 +113,8 @@ namespace Hatch.Tests
         [Fact]
         public void ARequestUnderAnotherKeyIsRefusedAndStaysQueued()
         {
-            int port = FrameListener.FreePort();
-            using (StandIn server = new StandIn(port))
+            int port = ServiceHarness.FreePort();
+            using (StandInProcess server = new StandInProcess("TechnicalServer.exe " + port, "listening"))
             using (ServiceHarness service = CreateService(port, 1, "TechnicalServer.exe.config"))
             {
                 service.Command(0xA1);

@@ -20,43 +20,6 @@ namespace Network.Tests
     /// </summary>
     public class ConnectorTests
     {
-        /// <summary>A stand-in program run from bin/ as a person runs it, until its first line of output.</summary>
-        private sealed class StandIn : IDisposable
-        {
-            private readonly Process process = new Process();
-            private readonly StringBuilder output = new StringBuilder();
-
-            public StandIn(string arguments, string folder, string devices, string ready)
-            {
-                process.StartInfo = new ProcessStartInfo("mono", arguments);
-                process.StartInfo.WorkingDirectory = folder;
-                process.StartInfo.EnvironmentVariables["KIOSK_DEVICES"] = devices;
-                process.StartInfo.UseShellExecute = false;
-                process.StartInfo.RedirectStandardInput = true;
-                process.StartInfo.RedirectStandardOutput = true;
-                process.StartInfo.StandardOutputEncoding = Encoding.UTF8;
-                process.OutputDataReceived += delegate(object sender, DataReceivedEventArgs e) { lock (output) { output.AppendLine(e.Data); } };
-                process.Start();
-                process.BeginOutputReadLine();
-                Assert.True(ServiceHarness.Until(delegate { return Output.Contains(ready); }, 20000));
-            }
-
-            public string Output
-            {
-                get { lock (output) { return output.ToString(); } }
-            }
-
-            public void Dispose()
-            {
-                process.StandardInput.WriteLine("quit");
-                if (!process.WaitForExit(3000))
-                {
-                    process.Kill();
-                    process.WaitForExit();
-                }
-            }
-        }
-
         /// <summary>The connector's node: operators "EntryName COMn PIN", pings to pingHost every second.</summary>
         private static string Connector(int maxConnectionAttempt, string pingHost, params string[] operators)
         {
@@ -82,10 +45,10 @@ namespace Network.Tests
         }
 
         /// <summary>The modem stand-in on the ports ("COM3=1234"), with what a person did at it first.</summary>
-        private static StandIn StartModems(ServiceHarness service, string ports, params string[] personLines)
+        private static StandInProcess StartModems(ServiceHarness service, string ports, params string[] personLines)
         {
-            StandIn modems = new StandIn(Path.Combine(ServiceHarness.BinFolder, "Modem.exe") + " " + ports,
-                service.WorkingFolder, service.DevicesFolder, "quit to stop");
+            StandInProcess modems = new StandInProcess(Path.Combine(ServiceHarness.BinFolder, "Modem.exe") + " " + ports,
+                "quit to stop", service.WorkingFolder, service.DevicesFolder);
             foreach (string line in personLines)
             {
                 service.DeviceInput("Modem", line);
@@ -102,12 +65,9 @@ namespace Network.Tests
         [Fact]
         public void AtStartTheConnectorDialsAndTheTechnicalServersAdapterSendsOnceTheLinkIsUp()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = ServiceHarness.FreePort();
             using (ServiceHarness service = CreateService(Connector(3, "127.0.0.1", "Operator1 COM3 1234")))
-            using (StandIn server = new StandIn("TechnicalServer.exe " + port, ServiceHarness.BinFolder, service.DevicesFolder, "listening"))
+            using (StandInProcess server = new StandInProcess("TechnicalServer.exe " + port, "listening", null, service.DevicesFolder))
             using (StartModems(service, "COM3=1234"))
             {
                 XmlDocument shipped = new XmlDocument();

@@ -42,12 +42,13 @@ namespace Payment.Tests
         public void ACustomizablePaymentIsDeliveredAndItsCheckTellsItsState()
         {
             string key = NewKey();
-            using (PaymentServerProcess server = new PaymentServerProcess(FreePort()))
-            using (ServiceHarness service = StartService(server.Port, out FrontEndClient frontEnd))
+            int port = ServiceHarness.FreePort();
+            using (StandInProcess server = StartPaymentServer(port))
+            using (ServiceHarness service = StartService(port, out FrontEndClient frontEnd))
             {
                 frontEnd.Dispatcher.CreateRequest("CustomizablePayment", "type=pay;provider=2;gross_sum=51.00;net_sum=50.00;key=" + key + ";account=1234567890;");
                 Assert.True(frontEnd.WaitFor("RequestCompleted(CustomizablePayment,)"));
-                Assert.True(server.WaitFor("Customizable payment " + key + ", attempt 0: 50 (51 paid) to provider 2, content 'account=1234567890'."));
+                Assert.True(server.WaitFor("Customizable payment " + key + ", attempt 0: 50 (51 paid) to provider 2, content 'account=1234567890'.", 30000));
 
                 frontEnd.Dispatcher.CreateRequest("CustomizablePayment", "type=check;key=" + key);
                 Assert.True(frontEnd.WaitFor("RequestCompleted(CustomizablePayment,key=" + key + ";state=IN_PROGRESS)"));
@@ -63,12 +64,13 @@ namespace Payment.Tests
         public void AMobilePaymentIsDeliveredAndItsCheckTellsItsState()
         {
             string key = NewKey();
-            using (PaymentServerProcess server = new PaymentServerProcess(FreePort()))
-            using (ServiceHarness service = StartService(server.Port, out FrontEndClient frontEnd))
+            int port = ServiceHarness.FreePort();
+            using (StandInProcess server = StartPaymentServer(port))
+            using (ServiceHarness service = StartService(port, out FrontEndClient frontEnd))
             {
                 frontEnd.Dispatcher.CreateRequest("MobilePayment", "provider=1;phone_number=9161234567;gross_sum=150.00;net_sum=150.00;key=" + key + ";");
                 Assert.True(frontEnd.WaitFor("RequestCompleted(MobilePayment,)"));
-                Assert.True(server.WaitFor("Mobile payment " + key + ", attempt 0: 150 (150 paid) to provider 1, phone 9161234567."));
+                Assert.True(server.WaitFor("Mobile payment " + key + ", attempt 0: 150 (150 paid) to provider 1, phone 9161234567.", 30000));
 
                 frontEnd.Dispatcher.CreateRequest("MobilePayment", "key=" + key + ";");
                 Assert.True(frontEnd.WaitFor("RequestCompleted(MobilePayment,key=" + key + ";state=InProgress)"));
@@ -79,8 +81,9 @@ namespace Payment.Tests
         public void MalformedRequestsReachTheFrontEndAsSettingsErrors()
         {
             string key = NewKey();
-            using (PaymentServerProcess server = new PaymentServerProcess(FreePort()))
-            using (ServiceHarness service = StartService(server.Port, out FrontEndClient frontEnd))
+            int port = ServiceHarness.FreePort();
+            using (StandInProcess server = StartPaymentServer(port))
+            using (ServiceHarness service = StartService(port, out FrontEndClient frontEnd))
             {
                 foreach (string[] request in new[]
                 {
@@ -105,7 +108,7 @@ namespace Payment.Tests
         public void WithTheServerDownACheckFailsAndAPaymentWaitsForTheServer()
         {
             string key = NewKey();
-            int port = FreePort();
+            int port = ServiceHarness.FreePort();
             using (ServiceHarness service = StartService(port, out FrontEndClient frontEnd))
             {
                 frontEnd.Dispatcher.CreateRequest("CustomizablePayment", "type=check;key=" + key);
@@ -115,9 +118,9 @@ namespace Payment.Tests
                 Thread.Sleep(2000);
                 Assert.Single(Directory.GetFiles(service.WorkingFolder, "Obretor_Packet_*"));
 
-                using (PaymentServerProcess server = new PaymentServerProcess(port))
+                using (StandInProcess server = StartPaymentServer(port))
                 {
-                    Assert.True(server.WaitFor("Customizable payment " + key + ", attempt "));
+                    Assert.True(server.WaitFor("Customizable payment " + key + ", attempt ", 30000));
                     Assert.True(ServiceHarness.Until(delegate { return Directory.GetFiles(service.WorkingFolder, "Obretor_Packet_*").Length == 0; }));
                     frontEnd.Dispatcher.CreateRequest("CustomizablePayment", "type=check;key=" + key);
                     Assert.True(frontEnd.WaitFor("RequestCompleted(CustomizablePayment,key=" + key + ";state=IN_PROGRESS)"));
@@ -129,7 +132,7 @@ namespace Payment.Tests
         public void AFullPaymentBufferPausesTheTerminalUntilTheServerTakesThePayment()
         {
             string key = NewKey();
-            int port = FreePort();
+            int port = ServiceHarness.FreePort();
             using (ServiceHarness service = StartService(port, out FrontEndClient frontEnd, "1"))
             {
                 frontEnd.Dispatcher.CreateRequest("MobilePayment", "provider=1;phone_number=9161234567;gross_sum=150.00;net_sum=150.00;key=" + key + ";");
@@ -138,59 +141,18 @@ namespace Payment.Tests
                 frontEnd.Dispatcher.EndSession();
                 Assert.True(frontEnd.WaitFor("Pause(True)"));
 
-                using (PaymentServerProcess server = new PaymentServerProcess(port))
+                using (StandInProcess server = StartPaymentServer(port))
                 {
-                    Assert.True(server.WaitFor("Mobile payment " + key + ", attempt "));
+                    Assert.True(server.WaitFor("Mobile payment " + key + ", attempt ", 30000));
                     Assert.True(frontEnd.WaitFor("Resume(True)"));
                 }
             }
         }
 
-        private static int FreePort()
-        {
-            System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
-        }
-
         /// <summary>The payment server stand-in run from bin/ on a port, its printed lines collected.</summary>
-        private sealed class PaymentServerProcess : IDisposable
+        private static StandInProcess StartPaymentServer(int port)
         {
-            private readonly Process process;
-            private readonly List<string> lines = new List<string>();
-
-            public PaymentServerProcess(int port)
-            {
-                Port = port;
-                ProcessStartInfo start = new ProcessStartInfo("mono", "PaymentServer.exe " + port + " " + ProcessingSeconds);
-                start.WorkingDirectory = ServiceHarness.BinFolder;
-                start.UseShellExecute = false;
-                start.RedirectStandardOutput = true;
-                process = Process.Start(start);
-                process.OutputDataReceived += delegate(object sender, DataReceivedEventArgs e) { lock (lines) { lines.Add(e.Data); } };
-                process.BeginOutputReadLine();
-                Assert.True(WaitFor("Payment server listening on 127.0.0.1:" + port));
-            }
-
-            public int Port { get; private set; }
-
-            public string Output
-            {
-                get { lock (lines) { return string.Join("\n", lines); } }
-            }
-
-            public bool WaitFor(string text)
-            {
-                return ServiceHarness.Until(delegate { return Output.Contains(text); });
-            }
-
-            public void Dispose()
-            {
-                process.Kill();
-                process.WaitForExit();
-            }
+            return new StandInProcess("PaymentServer.exe " + port + " " + ProcessingSeconds, "Payment server listening on 127.0.0.1:" + port);
         }
     }
 }

@@ -74,10 +74,17 @@ namespace Service.Tests
             Folder = Path.Combine(Path.GetTempPath(), "QuavovelService.Tests." + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(WorkingFolder);
             Directory.CreateDirectory(DevicesFolder);
+            Port = FreePort();
+        }
+
+        /// <summary>A port on 127.0.0.1 that nothing listens on now.</summary>
+        public static int FreePort()
+        {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
+            return port;
         }
 
         public static string BinFolder
@@ -430,6 +437,64 @@ namespace Service.Tests
         private void Record(string call)
         {
             lock (calls) { calls.Add(call); }
+        }
+    }
+    /// <summary>
+    /// A stand-in program (TechnicalServer.exe, PaymentServer.exe, Modem.exe...) run with mono as a person
+    /// runs it, until a text of its first output: its orders on standard input, what it printed so far.
+    /// </summary>
+    public sealed class StandInProcess : IDisposable
+    {
+        private readonly Process process = new Process();
+        private readonly StringBuilder output = new StringBuilder();
+
+        /// <summary>Runs mono with these arguments in the folder (bin/ when null), KIOSK_DEVICES set when given.</summary>
+        public StandInProcess(string arguments, string ready, string folder = null, string devices = null)
+        {
+            process.StartInfo = new ProcessStartInfo("mono", arguments);
+            process.StartInfo.WorkingDirectory = folder ?? ServiceHarness.BinFolder;
+            if (devices != null)
+            {
+                process.StartInfo.EnvironmentVariables["KIOSK_DEVICES"] = devices;
+            }
+            process.StartInfo.UseShellExecute = false;
+            process.StartInfo.RedirectStandardInput = true;
+            process.StartInfo.RedirectStandardOutput = true;
+            process.StartInfo.StandardOutputEncoding = Encoding.UTF8;
+            process.OutputDataReceived += delegate(object sender, DataReceivedEventArgs e) { lock (output) { output.AppendLine(e.Data); } };
+            process.Start();
+            process.BeginOutputReadLine();
+            if (!WaitFor(ready))
+            {
+                Dispose();
+                throw new InvalidOperationException("mono " + arguments + " did not print '" + ready + "': " + Output);
+            }
+        }
+
+        public string Output
+        {
+            get { lock (output) { return output.ToString(); } }
+        }
+
+        /// <summary>A line on the program's standard input.</summary>
+        public void Order(string order)
+        {
+            process.StandardInput.WriteLine(order);
+            process.StandardInput.Flush();
+        }
+
+        public bool WaitFor(string text, int milliseconds = 20000)
+        {
+            return ServiceHarness.Until(delegate { return Output.Contains(text); }, milliseconds);
+        }
+
+        public void Dispose()
+        {
+            if (!process.HasExited)
+            {
+                process.Kill();
+            }
+            process.WaitForExit();
         }
     }
 }
