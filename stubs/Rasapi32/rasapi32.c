@@ -7,9 +7,7 @@
  * memory. Each dial, connection and hang-up is a line in Ras.output in the folder named by
  * KIOSK_DEVICES (default: this library's own folder, bin/). Strings are single-byte (Mono marshals
  * CharSet.Auto as ANSI here). */
-#define _GNU_SOURCE
-#include <dlfcn.h>
-#include <libgen.h>
+#include "../DeviceFiles/devicefiles.h"
 #include <limits.h>
 #include <pthread.h>
 #include <stdint.h>
@@ -109,21 +107,9 @@ static void copy(char *to, const char *from, size_t size)
 
 static void output(const char *format, const char *a, const char *b, const char *c)
 {
-    char folder[PATH_MAX], file[PATH_MAX + 16];
-    Dl_info info;
-    FILE *out;
-    const char *devices = getenv("KIOSK_DEVICES");
+    FILE *out = DeviceOutput("Ras");
 
-    if (devices != NULL && *devices != '\0')
-        copy(folder, devices, sizeof folder);
-    else if (dladdr((void *)output, &info) && info.dli_fname != NULL) {
-        char library[PATH_MAX];
-        copy(library, info.dli_fname, sizeof library);
-        copy(folder, dirname(library), sizeof folder);
-    } else
-        copy(folder, ".", sizeof folder);
-    snprintf(file, sizeof file, "%s/Ras.output", folder);
-    if ((out = fopen(file, "a")) == NULL)
+    if (out == NULL)
         return;
     fprintf(out, format, a, b, c);
     fputc('\n', out);

@@ -2,13 +2,7 @@
  * shutting down, ExitWindowsEx): nothing is shut down here; the request is written as a line to the
  * device output file Reboot.output in the folder named by KIOSK_DEVICES (default: this library's
  * own folder, bin/). Mapped in by the <dllmap> lines of QuavovelService.exe.config. */
-#define _GNU_SOURCE
-#include <dlfcn.h>
-#include <libgen.h>
-#include <limits.h>
-#include <stdio.h>
-#include <stdlib.h>
-#include <string.h>
+#include "../DeviceFiles/devicefiles.h"
 
 #define SE_PRIVILEGE_ENABLED 0x2
 #define SE_SHUTDOWN_PRIVILEGE 19
@@ -45,9 +39,7 @@ int AdjustTokenPrivileges(void *token, int disableAll, TOKEN_PRIVILEGES *state, 
 
 int ExitWindowsEx(int flags, int reason)
 {
-    char folder[PATH_MAX], file[PATH_MAX + 32];
     const char *what;
-    Dl_info info;
     FILE *output;
 
     if (!shutdown_enabled)
@@ -59,16 +51,7 @@ int ExitWindowsEx(int flags, int reason)
     case 8: what = "poweroff"; break;
     default: what = "unknown"; break;
     }
-    if (getenv("KIOSK_DEVICES") != NULL && *getenv("KIOSK_DEVICES") != '\0')
-        snprintf(folder, sizeof folder, "%s", getenv("KIOSK_DEVICES"));
-    else if (dladdr((void *)ExitWindowsEx, &info) && info.dli_fname != NULL) {
-        char library[PATH_MAX];
-        snprintf(library, sizeof library, "%s", info.dli_fname);
-        snprintf(folder, sizeof folder, "%s", dirname(library));
-    } else
-        snprintf(folder, sizeof folder, ".");
-    snprintf(file, sizeof file, "%s/Reboot.output", folder);
-    output = fopen(file, "a");
+    output = DeviceOutput("Reboot");
     if (output == NULL)
         return 0;
     fprintf(output, "ExitWindowsEx %s%s\n", what, (flags & EWX_FORCE) ? " force" : "");

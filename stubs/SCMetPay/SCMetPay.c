@@ -15,8 +15,7 @@
  * KIOSK_DEVICES defaults to the folder of this library (the programs' folder). Only lines appended
  * after the reader was first opened count.
  */
-#define _GNU_SOURCE
-#include <dlfcn.h>
+#include "../DeviceFiles/devicefiles.h"
 #include <pthread.h>
 #include <stdarg.h>
 #include <stdio.h>
@@ -55,25 +54,10 @@ static int hasPrepared;
 static unsigned long credit;
 static int hasCredit;
 
-static void Folder(char *path, size_t size)
-{
-    const char *env = getenv("KIOSK_DEVICES");
-    Dl_info info;
-    if (env && *env) { snprintf(path, size, "%s", env); return; }
-    path[0] = '.'; path[1] = 0;
-    if (dladdr((void *)Folder, &info) && info.dli_fname) {
-        snprintf(path, size, "%s", info.dli_fname);
-        char *slash = strrchr(path, '/');
-        if (slash) *slash = 0;
-    }
-}
-
 static void Output(const char *format, ...)
 {
-    char file[4200];
     va_list args;
-    snprintf(file, sizeof file, "%s/CardReader.output", folder);
-    FILE *f = fopen(file, "a");
+    FILE *f = DeviceOutput("CardReader");
     if (!f) return;
     va_start(args, format);
     vfprintf(f, format, args);
@@ -152,7 +136,7 @@ int SCMPInit(void)
 {
     char path[4096];
     pthread_mutex_lock(&lock);
-    Folder(path, sizeof path);
+    DeviceFolder(path, sizeof path);
     if (offset < 0 || strcmp(path, folder) != 0) {
         /* Opened first (or in another device folder): what was written before does not count. */
         char file[4200];
