@@ -15,8 +15,8 @@
 // Use from another test project: link this file
 //     <Compile Include="..\Service.Tests\ServiceHarness.cs" Link="ServiceHarness.cs" />
 // and reference ..\..\001_Quavovel\QuavovelService.csproj and ..\..\006_SybeTia\SybeTia.csproj,
-// System.Runtime.Remoting and System.Xml, and the projects of the adapters its config names
-// (RennoVex, the Empty* adapters, stubs/QuavovelKeyListener...), so that they are in bin/. Then:
+// System.Runtime.Remoting and System.Xml (tests/Directory.Build.targets puts every adapter and stand-in
+// that a config names into bin/ first). Then:
 //     using (ServiceHarness service = new ServiceHarness())
 //     {
 //         service.SetNode("Quavovel/Adapters/Printer", "<Printer assembly=\"FrPrinter\" />");
