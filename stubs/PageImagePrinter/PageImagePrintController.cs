@@ -1,11 +1,13 @@
 // Stand-in for the pages of a Windows printer under Mono: Mono's printer pages (libgdiplus PostScript
 // through CUPS) report an empty visible area, which the Windows printer's paging measures. Each page is
 // therefore drawn on a page image of the printer's paper size (1 pixel = 1/100 inch), saved as
-// "WindowsPrinter-<time>-<page>.png" in the device folder (KIOSK_DEVICES) with a line naming it in
-// "WindowsPrinter.output", and then handed to the system's default printer (CUPS) as a picture.
+// "WindowsPrinter-<time>-<page>.png" in the device folder (KIOSK_DEVICES) and handed to the system's
+// default printer (CUPS) as a picture; once the job is handed over, a line naming each page goes to
+// "WindowsPrinter.output".
 // A person at the printer: the line "paper out" appended to "WindowsPrinter.input" after the printer
 // was initialized makes printing fail until "paper in".
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;
@@ -22,7 +24,7 @@ namespace PageImagePrinter
         private readonly StandardPrintController printer = new StandardPrintController();
         private bool paperOut;
         private string job;
-        private int page;
+        private readonly List<string> pages = new List<string>();
         private Bitmap image;
         private Graphics printerPage;
 
@@ -38,7 +40,7 @@ namespace PageImagePrinter
             if (paperOut)
                 throw new InvalidOperationException("The printer is out of paper.");
             job = DateTime.Now.ToString("yyyyMMdd-HHmmss-fff");
-            page = 0;
+            pages.Clear();
             printer.OnStartPrint(document, e);
         }
 
@@ -55,11 +57,10 @@ namespace PageImagePrinter
         public override void OnEndPage(PrintDocument document, PrintPageEventArgs e)
         {
             e.Graphics.Dispose();
-            page++;
-            string file = Device + "-" + job + "-" + page + ".png";
+            string file = Device + "-" + job + "-" + (pages.Count + 1) + ".png";
             Directory.CreateDirectory(DeviceFolder.Path);
             image.Save(Path.Combine(DeviceFolder.Path, file), ImageFormat.Png);
-            DeviceFolder.Write(Device, "page " + page + ": " + file);
+            pages.Add(file);
             printerPage.DrawImage(image, 0, 0, e.PageBounds.Width, e.PageBounds.Height);
             printer.OnEndPage(document, e);
             image.Dispose();
@@ -68,6 +69,8 @@ namespace PageImagePrinter
         public override void OnEndPrint(PrintDocument document, PrintEventArgs e)
         {
             printer.OnEndPrint(document, e);
+            for (int page = 0; page < pages.Count; page++)
+                DeviceFolder.Write(Device, "page " + (page + 1) + ": " + pages[page]);
         }
     }
 }
