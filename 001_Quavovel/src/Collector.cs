@@ -46,6 +46,7 @@ namespace Quavovel
 
 		private long collectionNumber;
 		private long accumulativeTotal;
+		private string lastCollectionParameters;
 
 		public Collector(CheckManager checkManager, IBillAcceptorTraits billAcceptorTraits)
 		{
@@ -78,8 +79,9 @@ namespace Quavovel
 				accumulativeTotal += (int)counters[i] * i;
 			}
 			collectionNumber++;
+			lastCollectionParameters = GetCollectionParameters();
 			if(check != null)
-				check = checkManager.GetCheck(check, collectionCheckType, GetCollectionParameters());
+				check = checkManager.GetCheck(check, collectionCheckType, lastCollectionParameters);
 			UpdateLog();
 			Reset();
 			SaveToFile();
@@ -100,6 +102,14 @@ namespace Quavovel
 			result += strAccumulativeTotalParameter + "=" + accumulativeTotal.ToString() + ";";
 
 			return result;
+		}
+
+		public string LastCollectionParameters
+		{
+			get
+			{
+				return lastCollectionParameters;
+			}
 		}
 
 		public int Sum

@@ -149,5 +149,22 @@ namespace Designer.Tests
             ArgumentException refused = Assert.Throws<ArgumentException>(() => Open());
             Assert.Contains("Variable[@name='providers']", refused.InnerException.Message);
         }
+
+        [Fact]
+        public void ExitClosesTheResourceEditorAfterItsOwner()
+        {
+            using (Form owner = new Form())
+            {
+                ResourcesView view = new ResourcesView(processor);
+                owner.AddOwnedForm(view);
+                owner.Show();
+                view.PresentModel(Open());
+                view.Show();
+
+                // As "Файл > Выход" ends the designer: under Mono the owner is closed first.
+                Application.Exit();
+                Assert.True(view.IsDisposed);
+            }
+        }
     }
 }

@@ -132,5 +132,6 @@ namespace FrontEnd.Tests
         public void RaiseRequestCompleted(string type, string response) { RequestCompleted(type, response); }
         public void RaiseSimpleDeviceFailure(string name, string response) { SimpleDeviceFailure(name, response); }
         public void RaiseCardResultResponse(string cardId, int result) { CardResultResponse(cardId, result); }
+        public void RaiseCardAccepted(string cardId, string operationId) { CardAccepted(cardId, operationId); }
     }
 }

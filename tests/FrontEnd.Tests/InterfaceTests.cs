@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using Pinicola;
 using Pinicola.Activity;
 using Pinicola.Parsing;
@@ -67,6 +68,12 @@ namespace FrontEnd.Tests
             Front.Click("menu", 160, 170);
             Assert.Equal("number", Front.ActiveScreen);
             Assert.Equal("Mobile operator", Front.Value("providerName"));
+            // A number that the provider's expression refuses is cleared, and the pad takes digits at once.
+            foreach (char digit in "1234567890")
+                Manager.Instance.InterfaceManager.KeyDown(digit, false, false, false);
+            Manager.Instance.InterfaceManager.KeyDown(13, false, false, false);
+            Assert.Equal("number", Front.ActiveScreen);
+            Assert.Equal("", Front.Value("number"));
             foreach (char digit in "9161234567")
                 Manager.Instance.InterfaceManager.KeyDown(digit, false, false, false);
             Assert.Equal("9161234567", Front.Value("number"));
@@ -92,6 +99,31 @@ namespace FrontEnd.Tests
             Assert.Equal("PrintCheck PaymentCheck Service=Mobile operator;Account=(916) 123-45-67;Sum=150.00;", Front.Transport.Commands[4]);
             Front.Transport.RaiseCheckPrinted();
             Assert.Equal("EndSession", Front.Transport.Commands[5]);
+            Manager.Instance.InterfaceManager.SetActiveScreen("start");
+        }
+
+        [Fact]
+        public void ShippedCardScreenShowsOnlyWhatTheCardAcceptorReports()
+        {
+            LoadShippedInterface();
+            Front.Transport.Commands.Clear();
+
+            Front.Click("start", 400, 450);
+            Assert.Equal("card", Front.ActiveScreen);
+            foreach (char digit in "120")
+                Manager.Instance.InterfaceManager.KeyDown(digit, false, false, false);
+            Manager.Instance.InterfaceManager.ClickDown(400, 530);
+            Manager.Instance.InterfaceManager.ClickUp(400, 530);
+            Assert.Equal(new string[] { "BeginSession", "AcceptCard 120" }, Front.Transport.Commands.ToArray());
+
+            // The card reader reports no card id and no operation id.
+            Front.Transport.RaiseCardAccepted("", "");
+            Pinicola.Visualization.Controls.TextBox text =
+                (Pinicola.Visualization.Controls.TextBox)new Pinicola.Scripting.Interface().Screens["card"].GetControl("cardText");
+            string shown = Regex.Replace(text.Text, @"\$\{(\w+)\}", token => Front.Value(token.Groups[1].Value)).Replace("\r", "");
+            Assert.Contains("Amount: 120\n", shown);
+            Assert.EndsWith("\nPaid by card.\n", shown);
+            Assert.DoesNotMatch(new Regex(@":\s*$", RegexOptions.Multiline), shown);
             Manager.Instance.InterfaceManager.SetActiveScreen("start");
         }
 

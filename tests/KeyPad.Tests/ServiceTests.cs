@@ -54,10 +54,17 @@ namespace KeyPad.Tests
             using (ServiceHarness service = new ServiceHarness())
             {
                 FrontEndClient frontEnd = Connect(service);
+                frontEnd.Dispatcher.BeginSession();
+                frontEnd.Dispatcher.EnableBillAcceptor("");
+                Assert.True(ServiceHarness.Until(delegate { return service.DeviceOutput("BillValidator").EndsWith("enabled\n"); }));
+                service.DeviceInput("BillValidator", "insert 50");
+                Assert.True(frontEnd.WaitFor("BillAccepted(50)"));
+                frontEnd.Dispatcher.EndSession();
                 service.DeviceInput("BillValidator", "open");
                 Assert.True(frontEnd.WaitFor("SimpleDeviceSuccess(KeyPad,ZT598 stand-in)"));
-                Assert.Contains("Обработка события устройством 'KeyPad' с параметрами 'Nominal50Count=0;", service.Log());
-                Assert.Contains("CollectionNumber=1;AccumulativeTotal=0;CompanyName=", service.Log());
+                // The message carries the collection just made, as its check prints it.
+                Assert.Contains("Обработка события устройством 'KeyPad' с параметрами 'Nominal50Count=1;Nominal50Sum=50;", service.Log());
+                Assert.Contains("TotalCount=1;TotalSum=50;CollectionNumber=1;AccumulativeTotal=50;CompanyName=", service.Log());
                 Assert.Contains("command 0 status 4\ncommand 0 status 4\n", service.DeviceOutput("KeyPad"));
             }
         }

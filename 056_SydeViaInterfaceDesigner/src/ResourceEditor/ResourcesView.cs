@@ -625,8 +625,9 @@ namespace SydeVia.InterfaceDesigner.ResourceEditor
 
 		private void ResourceEditor_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			// Requires Owner to be set when the form is shown.
-			Owner.RemoveOwnedForm( this );
+			// Under Mono, Application.Exit closes the owner first, and the editor then has no owner.
+			if( Owner != null )
+				Owner.RemoveOwnedForm( this );
 		}
 
 

@@ -413,7 +413,7 @@ namespace Quavovel.Automata.QuavovelAutomaton.States
 		{
 			// The parameters go into a local environment, so they do not leak into other messages.
 			MessageMapping.MessageEnvironment environment = data.Adapter.MessageMappingAdapter.CreateLocalEnvironment();
-			environment["CollectionParameters"] = DomainEnvironment.Instance.Collector.GetCollectionParameters();
+			environment["CollectionParameters"] = DomainEnvironment.Instance.Collector.LastCollectionParameters;
 			data.Adapter.MessageMappingAdapter.CastMessage("collect", environment);
 		}
 
