@@ -45,8 +45,9 @@ namespace Quavovel.Automata.BillAcceptorAutomaton
 			try
 			{
 				string oldStateName = currentState.GetType().Name;
-				currentState = ( IBillAcceptorStateMachine ) ( ( Hashtable ) edges[ currentState ] )[ e ];
-				string newStateName = currentState.GetType().Name;
+				IBillAcceptorStateMachine nextState = ( IBillAcceptorStateMachine ) ( ( Hashtable ) edges[ currentState ] )[ e ];
+				string newStateName = nextState.GetType().Name;
+				currentState = nextState;
 				if ( log.IsDebugEnabled )
 					log.Debug( "Переход из состояния " + oldStateName + " в состояние " + newStateName +
 						" по событию " + e.Name + "." );
