@@ -43,31 +43,35 @@ namespace Quavovel.Automata.BillAcceptorAutomaton.States
 		}
 
 		/// <summary>
-		/// Other faults here are reported only to the technical server; the main automaton is not
-		/// told.
+		/// Other faults here are reported to the technical server and also raised as a bill
+		/// acceptor error in the main automaton.
 		/// </summary>
 		public override void DeviceUnavailableError(string description)
 		{
 			eventSink.CastEvent(errorEvent);
 			data.Adapter.TechnicalServer.CashBoxError();
+			data.QuavovelStateMachine.BillAcceptorError();
 		}
 
 		public override void BillJamError()
 		{
 			eventSink.CastEvent(errorEvent);
 			data.Adapter.TechnicalServer.CashBoxError();
+			data.QuavovelStateMachine.BillAcceptorError();
 		}
 
 		public override void HardwareError(string description)
 		{
 			eventSink.CastEvent(errorEvent);
 			data.Adapter.TechnicalServer.CashBoxError();
+			data.QuavovelStateMachine.BillAcceptorError();
 		}
 
 		public override void FailureError(string description)
 		{
 			eventSink.CastEvent(errorEvent);
 			data.Adapter.TechnicalServer.CashBoxError();
+			data.QuavovelStateMachine.BillAcceptorError();
 		}
 	}
 }
