@@ -22,8 +22,9 @@ namespace Quavovel.Automata.QuavovelAutomaton
 				// A missing source or a missing event yields null. The cast of a null table throws
 				// NullReferenceException, which becomes IllegalEdgeException. A null target,
 				// however, fails on the next line and is reported the same way.
-				currentState = (IQuavovelStateMachine)((Hashtable)edges[currentState])[e];
-				string newStateName = currentState.GetType().Name;
+				IQuavovelStateMachine newState = (IQuavovelStateMachine)((Hashtable)edges[currentState])[e];
+				string newStateName = newState.GetType().Name;
+				currentState = newState;
 				if (log.IsDebugEnabled)
 				{
 					log.Debug("Переход из состояния " + stateName + " в состояние " + newStateName + " по событию " + e.Name + ".");
