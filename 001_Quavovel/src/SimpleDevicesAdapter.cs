@@ -50,12 +50,12 @@ namespace Quavovel
 				if ( log.IsDebugEnabled )
 					log.Debug( "Попытка загрузки простого устройства из сборки " + assemblyName + "." );
 
-				// For a duplicate name, the new instance still replaces the old one in the table
-				// below but is never initialized or subscribed. The earlier, working instance is
-				// lost.
+				// For a duplicate name, the new instance is skipped and the earlier instance is
+				// kept in the table.
 				if ( simpleDevices.ContainsKey( simpleDevice.Name ) )
 				{
 					log.Warn( "Повторная загрузка простого устройства " + simpleDevice.Name + "." );
+					continue;
 				}
 				else
 				{
