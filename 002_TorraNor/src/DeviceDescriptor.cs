@@ -32,6 +32,7 @@ namespace TorraNor
             this.name = string.Empty;
             this.device = device;
             device.OnResetRequest += DoFireDeviceNotification;
+            device.OnSystemRebootRequest += DoFireSystemRebootNotification;
             // Every device starts as SubOrdinary. Only the connector branch changes it.
             device.Type = DeviceType.SubOrdinary;
             // Checks run in this order, so a device implementing several interfaces takes the
@@ -108,6 +109,14 @@ namespace TorraNor
                 // Listeners receive this descriptor, not the wrapped device, so they see the
                 // standard name.
                 OnResetRequestExternally(this);
+            }
+        }
+        private void DoFireSystemRebootNotification(IDevice device)
+        {
+            QuavovelDeviceNotificationHandler handler = OnSystemRebootRequestExternally;
+            if (handler != null)
+            {
+                handler(this);
             }
         }
     }
