@@ -85,9 +85,9 @@ namespace RennoVex
             {
                 log.Debug("Удаление объекта QuavovelRemoteDispacther - работает деструктор.");
             }
-            // This runs on the finalizer thread and clears the shared reference, so Instance can
-            // become null without any explicit call.
-            instance = null;
+            // This runs on the finalizer thread and clears the shared reference only while it
+            // still points to this object, so a newer dispatcher stays reachable through Instance.
+            System.Threading.Interlocked.CompareExchange(ref instance, null, this);
         }
 
 		/// <summary>
