@@ -47,9 +47,11 @@ namespace DraroVan.Automata.DorriTiaAutomaton
 			{
 				sourceState = currentState.GetType().Name;
 
-				currentState = (IDorriTiaStateMachine) ((Hashtable) edges[currentState])[e];
+				IDorriTiaStateMachine nextState = (IDorriTiaStateMachine) ((Hashtable) edges[currentState])[e];
             
-				targetState = currentState.GetType().Name;
+				targetState = nextState.GetType().Name;
+
+				currentState = nextState;
 
 				if (log.IsDebugEnabled)
 				{
