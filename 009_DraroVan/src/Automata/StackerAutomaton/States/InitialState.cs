@@ -46,5 +46,10 @@ namespace DraroVan.Automata.StackerAutomaton.States
 		{
 			eventSink.CastEvent( stackerFullEvent );
 		}
+
+		public override void StackerOpenReceived()
+		{
+			eventSink.CastEvent( stackerOpenEvent );
+		}
 	}
 }
