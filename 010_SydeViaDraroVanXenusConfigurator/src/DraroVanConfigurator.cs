@@ -110,9 +110,6 @@ public class DraroVanConfigurator : Configurator
 		int prevNominalId		= System.Convert.ToInt32(item.SubItems[0].Text);
 		int prevNominalValue	= System.Convert.ToInt32(item.SubItems[1].Text);
 				
-		// Removing the new code first lets an entry keep its own code while its value changes.
-		nominalConvertationTable.Remove(nominalId);
-		
 		nominalConvertationTable.Remove(prevNominalId);
 		
 		foreach(Pair pairs in supportedNominalsPairs)
