@@ -122,9 +122,14 @@ namespace SydeVia.CrossBoardSwitcherConfigurator
             {
                 //решаем проблему с дублированием списка в случае повторных вычислений
                 XmlNodeList nodeList = releNode.SelectNodes(DeviceNodeName);
-                // SelectNodes returns an XmlNodeList. The loop then removes each collected node
-                // from releNode.
-                foreach (XmlNode devNode in nodeList)
+                ArrayList oldNodes = new ArrayList();
+                foreach (XmlNode oldNode in nodeList)
+                {
+                    oldNodes.Add(oldNode);
+                }
+                // SelectNodes returns an XmlNodeList. Its nodes are collected first, and the loop then
+                // removes each collected node from releNode.
+                foreach (XmlNode devNode in oldNodes)
                 {
                     releNode.RemoveChild(devNode);
                 }
