@@ -135,9 +135,14 @@ namespace SydeVia.DumbReleSwitcherConfigurator
 			{
 				// Удаляем органы управления каналом, сохраняем новые параметры
 				XmlNodeList deviceNameNodes = releNode.SelectNodes(DeviceNodeName);
-				// The node list is gathered before the loop, so removing children while looping
-				// does not skip any.
+				ArrayList deviceNameNodeList = new ArrayList();
 				foreach(XmlNode deviceNameNode in deviceNameNodes)
+				{
+					deviceNameNodeList.Add(deviceNameNode);
+				}
+				// The nodes are copied into a list before the loop, so removing children while looping
+				// does not skip any.
+				foreach(XmlNode deviceNameNode in deviceNameNodeList)
 				{
 					releNode.RemoveChild(deviceNameNode);
 				}
