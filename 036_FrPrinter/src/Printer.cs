@@ -305,7 +305,10 @@ namespace FrPrinter
 
 		private void ProcessImageLine(object line)
 		{
-            _notSupported("Печать рисунков не поддерживается.");
+            if (_notSupported != null)
+            {
+                _notSupported("Печать рисунков не поддерживается.");
+            }
 		}
 
 		private void ProcessBarcodeLine(object line)
