@@ -68,10 +68,10 @@ namespace GprsConnector
             {
                 list.Remove(item);
                 // Keeps the index inside the list after removal. When the list becomes empty it
-                // becomes -1, which CurrentItem guards against by checking Count.
+                // becomes 0, so a later Add starts from the first element.
                 if (curIndex > list.Count - 1)
                 {
-                    curIndex = list.Count - 1;
+                    curIndex = Math.Max(list.Count - 1, 0);
                 }
             }
         }
@@ -81,8 +81,9 @@ namespace GprsConnector
         /// </summary>
         public void RemoveAll()
         {
-            // curIndex is not reset here; it is corrected by the next call to Next.
+            // curIndex is reset so a later Add starts from the first element.
             list.Clear();
+            curIndex = 0;
         }
 
         public object CurrentItem
