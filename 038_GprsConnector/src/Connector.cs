@@ -160,9 +160,10 @@ namespace GprsConnector
             selectSIM.AddEdge(final, new MemFunc1(IsConnectionListEmpty), ConnectionListEmptyMessage);
             reset.AddEdge(openport, new MemFunc1(IsPowerUp), null);
             reset.AddEdge(final, new Not(new MemFunc1(IsPowerUp)), ModemResetErrorMessage);
-            // This state has no edge for a closed port, so a failed OpenPort leaves the machine in
-            // OpenPortState.
+            // If the port could not be opened, the machine stops in FinalState with a reboot
+            // requested.
             openport.AddEdge(waitCTSS, new MemFunc1(IsPortOpen), WriteWaitCtsMessage);
+            openport.AddEdge(final, new Not(new MemFunc1(IsPortOpen)), RequestReboot);
             waitCTSS.AddEdge(selectsim, new MemFunc1(IsModemReady), null);
             // A self-loop: CTS is polled again after a 500 ms pause until the modem reports ready.
             waitCTSS.AddEdge(waitCTSS, new Not(new MemFunc1(IsModemReady)), Pause);
