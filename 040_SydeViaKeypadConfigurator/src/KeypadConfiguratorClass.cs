@@ -90,9 +90,8 @@ namespace SydeVia.KeypadConfigurator
         {
             int oldKeyID = Convert.ToInt32(item.SubItems[0].Text);
             int oldValueID = Convert.ToInt32(item.SubItems[1].Text);
-            // Both the new and the old key are removed from the table so that Bind below does not
-            // reject a key that is being rebound to itself or moved.
-            keyConvertationTable.Remove(keyID);
+            // Only the old key is removed from the table, so Bind below accepts a key that is
+            // rebound to itself or moved, and rejects one that another entry holds.
             keyConvertationTable.Remove(oldKeyID);
 
             foreach (Pair pair in supportedKeyPairs)
