@@ -171,6 +171,13 @@ namespace SydeVia.KeypadConfigurator
 		/// </summary>
 		private void button_ok_Click(object sender, System.EventArgs e)
 		{
+			// Both fields must hold whole numbers, because KeyId and ValueID parse them.
+			Int32 number;
+			if(!Int32.TryParse(textBox_KeyID.Text, out number) || !Int32.TryParse(textBox_ValueID.Text, out number))
+			{
+				MessageBox.Show("Код клавиши и значение должны быть целыми числами.", "Worning", MessageBoxButtons.OK);
+				return;
+			}
 			if(isValidationRequared)
 			{
 				if(!configurator.ContainsKey(KeyId))
