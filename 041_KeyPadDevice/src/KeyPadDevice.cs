@@ -24,8 +24,7 @@ namespace KeyPadDevice
         /// </summary>
         private byte[] buf = new byte[255];
         /// <summary>
-        /// Holds the request length of the last command. DecodeAnswer checks it for commands '8'
-        /// and 'B'.
+        /// Holds the request length of the last command. DecodeAnswer checks it for command 'E'.
         /// </summary>
         private byte Len = 0;
 
@@ -401,8 +400,8 @@ namespace KeyPadDevice
         {
             try
             {
-                // Reading and writing share command '8'. Only the 1-byte request is sent here, so
-                // DecodeAnswer does not update TerminalNumber.
+                // Reading and writing share command '8'. Only the 1-byte request is sent here, and
+                // on success DecodeAnswer stores the reply bytes into TerminalNumber.
                 m_Command = (byte)'8';
                 buf[0] = m_Command;
                 Len = 1;
@@ -423,8 +422,7 @@ namespace KeyPadDevice
             {
                 m_Command = (byte)'8';
                 buf[0] = m_Command;
-                // Because this request is 9 bytes long, DecodeAnswer stores the reply bytes back
-                // into TerminalNumber.
+                // On success DecodeAnswer stores the reply bytes back into TerminalNumber.
                 SetHexString(1, m_TerminalNumber, 8);
                 Len = 9;
                 prot.Exchange(buf, Len);
@@ -446,7 +444,7 @@ namespace KeyPadDevice
         {
             try
             {
-                // The PIN block is parsed only when the last request length was 14. Otherwise
+                // The PIN block is parsed only when the pad reports success. Otherwise
                 // EncryptionText is cleared and CN is set to 0.
                 m_Command = (byte)'B';
                 buf[0] = m_Command;
@@ -784,17 +782,16 @@ namespace KeyPadDevice
                     }
                 case '8': // Read/WriteTerminalNumber
                     {
-                        // Len still holds the request length here, which is how a write is told
-                        // apart from a read.
-                        if (Len == 9)
+                        // Read and write both carry the terminal number after the status byte.
+                        if (FResultCode == 0)
                             m_TerminalNumber = ByteToHexString(1, 8);
                         break;
                     }
                 case 'B': // GetPIN
                     {
-                        // A 14-byte request length selects the PIN block layout: 8 block bytes at
-                        // 1..8, then CN at byte 9.
-                        if (Len == 14)
+                        // On success the reply holds the PIN block: 8 block bytes at 1..8, then CN
+                        // at byte 9.
+                        if (FResultCode == 0)
                         {
                             m_EncryptionText = ByteToHexString(1, 8);
                             m_CN = buf[9];
@@ -842,11 +839,12 @@ namespace KeyPadDevice
         }
 
         /// <summary>
-        /// Exceptions are swallowed here. Callers then get the ResultCode left by the previous
-        /// command.
+        /// Exceptions are recorded here as an error ResultCode with the exception message.
         /// </summary>
         private void HandleException(Exception e)
         {
+            FResultCode = E_WIN32ERROR;
+            FResultCodeDescription = e.Message;
         }
 
         private void SetModifiedFlag()
