@@ -25,6 +25,11 @@ namespace LarusTechnicalServerAdapter
 		private static readonly ILog log = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
 		/// <summary>
+		/// Объект синхронизации проверки и смены флага приостановки.
+		/// </summary>
+		private static readonly object pauseLock = new object();
+
+		/// <summary>
 		/// Массив байт, содержащий отсылаемый запрос.
 		/// </summary>
 		private byte[] parcel;
@@ -130,37 +135,40 @@ namespace LarusTechnicalServerAdapter
 			}
 
 			// Проверка флага доступности терминала.
-			if (response.TerminalEnabled)
+			lock (pauseLock)
 			{
-				// The flag remembers the last pause state, so a reply repeating the same
-				// availability raises no event; only a change from paused to enabled raises the
-				// resume event.
-				if (adapter.IsPauseRequested)
+				if (response.TerminalEnabled)
 				{
-					adapter.IsPauseRequested = false;
-
-					if (log.IsDebugEnabled)
+					// The flag remembers the last pause state, so a reply repeating the same
+					// availability raises no event; only a change from paused to enabled raises the
+					// resume event.
+					if (adapter.IsPauseRequested)
 					{
-						log.Debug("Событие ResumeRequestEvent.");
-					}
+						adapter.IsPauseRequested = false;
 
-					adapter.RaiseResumeRequestEvent();
+						if (log.IsDebugEnabled)
+						{
+							log.Debug("Событие ResumeRequestEvent.");
+						}
+
+						adapter.RaiseResumeRequestEvent();
+					}
 				}
-			}
-			else
-			{
-				// Likewise, the pause event is raised once per change to disabled. The flag is set
-				// before the event is raised.
-				if (!adapter.IsPauseRequested)
+				else
 				{
-					adapter.IsPauseRequested = true;
-
-					if (log.IsDebugEnabled)
+					// Likewise, the pause event is raised once per change to disabled. The flag is set
+					// before the event is raised.
+					if (!adapter.IsPauseRequested)
 					{
-						log.Debug("Событие PauseRequestEvent.");
-					}
+						adapter.IsPauseRequested = true;
 
-					adapter.RaisePauseRequestEvent();
+						if (log.IsDebugEnabled)
+						{
+							log.Debug("Событие PauseRequestEvent.");
+						}
+
+						adapter.RaisePauseRequestEvent();
+					}
 				}
 			}
 
