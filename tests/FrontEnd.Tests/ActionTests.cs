@@ -48,11 +48,12 @@ namespace FrontEnd.Tests
                 "<Compare template='^9\\d{9}$' value='${ci_number}' variable='ci_ok' />" +
                 "<If condition=\"'${ci_ok}' = 'true'\"><True><Call handler='ci_yes' /></True><False><Call handler='ci_no' /></False></If>" +
                 "<If condition='${ci_sum} &gt;= 200'><True><Call handler='ci_yes' /></True><False><Call handler='ci_no' /></False></If>" +
-                "<If condition='no condition'><True><Call handler='ci_yes' /></True><False><Call handler='ci_no' /></False></If>",
+                "<If condition='no condition'><True><Call handler='ci_yes' /></True><False><Call handler='ci_no' /></False></If>" +
+                "<If condition='${ci_sum}&gt;=150'><True><Call handler='ci_yes' /></True><False><Call handler='ci_no' /></False></If>",
                 "<Handler name='ci_yes'><Add variable='ci_log' value='+' /></Handler><Handler name='ci_no'><Add variable='ci_log' value='-' /></Handler>");
             Run("ci");
             Assert.Equal("true", Front.Value("ci_ok"));
-            Assert.Equal("+--", Front.Value("ci_log"));
+            Assert.Equal("+--+", Front.Value("ci_log"));
 
             ParseHandler("cb", "", "<Compare template='(' value='x' variable='ci_ok' />", "");
             Assert.Throws<ExecutionException>(delegate { Run("cb"); });

@@ -59,7 +59,7 @@ namespace Pinicola.Activity.Actions
 		/// <summary>
 		/// Регулярное выражение для численных выражений.
 		/// </summary>
-		private readonly Regex numericalExpressionRegex = new Regex(@"\s*([0-9]+.{0,1},{0,1}[0-9]*)\s*(=|!=|>|>=|<|<=)\s*([0-9]+.{0,1},{0,1}[0-9]*)\s*");
+		private readonly Regex numericalExpressionRegex = new Regex(@"\s*([0-9]+\.{0,1},{0,1}[0-9]*)\s*(=|!=|>|>=|<|<=)\s*([0-9]+\.{0,1},{0,1}[0-9]*)\s*");
 		
 		/// <summary>
 		/// Таблица делегатов функций, вычисляющих различные условия.
