@@ -96,7 +96,10 @@ namespace Pinicola.Activity.Actions
                             {
                                 log.Debug("Входим в элемент '" + reader.Name + "'");
                             }
-                            names.Push(reader.Name);
+                            if (!reader.IsEmptyElement)
+                            {
+                                names.Push(reader.Name);
+                            }
                             break;
                         case XmlNodeType.Text:
                             // Only Text nodes produce variables. Whitespace and CDATA nodes are
