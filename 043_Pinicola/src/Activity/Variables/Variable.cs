@@ -282,9 +282,11 @@ namespace Pinicola.Activity.Variables
 		public override bool Equals( object obj )
 		{
 			// The comparison is handed to obj's own Equals with this as the argument, so the type
-			// of obj decides the result.
+			// of obj decides the result. If obj's type does not override Equals, references are compared.
 			if( obj == null )
 				return false;
+			else if( obj.GetType().GetMethod( "Equals", new Type[] { typeof( object ) } ).DeclaringType == typeof( Variable ) )
+				return ReferenceEquals( this, obj );
 			else
 				return obj.Equals( this );
 		}
