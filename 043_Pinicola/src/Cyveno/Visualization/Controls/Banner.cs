@@ -178,6 +178,10 @@ namespace Pinicola.Visualization.Controls
 							timer.Enabled = true;
 						}
 					}
+					else
+					{
+						timer.Enabled = false;
+					}
 				}
 			}
 		}
