@@ -42,9 +42,9 @@ namespace Pinicola.Parsing.States
 				// spaces; a null string gives 0.
 				data.Banner.Interval = Convert.ToInt32(val);
 			} catch (System.FormatException e) {
-				new ParsingException("Неправильно задан параметр баннера interval.", e);
+				throw new ParsingException("Неправильно задан параметр баннера interval.", e);
 			} catch (System.OverflowException e) {
-				new ParsingException("Неправильно задан параметр баннера interval.", e);
+				throw new ParsingException("Неправильно задан параметр баннера interval.", e);
 			}
 		}
 
@@ -56,9 +56,9 @@ namespace Pinicola.Parsing.States
 			try {
 				data.Banner.X = Convert.ToInt32(val);
 			} catch (System.FormatException e) {
-				new ParsingException("Неправильно задан параметр баннера x.", e);
+				throw new ParsingException("Неправильно задан параметр баннера x.", e);
 			} catch (System.OverflowException e) {
-				new ParsingException("Неправильно задан параметр баннера x.", e);
+				throw new ParsingException("Неправильно задан параметр баннера x.", e);
 			}
 		}
 
@@ -70,9 +70,9 @@ namespace Pinicola.Parsing.States
 			try {
 				data.Banner.Y = Convert.ToInt32(val);
 			} catch (System.FormatException e) {
-				new ParsingException("Неправильно задан параметр баннера y.", e);
+				throw new ParsingException("Неправильно задан параметр баннера y.", e);
 			} catch (System.OverflowException e) {
-				new ParsingException("Неправильно задан параметр баннера y.", e);
+				throw new ParsingException("Неправильно задан параметр баннера y.", e);
 			}
 		}
 
@@ -84,9 +84,9 @@ namespace Pinicola.Parsing.States
 			try {
 				data.Banner.Height = Convert.ToInt32(val);
 			} catch (System.FormatException e) {
-				new ParsingException("Неправильно задан параметр баннера height.", e);
+				throw new ParsingException("Неправильно задан параметр баннера height.", e);
 			} catch (System.OverflowException e) {
-				new ParsingException("Неправильно задан параметр баннера height.", e);
+				throw new ParsingException("Неправильно задан параметр баннера height.", e);
 			}
 		}
 
@@ -98,9 +98,9 @@ namespace Pinicola.Parsing.States
 			try {
 				data.Banner.Width = Convert.ToInt32(val);
 			} catch (System.FormatException e) {
-				new ParsingException("Неправильно задан параметр баннера width.", e);
+				throw new ParsingException("Неправильно задан параметр баннера width.", e);
 			} catch (System.OverflowException e) {
-				new ParsingException("Неправильно задан параметр баннера width.", e);
+				throw new ParsingException("Неправильно задан параметр баннера width.", e);
 			}
 		}
 
