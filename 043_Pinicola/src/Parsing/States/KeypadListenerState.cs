@@ -65,9 +65,9 @@ namespace Pinicola.Parsing.States
 				// spaces; a null string gives 0.
 				data.KeypadListener.X = Convert.ToInt32(val);
 			} catch (System.FormatException  e) {
-				new ParsingException("Неправильно задан параметр цифровой клавиатуры x.", e);
+				throw new ParsingException("Неправильно задан параметр цифровой клавиатуры x.", e);
 			} catch (System.OverflowException  e) {
-				new ParsingException("Неправильно задан параметр цифровой клавиатуры x.", e);
+				throw new ParsingException("Неправильно задан параметр цифровой клавиатуры x.", e);
 			}
 		}
 		
@@ -80,9 +80,9 @@ namespace Pinicola.Parsing.States
 			try {
 				data.KeypadListener.Y = Convert.ToInt32(val);
 			} catch (System.FormatException  e) {
-				new ParsingException("Неправильно задан параметр цифровой клавиатуры y.", e);
+				throw new ParsingException("Неправильно задан параметр цифровой клавиатуры y.", e);
 			} catch (System.OverflowException  e) {
-				new ParsingException("Неправильно задан параметр цифровой клавиатуры y.", e);
+				throw new ParsingException("Неправильно задан параметр цифровой клавиатуры y.", e);
 			}
 		}
 		
@@ -94,9 +94,9 @@ namespace Pinicola.Parsing.States
 			try {
 				data.KeypadListener.Width = Convert.ToInt32(val);
 			} catch (System.FormatException  e) {
-				new ParsingException("Неправильно задан параметр цифровой клавиатуры width.", e);
+				throw new ParsingException("Неправильно задан параметр цифровой клавиатуры width.", e);
 			} catch (System.OverflowException  e) {
-				new ParsingException("Неправильно задан параметр цифровой клавиатуры width.", e);
+				throw new ParsingException("Неправильно задан параметр цифровой клавиатуры width.", e);
 			}
 		}
 		
@@ -109,9 +109,9 @@ namespace Pinicola.Parsing.States
 			try {
 				data.KeypadListener.Height = Convert.ToInt32(val);
 			} catch (System.FormatException  e) {
-				new ParsingException("Неправильно задан параметр цифровой клавиатуры height.", e);
+				throw new ParsingException("Неправильно задан параметр цифровой клавиатуры height.", e);
 			} catch (System.OverflowException  e) {
-				new ParsingException("Неправильно задан параметр цифровой клавиатуры height.", e);
+				throw new ParsingException("Неправильно задан параметр цифровой клавиатуры height.", e);
 			}
 		}
 		
@@ -124,9 +124,9 @@ namespace Pinicola.Parsing.States
 				// No range check is made, so zero or negative lengths are stored as given.
 				data.KeypadListener.InputLength = Convert.ToInt32(val);
 			} catch (System.FormatException  e) {
-				new ParsingException("Неправильно задан параметр цифровой клавиатуры length.", e);
+				throw new ParsingException("Неправильно задан параметр цифровой клавиатуры length.", e);
 			} catch (System.OverflowException  e) {
-				new ParsingException("Неправильно задан параметр цифровой клавиатуры length.", e);
+				throw new ParsingException("Неправильно задан параметр цифровой клавиатуры length.", e);
 			}
 		}
 		
