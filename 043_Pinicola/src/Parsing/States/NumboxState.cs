@@ -90,11 +90,11 @@ namespace Pinicola.Parsing.States
 			}
 			catch( FormatException e )
 			{
-				new ParsingException( "Неправильно задан параметр числового поля x.", e );
+				throw new ParsingException( "Неправильно задан параметр числового поля x.", e );
 			}
 			catch( OverflowException e )
 			{
-				new ParsingException( "Неправильно задан параметр числового поля x.", e );
+				throw new ParsingException( "Неправильно задан параметр числового поля x.", e );
 			}
 		}
 
@@ -117,11 +117,11 @@ namespace Pinicola.Parsing.States
 			}
 			catch( FormatException e )
 			{
-				new ParsingException( "Неправильно задан параметр числового поля y.", e );
+				throw new ParsingException( "Неправильно задан параметр числового поля y.", e );
 			}
 			catch( OverflowException e )
 			{
-				new ParsingException( "Неправильно задан параметр числового поля y.", e );
+				throw new ParsingException( "Неправильно задан параметр числового поля y.", e );
 			}
 		}
 
@@ -144,11 +144,11 @@ namespace Pinicola.Parsing.States
 			}
 			catch( FormatException e )
 			{
-				new ParsingException( "Неправильно задан параметр числового поля height.", e );
+				throw new ParsingException( "Неправильно задан параметр числового поля height.", e );
 			}
 			catch( OverflowException e ) 
 			{
-				new ParsingException( "Неправильно задан параметр числового поля height.", e );
+				throw new ParsingException( "Неправильно задан параметр числового поля height.", e );
 			}
 		}
 
@@ -171,11 +171,11 @@ namespace Pinicola.Parsing.States
 			}
 			catch( FormatException e )
 			{
-				new ParsingException( "Неправильно задан параметр числового поля width.", e );
+				throw new ParsingException( "Неправильно задан параметр числового поля width.", e );
 			}
 			catch( OverflowException e )
 			{
-				new ParsingException( "Неправильно задан параметр числового поля width.", e );
+				throw new ParsingException( "Неправильно задан параметр числового поля width.", e );
 			}
 		}
 
