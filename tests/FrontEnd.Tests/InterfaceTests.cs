@@ -143,6 +143,11 @@ namespace FrontEnd.Tests
                 Front.Parse("<Interface firstScreen='x' width='10' height='10'><Screen name='pb_screen'>" +
                     "<Button name='pb_button' enabled='maybe' /></Screen></Interface>");
             });
+            Assert.Throws<ParsingException>(delegate
+            {
+                Front.Parse("<Interface firstScreen='x' width='10' height='10'><Screen name='pn_screen'>" +
+                    "<Button name='pn_button' x='1.5' y='0' width='10' height='10' /></Screen></Interface>");
+            });
         }
 
         [Fact]

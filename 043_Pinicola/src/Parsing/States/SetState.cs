@@ -163,11 +163,11 @@ namespace Pinicola.Parsing.States
             }
             catch (FormatException e)
             {
-                new ParsingException("Неправильно задан параметр кнопки x.", e);
+                throw new ParsingException("Неправильно задан параметр кнопки x.", e);
             }
             catch (OverflowException e)
             {
-                new ParsingException("Неправильно задан параметр кнопки x.", e);
+                throw new ParsingException("Неправильно задан параметр кнопки x.", e);
             }
         }
         public override void AttributeY(string val)
@@ -180,11 +180,11 @@ namespace Pinicola.Parsing.States
             }
             catch (FormatException e)
             {
-                new ParsingException("Неправильно задан параметр кнопки y.", e);
+                throw new ParsingException("Неправильно задан параметр кнопки y.", e);
             }
             catch (OverflowException e)
             {
-                new ParsingException("Неправильно задан параметр кнопки y.", e);
+                throw new ParsingException("Неправильно задан параметр кнопки y.", e);
             }
         }
         public override void AttributeHeight(string val)
@@ -197,11 +197,11 @@ namespace Pinicola.Parsing.States
             }
             catch (FormatException e)
             {
-                new ParsingException("Неправильно задан параметр кнопки Height.", e);
+                throw new ParsingException("Неправильно задан параметр кнопки Height.", e);
             }
             catch (OverflowException e)
             {
-                new ParsingException("Неправильно задан параметр кнопки Height.", e);
+                throw new ParsingException("Неправильно задан параметр кнопки Height.", e);
             }
         }
         public override void AttributeWidth(string val)
@@ -214,11 +214,11 @@ namespace Pinicola.Parsing.States
             }
             catch (FormatException e)
             {
-                new ParsingException("Неправильно задан параметр кнопки width.", e);
+                throw new ParsingException("Неправильно задан параметр кнопки width.", e);
             }
             catch (OverflowException e)
             {
-                new ParsingException("Неправильно задан параметр кнопки width.", e);
+                throw new ParsingException("Неправильно задан параметр кнопки width.", e);
             }
         }
         public override void AttributeEnabled(string val)
