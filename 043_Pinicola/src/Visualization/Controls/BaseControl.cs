@@ -46,8 +46,8 @@ namespace Pinicola.Visualization.Controls
     protected BaseControl(BaseControl parent, string name, Point location, Size size, bool visible):
       this(parent, name, location, size)
     {
-      // The visible argument is ignored; controls built through this overload always start hidden.
-      this.isVisible = false;
+      // Controls built through this overload start with the given visibility.
+      this.isVisible = visible;
     }
 
     protected BaseControl(BaseControl parent, string name, int x, int y, int width, int height):
