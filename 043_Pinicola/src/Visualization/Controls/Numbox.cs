@@ -177,11 +177,12 @@ namespace Pinicola.Visualization.Controls
         /// <param name="cellHeight">Высота ячейки</param>
         public void SetCellSize(int cellWidth, int cellHeight)
         {
-            // Changing the cell size does not reset the cached background, so cells keep the old
-            // size until something else resets it.
+            // Changing the cell size resets the cached background, so cells are redrawn at the
+            // new size.
             this.cellWidth = cellWidth;
             this.cellHeight = cellHeight;
 
+            ResetBackgroundImage();
             OnResize();
         }
 		
