@@ -12,7 +12,7 @@ namespace SydeVia.SolneFen
     {
         /// <summary>
         /// Sequential layout and a class (reference type) let the native side fill this block in
-        /// place through the [Out] parameter.
+        /// place through the [In, Out] parameter.
         /// </summary>
         [StructLayout(LayoutKind.Sequential)]
         internal class SCMP_PURSEINFO
@@ -44,7 +44,7 @@ namespace SydeVia.SolneFen
         private static extern int SCMPCheckCard(IntPtr pvReserved);
 
         [DllImport("SCMetPay.dll", CharSet = CharSet.Ansi)]
-        private static extern int SCMPSelectPurse(byte nPurseNumber, [Out] SCMP_PURSEINFO pPurseInfo);
+        private static extern int SCMPSelectPurse(byte nPurseNumber, [In, Out] SCMP_PURSEINFO pPurseInfo);
 
         [DllImport("SCMetPay.dll")]
         private static extern int SCMPCheckPIN();
