@@ -72,7 +72,7 @@ namespace Ras
 
         ~RasConnection()
         {
-            HangUp();
+            if (_DialNotifyDelegate != null) HangUp();
         }
 
         void Init()
@@ -279,6 +279,7 @@ namespace Ras
 			// Reached only after a successful hang-up. If it fails, the handle is kept and false
 			// is returned.
 			_Handle = IntPtr.Zero;
+			OnDisconnected();
 			return true;
         }
         /// <summary>
@@ -299,9 +300,8 @@ namespace Ras
         #region Callback
         void OnDialNotify1(IntPtr hrasconn, uint unMsg, RASCONNSTATE rascs, uint dwError, uint dwExtendedError)
         {
-            // Connected is raised only from here, after the DialNotify1 handlers run, so it fires
-            // only when DialNotify1 has a subscriber.
-            if (DialNotify1 == null) return;
+            // Connected is raised only from here, after any DialNotify1 handlers run.
+            if (DialNotify1 == null && Connected == null) return;
             string msg="";
             // A nonzero error code takes priority over the state, so the message text describes
             // the error rather than the state.
@@ -314,7 +314,7 @@ namespace Ras
                 msg = GetRasConnStateMessage(rascs);
             }
             RasDialNotify1EventArgs args = new RasDialNotify1EventArgs(hrasconn, unMsg, rascs, dwError, dwExtendedError, msg);
-            DialNotify1(this, args);
+            if (DialNotify1 != null) DialNotify1(this, args);
             if (RASCONNSTATE.RASCS_Connected == args.ConnectionState && dwError == 0)
             {
                 OnConnected();
