@@ -53,6 +53,8 @@ namespace SydeVia.Hatch.Common.Pluming
         {
 	        byte[] bytes = new byte[size];
 	        byte[] temp = IntToBytes(val);
+	        if (temp.Length > bytes.Length)
+		        throw new InvalidOperationException("Значение не помещается в поле заданного размера.");
 	        for (int i = 0; i < bytes.Length; i++)
 	        {
                 if (i < bytes.Length - temp.Length)
