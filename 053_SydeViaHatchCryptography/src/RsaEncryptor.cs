@@ -42,11 +42,17 @@ namespace SydeVia.Hatch.Cryptography
 		{
 			// Ожидаем когда контейнер освободится другим потоком, если он занят
 			mutex.WaitOne();
-			// Шифруем данные
-			byte[] result = rsa.Encrypt(source, false);
-			// Освобождаем Mutex
-			mutex.ReleaseMutex();
-			return result;
+			try
+			{
+				// Шифруем данные
+				byte[] result = rsa.Encrypt(source, false);
+				return result;
+			}
+			finally
+			{
+				// Освобождаем Mutex
+				mutex.ReleaseMutex();
+			}
 			
 		}
 
@@ -81,11 +87,17 @@ namespace SydeVia.Hatch.Cryptography
 		{
 			// Ожидаем когда контейнер освободится другим потоком, если он занят
 			mutex.WaitOne();
-			// Подписываем
-			byte[] result = rsa.SignHash(hash, CryptoConfig.MapNameToOID("SHA1"));
-			// Освобождаем Mutex
-			mutex.ReleaseMutex();
-			return result;
+			try
+			{
+				// Подписываем
+				byte[] result = rsa.SignHash(hash, CryptoConfig.MapNameToOID("SHA1"));
+				return result;
+			}
+			finally
+			{
+				// Освобождаем Mutex
+				mutex.ReleaseMutex();
+			}
          
 		}
 
@@ -99,11 +111,17 @@ namespace SydeVia.Hatch.Cryptography
 		{
 			// Ожидаем когда контейнер освободится другим потоком, если он занят
 			mutex.WaitOne();
-			// Проверяем
-			bool result=rsa.VerifyHash(signedHash, CryptoConfig.MapNameToOID("SHA1"), signature);
-			// Освобождаем Mutex
-			mutex.ReleaseMutex();
-			return result;
+			try
+			{
+				// Проверяем
+				bool result=rsa.VerifyHash(signedHash, CryptoConfig.MapNameToOID("SHA1"), signature);
+				return result;
+			}
+			finally
+			{
+				// Освобождаем Mutex
+				mutex.ReleaseMutex();
+			}
 		}
 
 		/// <summary>
