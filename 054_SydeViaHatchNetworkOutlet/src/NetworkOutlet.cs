@@ -57,6 +57,7 @@ namespace SydeVia.Hatch.NetworkOutlet
 			NetworkStream stream = null;
 			TcpClient socket = null;
 			byte[] response = null;
+			bool completed = false;
 			
 			try
 			{
@@ -65,6 +66,7 @@ namespace SydeVia.Hatch.NetworkOutlet
                 stream = socket.GetStream();
                 SendMessage(stream, request);
                 response = ReceiveMessage(stream); 
+                completed = true;
             }
 			catch (SocketException exception)
 			{
@@ -73,12 +75,17 @@ namespace SydeVia.Hatch.NetworkOutlet
 			}
 			finally
 			{
-				// The socket goes back to the pool even after a failure, and the pool decides
-				// whether to keep or close it. If GetSocket threw, socket is still null here.
+				// The socket goes back to the pool even after a failure, but after a failure its
+				// connection is closed first so that a late reply can never be read by the next
+				// request. If GetSocket threw, socket is still null here.
 				// Errors while returning it are only logged, so they never replace the original
 				// exception or the response.
 				try
 				{
+				    if (!completed && socket != null && socket.Client != null)
+				    {
+				        socket.Client.Close();
+				    }
 				    connections.PutSocket(socket);
 				}
 				catch (Exception exception)
