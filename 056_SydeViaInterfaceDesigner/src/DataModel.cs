@@ -315,7 +315,9 @@ namespace SydeVia.InterfaceDesigner
 		public void Save(string interfaceFileName)
 		{
 			// не сохраняем если данные в модели и данные в исходном файле совпадают
-			if(!IsModified)
+			if(!IsModified && (ModelBaseUri == null ||
+			   string.Compare(Path.GetFullPath(Path.IsPathRooted(interfaceFileName) ? interfaceFileName : Path.Combine(BaseURI, interfaceFileName)),
+			                  Path.GetFullPath(ModelBaseUri), true) == 0))
 				return;
 			
 			// A rooted target moves BaseURI to the target's folder for the duration of the save.
@@ -2807,6 +2809,10 @@ namespace SydeVia.InterfaceDesigner
 				{
 					foreach (Menu item in menuItems)
 					{
+						if (item.xmlNode != null && item.xmlNode.ParentNode != null)
+						{
+							item.xmlNode.ParentNode.RemoveChild(item.xmlNode);
+						}
 						item.parent = null;
 						item.Remove();
 					}
@@ -3275,7 +3281,8 @@ namespace SydeVia.InterfaceDesigner
 					// Добавить в XML узел, если есть корень
 					if (node.parent != null && node.parent != node.menues.Root)
 					{
-						if (node.xmlNode.ParentNode != node.parent.xmlNode)
+						XmlNode nextXmlNode = node.index + 1 < owner.menuItemCollection.Count ? owner.Items[node.index + 1].xmlNode : null;
+						if (node.xmlNode.ParentNode != node.parent.xmlNode || node.xmlNode.NextSibling != nextXmlNode)
 						{
 							if (node.xmlNode.ParentNode != null)
 							{
@@ -3287,8 +3294,7 @@ namespace SydeVia.InterfaceDesigner
 							}
 							else
 							{
-								XmlNode xmlNode = owner.Items[node.index + 1].xmlNode;
-								owner.xmlNode.InsertBefore(node.xmlNode, xmlNode );
+								owner.xmlNode.InsertBefore(node.xmlNode, nextXmlNode);
 							}
 						}
 					}
