@@ -29,9 +29,9 @@ namespace SydeVia.InterfaceDesigner
 					commands.RemoveRange(currentIndex, commands.Count - currentIndex);
 				}
 				commands.Insert(currentIndex, command);
-				// IndexOf finds the first match, so pushing the same command instance twice would
-				// set the wrong position.
-				lastCommandIndex = commands.IndexOf(command);
+				// The new command sits at the slot it was inserted into, even if the same
+				// instance appears earlier in the list.
+				lastCommandIndex = currentIndex;
 			}
 		}
 
