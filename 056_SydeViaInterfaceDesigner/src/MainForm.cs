@@ -148,16 +148,18 @@ namespace SydeVia.InterfaceDesigner
         /// <param name="descriptor"></param>
 		private void LoadDataModel(Descriptor descriptor)
 		{
-			dataModel = new DataModel();
+			DataModel model = new DataModel();
 
 			// BaseURI is assigned before Load so the interface name can be resolved against it.
-			dataModel.BaseURI = descriptor.basePath;
+			model.BaseURI = descriptor.basePath;
 
-			dataModel.Load(descriptor.interfaceName);
+			model.Load(descriptor.interfaceName);
 
 			// The handler is attached only after Load returns, so change events raised while
 			// loading never reach this form.
-			dataModel.OnDataChanged += new DataModel.ResourceChangedEvent(this.dataModel_OnDataChanged);
+			model.OnDataChanged += new DataModel.ResourceChangedEvent(this.dataModel_OnDataChanged);
+
+			dataModel = model;
 		}
 
         /// <summary>
