@@ -479,7 +479,7 @@ namespace SydeVia.InterfaceDesigner.MenuEditor
 		{
 			if( (e.Button & MouseButtons.Left) == MouseButtons.Left ) 
 			{
-				if (dragBoxFromMouseDown != Rectangle.Empty && !dragBoxFromMouseDown.Contains(e.X, e.Y))
+				if (dragBoxFromMouseDown != Rectangle.Empty && !dragBoxFromMouseDown.Contains(e.X, e.Y) && menues_treeView.SelectedNode != null)
 				{															 
 					// The drag starts only while the left button is held and the pointer has left
 					// the box. It carries the selected node as data.
@@ -525,7 +525,9 @@ namespace SydeVia.InterfaceDesigner.MenuEditor
 			DataModel.Menu dragMenu = dragTreeNode.Tag as DataModel.Menu;
 
 			// Проверяем выполнение условий перемещения
-			if( dragTreeNode == hoverTreeNode || dragTreeNode.Parent == hoverTreeNode )
+			// A top-level screen or provider has no group to take the item: the menu file holds one root element.
+			if( dragTreeNode == hoverTreeNode || dragTreeNode.Parent == hoverTreeNode || IsAncestorOf(dragTreeNode, hoverTreeNode) ||
+				( hoverTreeNode.Parent == null && hoverMenu.Type != DataModel.Menu.MenuType.Group ) )
 				return;
 
 			// Отрываем перемещаемые элементы
@@ -547,6 +549,16 @@ namespace SydeVia.InterfaceDesigner.MenuEditor
 
 			// Разворачиваем вставленные элементы
 			hoverTreeNode.Expand();
+		}
+
+		private static bool IsAncestorOf(TreeNode ancestor, TreeNode node)
+		{
+			for( TreeNode current = node; current != null; current = current.Parent )
+			{
+				if( current == ancestor )
+					return true;
+			}
+			return false;
 		}
 
 		#endregion
