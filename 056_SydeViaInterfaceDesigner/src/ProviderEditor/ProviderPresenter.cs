@@ -1285,12 +1285,10 @@ namespace SydeVia.InterfaceDesigner.ProviderEditor
 			openFileDialog.FilterIndex = 1; 
 			openFileDialog.RestoreDirectory = false; 
 			// Запустить диалоговое окно
-			if (openFileDialog.ShowDialog() == DialogResult.OK)
+			if ((provider != null) && openFileDialog.ShowDialog() == DialogResult.OK)
 			{	
 				// The file path is saved relative to the BaseURI of the collection's owner;
-				// setting Text then reaches the provider through the TextChanged handler. This
-				// needs provider and its owner chain to be set, which holds only after Present was
-				// given a non-null provider.
+				// setting Text then reaches the provider through the TextChanged handler.
 				operatorWarningMessage_textBox.Text = Utils.GetRelativePath(openFileDialog.FileName, provider.OwnerCollection.Owner.BaseURI);
 			}
 		}
@@ -1305,7 +1303,7 @@ namespace SydeVia.InterfaceDesigner.ProviderEditor
 			openFileDialog.FilterIndex = 1; 
 			openFileDialog.RestoreDirectory = false; 
 			// Запустить диалоговое окно
-			if (openFileDialog.ShowDialog() == DialogResult.OK)
+			if ((provider != null) && openFileDialog.ShowDialog() == DialogResult.OK)
 			{	
 				contractNumberLeftMessage_textBox.Text = Utils.GetRelativePath(openFileDialog.FileName, provider.OwnerCollection.Owner.BaseURI);
 			}
@@ -1321,7 +1319,7 @@ namespace SydeVia.InterfaceDesigner.ProviderEditor
 			openFileDialog.FilterIndex = 1; 
 			openFileDialog.RestoreDirectory = false; 
 			// Запустить диалоговое окно
-			if (openFileDialog.ShowDialog() == DialogResult.OK)
+			if ((provider != null) && openFileDialog.ShowDialog() == DialogResult.OK)
 			{	
 				contractNumberRightMessage_textBox.Text = Utils.GetRelativePath(openFileDialog.FileName, provider.OwnerCollection.Owner.BaseURI);
 			}
@@ -1337,7 +1335,7 @@ namespace SydeVia.InterfaceDesigner.ProviderEditor
 			openFileDialog.FilterIndex = 1; 
 			openFileDialog.RestoreDirectory = false; 
 			// Запустить диалоговое окно
-			if (openFileDialog.ShowDialog() == DialogResult.OK)
+			if ((provider != null) && openFileDialog.ShowDialog() == DialogResult.OK)
 			{	
 				contractNumberLabel_textBox.Text = Utils.GetRelativePath(openFileDialog.FileName, provider.OwnerCollection.Owner.BaseURI);
 			}
