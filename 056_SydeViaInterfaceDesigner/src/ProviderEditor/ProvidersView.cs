@@ -368,10 +368,11 @@ namespace SydeVia.InterfaceDesigner.ProviderEditor
                 if(Text != changedProvider.Name)
                 {
                     // The list's previous Enabled state is restored after the rename.
-                    bool enabled = this.ListView.Enabled; 
-                    this.ListView.Enabled = false;
+                    ListView listView = this.ListView;
+                    bool enabled = listView != null && listView.Enabled; 
+                    if(listView != null) listView.Enabled = false;
                     Text = changedProvider.Name;
-                    this.ListView.Enabled = enabled;
+                    if(listView != null) listView.Enabled = enabled;
                 }
 
                 // ListView is null once the item has been removed from a list.
