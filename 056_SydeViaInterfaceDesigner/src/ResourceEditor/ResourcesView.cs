@@ -362,6 +362,7 @@ namespace SydeVia.InterfaceDesigner.ResourceEditor
 
 		public void ClearModelPresentation()
 		{
+			groupBox_ResourceInfo.Enabled = false;
 			ClearResourceInfo();
 			PresentResourceView(null);
 			resource_listView.Items.Clear();
