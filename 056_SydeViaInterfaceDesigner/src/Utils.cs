@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.IO;
 using System.Xml;
-using System.Web; 
 
 namespace SydeVia.InterfaceDesigner
 {
@@ -89,7 +88,7 @@ namespace SydeVia.InterfaceDesigner
 				string res = absoluteUri.MakeRelative(tempUri);
 				// MakeRelative escapes characters such as spaces as %20, so the result is decoded
 				// back to a plain path.
-				string res2 = HttpUtility.UrlDecode(res);
+				string res2 = Uri.UnescapeDataString(res);
 				return res2;
 			}
 			return path;
