@@ -62,6 +62,7 @@ namespace SydeVia.WindowsPrinter.Configurator {
                     set {
                         // isLoading holds back Changed while the controls are set in code, so the
                         // host gets one notification at the end instead of one per control.
+                        bool wasLoading = isLoading;
                         isLoading = true;
                         // Only the empty string selects the default font; any other value, null
                         // included, turns on the custom font.
@@ -74,7 +75,7 @@ namespace SydeVia.WindowsPrinter.Configurator {
                         {
                             txtCustomFontName.Text = value;
                         }
-                        isLoading = false;
+                        isLoading = wasLoading;
                         DoFireChanged();
                     }
                 }
@@ -86,9 +87,10 @@ namespace SydeVia.WindowsPrinter.Configurator {
                     // Throws when the text is not a number; check Completed before reading this.
                     get { return float.Parse(txtFontSize.Text); }
                     set {
+                        bool wasLoading = isLoading;
                         isLoading = true;
                         txtFontSize.Text = value.ToString();
-                        isLoading = false;
+                        isLoading = wasLoading;
                         DoFireChanged();
                     }
                 }
