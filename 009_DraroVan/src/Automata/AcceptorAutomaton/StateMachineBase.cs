@@ -32,8 +32,9 @@ namespace DraroVan.Automata.AcceptorAutomaton
 				// A state with no outgoing edges, or an event with no edge from the current state,
 				// ends in IllegalStateException. The NullReferenceException from the lookup, or
 				// from reading the new state's type, is translated into it.
-				currentState = (IAcceptorStateMachine) ((Hashtable) edges[currentState])[e];
-				string targetStateName = currentState.GetType().Name;
+				IAcceptorStateMachine nextState = (IAcceptorStateMachine) ((Hashtable) edges[currentState])[e];
+				string targetStateName = nextState.GetType().Name;
+				currentState = nextState;
 				if( log.IsDebugEnabled )
 					log.Debug( "Переход " +
 								"из состояния " + sourceStateName +

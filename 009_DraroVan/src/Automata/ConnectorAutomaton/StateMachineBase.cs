@@ -41,9 +41,10 @@ namespace DraroVan.Automata.ConnectorAutomaton
 			{
 				string sourceState = currentState.GetType().Name;
 
-				currentState = (IConnectorStateMachine) ((Hashtable) edges[currentState])[e];
+				IConnectorStateMachine nextState = (IConnectorStateMachine) ((Hashtable) edges[currentState])[e];
 
-				string targetState = currentState.GetType().Name;
+				string targetState = nextState.GetType().Name;
+				currentState = nextState;
 
 				if (log.IsDebugEnabled)
 				{

@@ -41,9 +41,10 @@ namespace DraroVan.Automata.StackerAutomaton
 			{
 				string sourceState = currentState.GetType().Name;
 
-				currentState = (IStackerStateMachine) ((Hashtable) edges[currentState])[e];
+				IStackerStateMachine nextState = (IStackerStateMachine) ((Hashtable) edges[currentState])[e];
 
-				string targetState = currentState.GetType().Name;
+				string targetState = nextState.GetType().Name;
+				currentState = nextState;
 
 				if (log.IsDebugEnabled)
 				{
