@@ -1,7 +1,7 @@
 /*
  * Stand-in for SCMetPay.dll, the native library of the smart card payment reader that 046 SolneFen
  * P/Invokes (Mono loads this libSCMetPay.so in its place through the <dllmap> in SolneFen.dll.config).
- * It is not the reader's library: it plays the reader from the device files (PLAN.md, "Running here").
+ * It is not the reader's library: it plays the reader from the device files.
  *
  * What a person does at the reader: lines appended to $KIOSK_DEVICES/CardReader.input
  *   insert <card id> <pin> [<balance>]   a card goes in; the balance is kept per card id (0 for a new card)
