@@ -45,8 +45,7 @@ namespace SydeVia.Hatch.Cryptography
 			try
 			{
 				// Шифруем данные
-				byte[] result = rsa.Encrypt(source, false);
-				return result;
+				return rsa.Encrypt(source, false);
 			}
 			finally
 			{
@@ -68,8 +67,7 @@ namespace SydeVia.Hatch.Cryptography
 			try
 			{
 				// Расшифровываем данные
-				byte[] result = rsa.Decrypt(source, false);
-				return result;
+				return rsa.Decrypt(source, false);
 			}
 			finally
 			{
@@ -90,8 +88,7 @@ namespace SydeVia.Hatch.Cryptography
 			try
 			{
 				// Подписываем
-				byte[] result = rsa.SignHash(hash, CryptoConfig.MapNameToOID("SHA1"));
-				return result;
+				return rsa.SignHash(hash, CryptoConfig.MapNameToOID("SHA1"));
 			}
 			finally
 			{
@@ -114,8 +111,7 @@ namespace SydeVia.Hatch.Cryptography
 			try
 			{
 				// Проверяем
-				bool result=rsa.VerifyHash(signedHash, CryptoConfig.MapNameToOID("SHA1"), signature);
-				return result;
+				return rsa.VerifyHash(signedHash, CryptoConfig.MapNameToOID("SHA1"), signature);
 			}
 			finally
 			{
