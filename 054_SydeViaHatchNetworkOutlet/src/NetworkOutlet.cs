@@ -57,7 +57,6 @@ namespace SydeVia.Hatch.NetworkOutlet
 			NetworkStream stream = null;
 			TcpClient socket = null;
 			byte[] response = null;
-			bool completed = false;
 			
 			try
 			{
@@ -66,7 +65,6 @@ namespace SydeVia.Hatch.NetworkOutlet
                 stream = socket.GetStream();
                 SendMessage(stream, request);
                 response = ReceiveMessage(stream); 
-                completed = true;
             }
 			catch (SocketException exception)
 			{
@@ -82,7 +80,7 @@ namespace SydeVia.Hatch.NetworkOutlet
 				// exception or the response.
 				try
 				{
-				    if (!completed && socket != null && socket.Client != null)
+				    if (response == null && socket != null && socket.Client != null)
 				    {
 				        socket.Client.Close();
 				    }
