@@ -374,11 +374,10 @@ namespace CrossBoardSwitcher
             DeviceDescriptor[] devices;
 			lock (deviceList)
 			{
-                // Snapshot the keys under the lock so RegisterDevice can add devices during the
-                // scan.
+                // The keys are copied because the flags are written during the scan. The scan
+                // holds the lock, as OnResetEvent and RegisterDevice write the table under it.
                 devices = new DeviceDescriptor[deviceList.Count];
 				deviceList.Keys.CopyTo(devices, 0);
-            }
             foreach (DeviceDescriptor device in devices)
 			{
 				// if device is ready to reset and switch supports this device...
@@ -415,6 +414,7 @@ namespace CrossBoardSwitcher
 					}
 				}
 			}
+            }
 
             // Rele hardware reset...
             foreach (string relayName in relayList)
@@ -684,6 +684,11 @@ namespace CrossBoardSwitcher
             catch (ThreadAbortException)
             {
                 inAbort = true;
+            }
+            catch (Exception ex)
+            {
+                // Logged here, so that it does not end the process; the task is started again below.
+                log.Error("Ошибка в потоке PowerSwitcher", ex);
             }
             finally
             {

@@ -526,6 +526,11 @@ namespace RelePowerSwitcher
 			{
 				isAborted= true;
 			}
+			catch(Exception ex)
+			{
+				// Logged here, so that it does not end the process; the worker is started again below.
+				log.Error("Ошибка в потоке PowerSwitcher", ex);
+			}
 			finally
 			{
 				// Any exit other than an abort reconnects the port, clears the relays and starts a

@@ -72,5 +72,29 @@ namespace Switcher.Tests
         {
             ResetThroughTheService("<Switcher assembly='EmptySwitcher' />", delegate { });
         }
+
+        /// <summary>
+        /// The device is on a relay that the board lacks: the switcher's worker logs the failed pass and
+        /// starts again; the exception must not leave the thread, which ends the service's process.
+        /// </summary>
+        [Theory]
+        [InlineData("<Switcher assembly='CrossBoardSwitcher'><ComportNumber>1</ComportNumber><WatchDog enabled='false'/><Rele index='A' interval='300'><Device>ResetTestDevice</Device></Rele></Switcher>")]
+        [InlineData("<Switcher assembly='DumbReleSwitcher'><ComportNumber>2</ComportNumber><Rele index='Z' interval='300'><Device>ResetTestDevice</Device></Rele></Switcher>")]
+        public void ARelayTheBoardLacksFailsThePassAndTheWorkerStartsAgain(string switcher)
+        {
+            using (ServiceHarness service = new ServiceHarness())
+            {
+                service.SetNode("Quavovel/Adapters/Switcher", switcher);
+                service.SetNode("Quavovel/SimpleDevices", "<SimpleDevices><SimpleDevice assembly='Switcher.Tests' /></SimpleDevices>");
+                service.Start();
+                service.ConnectFrontEnd();
+                Assert.True(ServiceHarness.Until(delegate { return service.Log().Contains(Awaiting); }));
+
+                service.DeviceInput("ResetTestDevice", "reset");
+
+                Assert.True(ServiceHarness.Until(delegate { return service.Log().Contains("Перезапуск потока PowerSwitcher"); }));
+                Assert.Contains("PowerSwitcher - Ошибка в потоке PowerSwitcher", service.Log());
+            }
+        }
     }
 }
