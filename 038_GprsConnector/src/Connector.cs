@@ -383,8 +383,9 @@ namespace GprsConnector
                     try
                     {
                         CurrentConnection.Reset();
-                        // Waits without a timeout for the CTS handler to signal.
-                        resetDoneEvent.WaitOne();
+                        // The CTS handler runs inside Reset, so a modem that never raised CTS leaves
+                        // the event unset and deviceReady false: the wait is bounded.
+                        resetDoneEvent.WaitOne(500, false);
                     }
                     catch (ResetModemExceptions e)
                     {
