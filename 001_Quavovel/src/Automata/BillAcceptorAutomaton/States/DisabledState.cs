@@ -36,9 +36,9 @@ namespace Quavovel.Automata.BillAcceptorAutomaton.States
 
 		public override void BillAccepted(int nominal)
 		{
-			// A forbidden note is returned without casting an event, recording its nominal or
-			// informing the main automaton.
-			if (!data.ForbiddenNominals.Contains(nominal.ToString()))
+			// A forbidden note, or one the main automaton refuses, is returned without casting an
+			// event or recording its nominal.
+			if (!data.ForbiddenNominals.Contains(nominal.ToString()) && data.QuavovelStateMachine.BillRecognized(nominal))
 			{
 				eventSink.CastEvent(billAcceptedEvent);
 				data.QuavovelStateMachine.BillAcceptanceStarted();
