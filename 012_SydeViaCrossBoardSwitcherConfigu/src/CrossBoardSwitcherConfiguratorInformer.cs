@@ -431,11 +431,12 @@ namespace SydeVia.CrossBoardSwitcherConfigurator
 		{
 			string releIndex = comboBox_Rele.Text;
 			// The interval box still shows the previous rele, so its value is written back before
-			// switching. Int32.Parse throws on empty, non-numeric or out-of-range text, and the
-			// handler then stops before changing currentRele.
-			if (currentRele != null)
+			// switching. Empty, non-numeric or out-of-range text is not written, and that rele
+			// keeps its interval.
+			int interval;
+			if (currentRele != null && Int32.TryParse (textBox_Interval.Text, out interval))
 			{
-				currentRele.Interval = Int32.Parse (textBox_Interval.Text);
+				currentRele.Interval = interval;
 			}
 			// Text that is not an allowed index keeps the previous rele current and leaves the
 			// interval and device list as they were.
@@ -524,9 +525,10 @@ namespace SydeVia.CrossBoardSwitcherConfigurator
 		{
 			// Runs when focus leaves the box; the same parsing rules apply as when switching
 			// reles.
-			if (currentRele != null)
+			int interval;
+			if (currentRele != null && Int32.TryParse (textBox_Interval.Text, out interval))
 			{
-				currentRele.Interval = Int32.Parse (textBox_Interval.Text);
+				currentRele.Interval = interval;
 			}
 		}
 	}

@@ -1,12 +1,15 @@
+using System;
+using System.IO;
 using System.Windows.Forms;
 using System.Xml;
+using SydeVia.CrossBoardSwitcherConfigurator;
 using SydeVia.DraroVan.XenusConfigurator;
 using Xunit;
 
 namespace Xenus.Tests
 {
     /// <summary>
-    /// A wizard editing its node in place: the bill acceptor's nominal table.
+    /// A wizard editing its node in place: the bill acceptor's nominal table, the cross board's relays.
     /// </summary>
     public class WizardTests
     {
@@ -39,6 +42,31 @@ namespace Xenus.Tests
             });
             Assert.Equal(7, node.SelectNodes("Nominals/Nominal").Count);
             Assert.NotNull(node.SelectSingleNode("Nominals/Nominal[@id='9' and @value='200']"));
+        }
+
+        [Fact]
+        public void CrossBoardSwitcherPageKeepsARelaysIntervalWhoseTextIsNotANumber()
+        {
+            XmlDocument shipped = new XmlDocument();
+            shipped.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "QuavovelService.exe.config"));
+            XmlNode node = shipped.SelectSingleNode("configuration/Quavovel/Adapters/Switcher");
+            Ui.Run(delegate
+            {
+                using (Form form = new Form())
+                {
+                    form.Controls.Add(new CrossBoardSwitcherConfiguratorInformer(node) { ReadOnly = false });
+                    form.Show();
+                    ComboBox index = Ui.Find<ComboBox>(form, "comboBox_Rele");
+                    index.SelectedItem = "D";
+                    Ui.SetText(form, "textBox_Interval", "");
+                    index.SelectedItem = "C";
+                    Assert.Equal("3000", Ui.Find<TextBox>(form, "textBox_Interval").Text);
+                    Ui.SetText(form, "textBox_Interval", "2500");
+                    index.SelectedItem = "D";
+                }
+            });
+            Assert.Equal("3000", ((XmlElement)node.SelectSingleNode("Rele[@index='D']")).GetAttribute("interval"));
+            Assert.Equal("2500", ((XmlElement)node.SelectSingleNode("Rele[@index='C']")).GetAttribute("interval"));
         }
     }
 }
