@@ -137,8 +137,8 @@ namespace SydeVia.InterfaceDesigner
 			}
 			catch (Exception ex)
 			{
-				// Every load failure, including a missing Resources or Variable node, surfaces as
-				// an ArgumentException with the original exception as InnerException.
+				// Every load failure, including a missing Variable node, surfaces as an
+				// ArgumentException with the original exception as InnerException.
 				throw new ArgumentException("Ошибка при загрузке данных из файла интерфейса: '" + ModelBaseUri + "'", ex);
 			}
             
@@ -150,11 +150,13 @@ namespace SydeVia.InterfaceDesigner
 			// collection by other code are not carried over.
 			resourceCollection = null;
 			resourceCollection = new ResourceCollection();
-			// SelectSingleNode may return null when the document has no Resources element. The
-			// collection then stays empty, and Save skips writing through it.
+			// A document without a Resources element gets an empty one, which new resources are
+			// added to.
 			resourceCollection.LoadFromXmlNode( interfaceDoc.DocumentElement.SelectSingleNode
 			                                   (      "root:" + Interface_ResourcesTagName,
-			                                    	  interfaceDocNamespaceManager ) );
+			                                    	  interfaceDocNamespaceManager )
+			                                   ?? interfaceDoc.DocumentElement.AppendChild(interfaceDoc.CreateElement
+			                                   (      Interface_ResourcesTagName, interfaceDoc.DocumentElement.NamespaceURI ) ) );
 			// The handler is attached after loading, so the Add calls made while loading do not
 			// mark the model modified.
 			resourceCollection.OnCollectionChanged += new ResourceChangedEvent(this.OnResourceChanged);

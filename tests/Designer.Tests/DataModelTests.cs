@@ -117,6 +117,21 @@ namespace Designer.Tests
         }
 
         [Fact]
+        public void AResourceAddedToAnInterfaceWithoutResourcesIsSaved()
+        {
+            string file = Path.Combine(folder, "Interface.xml");
+            XmlDocument document = new XmlDocument();
+            document.Load(file);
+            document.DocumentElement.RemoveChild(document.DocumentElement.SelectSingleNode("Resources"));
+            document.Save(file);
+
+            DataModel model = Open();
+            model.Resources.AddNewUniqueItem().Path = "Interface/Images/logo.png";
+            model.Save(model.ModelBaseUri);
+            Assert.Equal("Interface/Images/logo.png", Open().Resources[0].Path);
+        }
+
+        [Fact]
         public void ADeletedProviderLeavesTheFileAndItsUndoPutsItBack()
         {
             DataModel model = Open();
